@@ -1,0 +1,3 @@
+using UnityEngine;using UnityEngine.EventSystems;using UnityEngine.UI;
+public class DropColor:MonoBehaviour,IDropHandler,IPointerEnterHandler,IPointerExitHandler{public Image containerImage;public Color highlightColor;private Color normalColor;public void OnEnable(){if(containerImage!=null){normalColor=containerImage.color;}}public void OnDrop(PointerEventData data){containerImage.color=data.pointerDrag.GetComponent<Image>().color;// auto set last color after drop
+normalColor=containerImage.color;}public void OnPointerEnter(PointerEventData data){if(data.pointerDrag!=null){containerImage.color=highlightColor;}}public void OnPointerExit(PointerEventData data){if(data.pointerDrag!=null){containerImage.color=normalColor;}}}

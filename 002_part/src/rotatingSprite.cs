@@ -1,0 +1,3 @@
+using UnityEngine;using System.Collections;using UnityEngine.EventSystems;
+
+public class rotatingSprite:MonoBehaviour{void Start(){}void Update(){}}
