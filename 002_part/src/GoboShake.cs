@@ -67,7 +67,7 @@ public class GoboShake : Effets
         ChannelData ch = projecteur.listeChannel[mPreset.Target];
         foreach (PresetData prest in ch.listePreset)
         {
-            if (prest.type == lpPresetType.LP_PR_GOBO_SHAKE)
+            if (prest.type == lpPresetType.LP_PR_GOBO)
             {
                 RoueGobos r = prest.effets as RoueGobos;
                 nomParam = r.nomParamShake;

@@ -378,7 +378,7 @@ public class PatchManager : MonoBehaviour {
     public void NouveauPatch()
     {
         SceneManager script = gameObject.GetComponent<SceneManager>();
-        script.initActionSuivante(SceneManager.ActionSuivante._New);
+        script.initActionSuivante((int)SceneManager.ActionSuivante._NouveauPatch);
         if(!ConfigManager.dejaSauvegarderPatch && listeProjecteur.Count >0)
         {
             afficherChoixSauvegarde(gameObject,"NewPatch");
@@ -474,6 +474,7 @@ public class PatchManager : MonoBehaviour {
                 ConfigManager.modifierPatch();
             }
             CacherPanelPatch();
+            patchEnCours = false;
             return;
         }
         objManager.windowTree.Clearlight();
@@ -2778,7 +2779,7 @@ public class PatchManager : MonoBehaviour {
         numRoueRot = 0;
 
         Profile p = managerProfile.GetProfile(nom);
-        NettoyerPresetDoublon(ref p);
+        if (p != null) NettoyerPresetDoublon(ref p);
         if (p != null)
         {
             GameObject prefab = getPrefabViaPatch(p);
@@ -4094,7 +4095,7 @@ public class PatchManager : MonoBehaviour {
 
         foreach (Projecteur proj in listeProjecteur)
         {
-            if (proj.typeproj == Projecteur.TypeProjecteur._Spot)
+            if (proj.typeproj == Projecteur.TypeProjecteur._Beam)
             {
 
                 proj.SetLongueurFaiceau(iSpot);
@@ -4173,7 +4174,7 @@ public class PatchManager : MonoBehaviour {
         TextureManager.coefGlobalLongSpot = val;
         foreach (Projecteur proj in listeProjecteur)
         {
-            if (proj.typeproj == Projecteur.TypeProjecteur._Spot)
+            if (proj.typeproj == Projecteur.TypeProjecteur._Beam)
             {
                 proj.SetLongueurFaiceau(val);
             }

@@ -3425,28 +3425,28 @@ public class SceneManager : MonoBehaviour
                 break;
             case "colliderPosition":
                 string[] tabcol1 = node.InnerText.Split('|');
-                Vector3 col1 = new Vector3(float.Parse(tabcol1[0]), float.Parse(tabcol1[1]), float.Parse(tabcol1[2]));
+                Vector3 vcol1 = new Vector3(float.Parse(tabcol1[0]), float.Parse(tabcol1[1]), float.Parse(tabcol1[2]));
                 BoxCollider bc3 = GaoForCharger.GetComponent<BoxCollider>();
                 if(bc3 == null)
                 {
                     bc3 = GaoForCharger.AddComponent<BoxCollider>();
                 }
-                bc3.center = col1;
+                bc3.center = vcol1;
                 break;
             case "colliderSize":
                 string[] tabcol2 = node.InnerText.Split('|');
-                Vector3 col2 = new Vector3(float.Parse(tabcol2[0]), float.Parse(tabcol2[1]), float.Parse(tabcol2[2]));
-                GaoForCharger.GetComponent<BoxCollider>().size = col2;
+                Vector3 vcol2 = new Vector3(float.Parse(tabcol2[0]), float.Parse(tabcol2[1]), float.Parse(tabcol2[2]));
+                GaoForCharger.GetComponent<BoxCollider>().size = vcol2;
                 break;
             case "sizeDepart":
                 string[] tabcol3 = node.InnerText.Split('|');
-                Vector3 col3 = new Vector3(float.Parse(tabcol3[0]), float.Parse(tabcol3[1]), float.Parse(tabcol3[2]));
-                GaoForCharger.GetComponent<GizmoSelect>().dimDepart = col3;
+                Vector3 vcol3 = new Vector3(float.Parse(tabcol3[0]), float.Parse(tabcol3[1]), float.Parse(tabcol3[2]));
+                GaoForCharger.GetComponent<GizmoSelect>().dimDepart = vcol3;
                 break;
             case "sizeActuel":
                 string[] tabcol4 = node.InnerText.Split('|');
-                Vector3 col4 = new Vector3(float.Parse(tabcol4[0]), float.Parse(tabcol4[1]), float.Parse(tabcol4[2]));
-                GaoForCharger.GetComponent<GizmoSelect>().dimActuel = col4;
+                Vector3 vcol4 = new Vector3(float.Parse(tabcol4[0]), float.Parse(tabcol4[1]), float.Parse(tabcol4[2]));
+                GaoForCharger.GetComponent<GizmoSelect>().dimActuel = vcol4;
                 break;
             case "CastShadow":
                 bool bcst = false;

@@ -146,7 +146,7 @@ public class WindowScene : MonoBehaviour
 		GroupeManager infosGroupe = g.GetComponent<GroupeManager>();
 		if(infosGroupe != null)
 		{
-			if(infosGroupe.type == GroupeManager.TypeContenu._non_defini)
+			if(infosGroupe.type == GroupeManager.TypeContenu._Undef)
 			{
 				infosGroupe.setType();
 			}

@@ -71,7 +71,7 @@ public class FileGUI : MonoBehaviour
 		{
 			//Add all in, all lower case if Windows
 			extnList.Add(tmpext.ToLower());
-			if(FileIO.OS == FileIO.Platforms.windows)
+			if(FileIO.OS == 0)
 			{
 				//All to upper for Windows also
 				extnList.Add(tmpext.ToUpper());     

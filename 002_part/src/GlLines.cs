@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// figure affichee par l'IldaManager
+public class GlLines : MonoBehaviour
+{
+}

@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class LaserZoom : Effets
+{
+    PresetData mPreset;
+    int valeurDmx;
+    public float angle = 16;
+    public float angleMin = 16;
+    public float angleMax = 16;
+    bool ModePulse;
+    bool enAttente;
+    private float sens = 1;
+
+    public override void Awake()
+    {
+        nameEffets = "LaserZoom";
+        base.Awake();
+    }
+
+    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
+    {
+        Modifier(preset, adresse);
+    }
+
+    public override void Modifier(PresetData preset, int adresse)
+    {
+        if (adresse == -1 || preset == null)
+        {
+            ModePulse = false;
+            return;
+        }
+        mPreset = preset;
+        valeurDmx = adresse;
+        if (mPreset.type == lpPresetType.LP_PR_ZOOM)
+        {
+            ModePulse = false;
+            angle = getValeur();
+            enAttente = true;
+            if (projecteur.laserRenderer.chargerOk)
+            {
+                zoomer();
+            }
+        }
+        if (mPreset.type == lpPresetType.LP_PR_ZOOM_PULSE)
+        {
+            ModePulse = true;
+        }
+    }
+
+    float getValeur()
+    {
+        return (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
+    }
+
+    void Update()
+    {
+        if (!projecteur.laserRenderer.chargerOk)
+        {
+            return;
+        }
+        if (ModePulse)
+        {
+            Pulse();
+        }
+        else if (enAttente)
+        {
+            zoomer();
+        }
+    }
+
+    void zoomer()
+    {
+        enAttente = false;
+        if (angleMin > 0.0f)
+        {
+            projecteur.scaleZoom = angle / angleMin;
+            projecteur.laserRenderer.zoomer(angleMin, angleMax);
+        }
+    }
+
+    // va-et-vient de l'ouverture entre angleMin et angleMax, vitesse donnee par le niveau dmx
+    void Pulse()
+    {
+        float target = getValeur();
+        if (angle > Mathf.Max(angleMin, angleMax))
+        {
+            if (mPreset.nType == 0 || mPreset.nType == 2)
+            {
+                sens = -1;
+            }
+            if (mPreset.nType == 1)
+            {
+                sens = 1;
+                angle = angleMin;
+            }
+        }
+        if (angle < Mathf.Min(angleMin, angleMax))
+        {
+            if (mPreset.nType == 0 || mPreset.nType == 1)
+            {
+                angle = angleMax;
+            }
+            if (mPreset.nType == 1 || mPreset.nType == 2)
+            {
+                sens = 1;
+            }
+        }
+        angle += Time.deltaTime * target * sens;
+        zoomer();
+    }
+}
