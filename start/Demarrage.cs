@@ -202,7 +202,7 @@ public static class Demarrage
         if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
         {
             Component c;
-            if (uniques.TryGetValue(type, out c))
+            if (type.Assembly != typeof(Component).Assembly && uniques.TryGetValue(type, out c))
             {
                 return c;
             }
