@@ -179,7 +179,7 @@ public static class Demarrage
                     f.SetValue(f.IsStatic ? null : c, valeur);
                 }
                 if (valeur is UnityEngine.Object ? (UnityEngine.Object)valeur : valeur != null) continue;
-                object rempli = Prefabs.Prefab(f.Name) ?? Creer(f.FieldType, f.Name, aFaire);
+                object rempli = (f.FieldType == typeof(GameObject) ? Prefabs.Prefab(f.Name) : null) ?? Creer(f.FieldType, f.Name, aFaire);
                 if (rempli != null)
                 {
                     f.SetValue(f.IsStatic ? null : c, rempli);

@@ -157,6 +157,10 @@ public class ObjectManager : MonoBehaviour
         {
             listeObjets.Add(gao);
         }
+        if (windowTree != null)
+        {
+            windowTree.AjouterNoeud(gao);
+        }
     }
 
     public void AjouterProjecteur(GameObject gao, bool selectionner, bool chargement)
