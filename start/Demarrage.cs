@@ -35,7 +35,8 @@ public static class Demarrage
             || t == typeof(trussSelected) || t == typeof(TrussAuto) || t == typeof(TrussAttach)
             || t == typeof(WorldToUi) || t == typeof(effect) || t == typeof(ElementInfos)
             || t == typeof(StructLayer) || t == typeof(InfosProjecteur) || t == typeof(InfosCamera)
-            || t == typeof(TransfoCam) || t == typeof(Cotation) || t == typeof(Commentaire);
+            || t == typeof(TransfoCam) || t == typeof(Cotation) || t == typeof(Commentaire)
+            || t == typeof(OBJ) || t == typeof(DAE);
     }
 
     public static GameObject Construire(string[] args)

@@ -189,6 +189,7 @@ public class SocketClient : MonoBehaviour
         {
             case 'C':
                 connecte = true;
+                Debug.Log(LangueManager.get("connecter") + " " + hote + ":" + port);
                 if (splashScreen != null)
                 {
                     splashScreen.Connexion(true);
@@ -229,6 +230,7 @@ public class SocketClient : MonoBehaviour
                     break;
                 }
                 limited = t.donnees[0];
+                Debug.Log(LangueManager.get(limited <= 0 ? "modelimite" : limited == 1 ? "modeFull" : "modeUltimate"));
                 if (splashScreen != null)
                 {
                     splashScreen.Mode3D(limited);
