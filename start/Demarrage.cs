@@ -8,7 +8,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
-public static class Demarrage
+public static partial class Demarrage
 {
     static readonly Dictionary<Type, Component> uniques = new Dictionary<Type, Component>();
     static readonly Dictionary<string, GameObject> nommes = new Dictionary<string, GameObject>();
@@ -22,8 +22,13 @@ public static class Demarrage
         { "panelSauvegarde", new[] { typeof(OpenFileDialog2) } },
         { "panelOptions", new[] { typeof(OngletManager) } },
         { "gColorPicker", new[] { typeof(HSVPicker) } },
+        { "colorPicker", new[] { typeof(HSVPicker) } },
         { "panelTooltip", new Type[0] },
+        { "fenetreDemo", new[] { typeof(ModeDemo) } },
     };
+
+    // les contenus des listes des boites de dialogue et des fenetres, affiches avec elles
+    static readonly string[] listes = { "gaoDossier", "gaoFichier", "gaoPanel", "gaoDossierParent", "gaoFichierParent", "parentForDisqueDur", "gaoParent", "gaoParentGroupe", "panelParent" };
 
     // types propres a chaque objet de la scene : jamais de remplacant partage
     static bool ParObjet(Type t)
@@ -56,7 +61,7 @@ public static class Demarrage
         GameObject managers = Objet("Managers", null, typeof(GlobalManager), typeof(Identifiant),
             typeof(ConfigManager), typeof(ModeManager), typeof(SocketClient), typeof(ProfileManager),
             typeof(TextureManager), typeof(ObjectManager), typeof(LayerManager), typeof(TrussManager),
-            typeof(PatchManager), typeof(SceneManager), typeof(LangueManager));
+            typeof(PatchManager), typeof(SceneManager), typeof(LangueManager), typeof(ActionManager));
         managers.tag = "MANAGER";
         Objet("Environement", null, typeof(ReglageScene));
         Objet("Gizmo", null, typeof(Gizmo));
@@ -67,9 +72,10 @@ public static class Demarrage
         GameObject canvasWorld = Objet("CanvasWorld", null, typeof(Canvas));
         Objet("Panel", canvasWorld, typeof(outilManager));
         Objet("LesObjets", null);
-        GameObject camera = Objet("Main Camera", null, typeof(Camera), typeof(CameraManager));
+        GameObject camera = Objet("Main Camera", null, typeof(Camera), typeof(CameraManager), typeof(movePositionCam));
         camera.tag = "MainCamera";
         Objet("SplashScreen", canvas, typeof(SplashScreenManager));
+        Objet("PanelPlacement", canvas, typeof(PlacementAuto));
 
         managers.GetComponent<LangueManager>().fichierCSV =
             new TextAsset(File.ReadAllText(Path.Combine(dossier, "data/Langue.csv")));
@@ -92,6 +98,12 @@ public static class Demarrage
         {
             Remplir(aFaire.Dequeue(), aFaire);
         }
+        // le logo du plan de feu affiche au depart : celui par defaut
+        LayerManager layers = managers.GetComponent<LayerManager>();
+        layers.imageLogo.texture = layers.defaultLogo.texture;
+        BrancherOutils(managers);
+        BrancherInterface();
+        BrancherImport(managers);
 
         // Unity reveille la scene une fois tout branche
         foreach (GameObject g in new List<GameObject>(nommes.Values))
@@ -174,6 +186,12 @@ public static class Demarrage
                 if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
                 if (f.IsStatic && f.Name != "gColorPicker") continue;
                 object valeur = f.GetValue(f.IsStatic ? null : c);
+                // Unity serialise une liste ou un tableau public non initialise en collection vide
+                if (valeur == null && (f.FieldType.IsArray || f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)))
+                {
+                    valeur = f.FieldType.IsArray ? Array.CreateInstance(f.FieldType.GetElementType(), 0) : Activator.CreateInstance(f.FieldType);
+                    f.SetValue(f.IsStatic ? null : c, valeur);
+                }
                 if (valeur is System.Collections.ICollection && ((System.Collections.ICollection)valeur).Count == 0)
                 {
                     valeur = Prefabs.Liste(f.Name, f.FieldType) ?? valeur;
@@ -198,7 +216,7 @@ public static class Demarrage
             {
                 composants = new Type[0];
             }
-            return Remplacant(nom, aFaire, false, composants);
+            return Remplacant(nom, aFaire, Array.IndexOf(listes, nom) >= 0, composants);
         }
         if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
         {

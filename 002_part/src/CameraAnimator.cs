@@ -309,7 +309,7 @@ public class CameraAnimator : MonoBehaviour
     {
         int index = (int)(pos.x / (105f));
         if (index < 0) index = 0;
-        if (index > listeKey.Count) index = listeKey.Count;
+        if (index > listeKey.Count - 1) index = listeKey.Count - 1;
         return index;
     }
 
@@ -390,7 +390,7 @@ public class CameraAnimator : MonoBehaviour
         rotationDepart = listeKey[indiceCourant].rotation;
         activerSelection(indiceCourant);
         indiceCourant++;
-        if (!listeKey[indiceCourant].textureOk) StartCoroutine("capturer");
+        if (!listeKey[indiceCourant - 1].textureOk) StartCoroutine("capturer");
         positionDestination = listeKey[indiceCourant].position;
         rotationDestination = listeKey[indiceCourant].rotation;
         temps = 0f;

@@ -28,8 +28,8 @@ public class GrilleManager : MonoBehaviour {
 	}
 	public void cacherGrille(bool interieur){
 		grilleVisible = false;
-		cubeGrille.SetActive (interieur);
-		planGrille.SetActive (!interieur);
+		cubeGrille.SetActive (false);
+		planGrille.SetActive (false);
 	}
 	public void afficherGrilleForcing(bool interieur){
 		grilleVisible = true;

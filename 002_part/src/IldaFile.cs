@@ -128,8 +128,10 @@ public class IldaFile {
             }
             par.Close();
         }
-        else
+        else {
             Debug.LogWarning("le fichier : " + filename + " est introuvable");
+            return false;
+        }
 
         return true;
     }

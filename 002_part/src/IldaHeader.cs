@@ -70,7 +70,7 @@ public class ILDA_V4_POINT
 	public byte g;
 	public byte b;
 	public byte status;
-	public ILDA_V4_POINT(short X,short Y,short Z, byte R, byte G, byte B, byte Status)	{
+	public ILDA_V4_POINT(short X,short Y,short Z, byte Status, byte B, byte G, byte R)	{
 		x = X;
 		y = Y;
 		z = Z;
@@ -90,7 +90,7 @@ public class ILDA_V5_POINT {
 	public byte g;
 	public byte b;
 	public byte status;
-	public ILDA_V5_POINT( short X, short Y,byte R, byte G, byte B, byte Status ) {
+	public ILDA_V5_POINT( short X, short Y, byte Status, byte B, byte G, byte R ) {
 		x = X;
 		y = Y;
 		r = R;

@@ -141,7 +141,7 @@ public class IldaPoint {
     public Color GetColor() {
         if (blank_color && blanked)
             return new Color(1f, 1f, 1f);
-        return new Color(r, g, b);
+        return new Color(r / 255f, g / 255f, b / 255f);
     }
 
     public bool getBlanked() {

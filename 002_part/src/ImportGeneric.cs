@@ -126,12 +126,12 @@ public class ImportGeneric : MonoBehaviour
     {
         if (typeImport == TypeImport._Texture)
         {
-            listeExtension.Add("png");
-            listeExtension.Add("jpg");
-            listeExtension.Add("jpeg");
-            listeExtension.Add("giff");
-            listeExtension.Add("bmp");
-            listeExtension.Add("dds");
+            listeExtension.Add(".png");
+            listeExtension.Add(".jpg");
+            listeExtension.Add(".jpeg");
+            listeExtension.Add(".giff");
+            listeExtension.Add(".bmp");
+            listeExtension.Add(".dds");
         }
         if (typeImport == TypeImport._Models)
 		{
@@ -270,7 +270,7 @@ private void ViderListeFichier()
 }
 public void AllerA(GameObject g)
 {
-	string slash = directoryInfo.ToString()+"/";
+	string slash = directoryInfo.ToString().TrimEnd('/')+"/";
 	directoryInfo = new DirectoryInfo(slash+g.name);
 		
     strPath = strPath  + g.name +"/";
@@ -406,6 +406,7 @@ public void chargerAllFormat(string nom)
    GizmoSelect gz = theGameObject.GetComponent<GizmoSelect>();
    if (gz)
    {
+        gz.path = Path.GetDirectoryName(Path.GetFullPath(strPath + nom)) + "/";
         dimX.text = ConvertisseurManager.Get(gz.dimActuel.x, 2);
         dimY.text = ConvertisseurManager.Get(gz.dimActuel.y, 2);
         dimZ.text = ConvertisseurManager.Get(gz.dimActuel.z, 2);
@@ -908,6 +909,7 @@ public void importer()
         GizmoSelect gz = gg.GetComponent<GizmoSelect>();
             if (gg.name.Contains(".obj") || gg.name.Contains(".OBJ"))
             {
+                ObjScript = gg.GetComponent<OBJ>();
                 if (ObjScript.strTextures != null)
                 {
                     gz.nametexture = new string[ObjScript.strTextures.Length];
@@ -922,6 +924,8 @@ public void importer()
 
             if (gg.name.Contains(".dae") || gg.name.Contains(".DAE"))
             {
+                DaeScript = gg.GetComponent<DAE>();
+                gz.nametexture = new string[DaeScript.strTextures.Length];
                 for (int i = 0; i < DaeScript.strTextures.Length; i++)
                 {
                     string fullpath = Path.GetFullPath(DaeScript.strTextures[i]);

@@ -308,7 +308,8 @@ public class LaserRenderer : MonoBehaviour {
 		{
 			points[i] = new Vector3(ilda.frames[FrameCour].GetPoint(i).GetX()/32768.0f*scalelaser,ilda.frames[FrameCour].GetPoint(i).GetY()/32768.0f*scalelaser,ilda.frames[FrameCour].GetPoint(i).GetZ()/32768.0f*scalelaser);
 			points[i].z -= distance;
-			couleur[i] = new Color(ilda.frames[FrameCour].GetPoint(i).GetR(),ilda.frames[FrameCour].GetPoint(i).GetG(),ilda.frames[FrameCour].GetPoint(i).GetB(),0);
+			pointsProf[i] = points[i];
+			couleur[i] = new Color(ilda.frames[FrameCour].GetPoint(i).GetR()/255f,ilda.frames[FrameCour].GetPoint(i).GetG()/255f,ilda.frames[FrameCour].GetPoint(i).GetB()/255f,0);
 			if(typeRendu == TypeRendu._Tiret  && i%2==0)
 			{
 				couleur[i].a = 0;
@@ -344,7 +345,7 @@ public class LaserRenderer : MonoBehaviour {
          	lastPoint = new Vector2(indX,indY);
 			
 			points[indiceTri] = Vector3.zero;
-			couleur[indiceTri] = new Color(ilda.frames[FrameCour].GetPoint(i).GetR(),ilda.frames[FrameCour].GetPoint(i).GetG(),ilda.frames[FrameCour].GetPoint(i).GetB(),0.3f);
+			couleur[indiceTri] = new Color(ilda.frames[FrameCour].GetPoint(i).GetR()/255f,ilda.frames[FrameCour].GetPoint(i).GetG()/255f,ilda.frames[FrameCour].GetPoint(i).GetB()/255f,0.3f);
 			if(typeRendu == TypeRendu._Tiret  && i%2==0)
 			{
 				couleur[indiceTri].a = 0;

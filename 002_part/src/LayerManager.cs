@@ -252,6 +252,10 @@ public class LayerManager : MonoBehaviour {
 	}
 
 	public void renommerLayer(int index, string name){
+		foreach (GameObject g in managerObjet.listeObjets)
+			foreach (GizmoSelect gs in g.GetComponentsInChildren<GizmoSelect>(true))
+				if (gs.myLayer == listeLayer [index].name)
+					gs.ModifierMyLayerStr (name);
 		listeLayer [index].name = name;
 		comboLayer.options [index+1].text = listeLayer [index].name;
 		comboLayerForObjet.options [index + 1].text = listeLayer [index].name;

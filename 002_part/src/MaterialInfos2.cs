@@ -159,8 +159,8 @@ public class MaterialInfos2 : MonoBehaviour {
 					foreach (Material mm in renderer.sharedMaterials) 
 					{
 						if (cptMat == indexMaterial) {
-							mm.SetTexture ("_MainTex", tex);
 							AjouterAction (Actions.TypeAction._Texturer, go, mm.GetTexture ("_MainTex"), mm);
+							mm.SetTexture ("_MainTex", tex);
 							break;
 						}
 						cptMat++;

@@ -62,6 +62,7 @@ public class MouvementPan : Effets
         }
         else
         {       
+            RotationInfini = false;
             if (lastValeurDmx > valeurDmx)
             {
                 Mouvement2();

@@ -81,6 +81,18 @@ public class ObjectManager : MonoBehaviour
             {
                 listeObjetSelected.Add(g);
             }
+            //les objets d'un groupe sont dans son listeFils
+            GroupeManager gm = g.GetComponent<GroupeManager>();
+            if (gm != null)
+            {
+                foreach (GizmoSelect fils in gm.listeFils)
+                {
+                    if (fils != null && fils.isSelected)
+                    {
+                        listeObjetSelected.Add(fils.gameObject);
+                    }
+                }
+            }
         }
     }
 
@@ -262,8 +274,7 @@ public class ObjectManager : MonoBehaviour
             TrussAuto ta = g.GetComponent<TrussAuto>();
             if (ta != null && managerTruss != null)
             {
-                managerTruss.Structure.Remove(g);
-                if (ta.target != null) ta.target.SetActive(true);
+                managerTruss.DesactiverTruss(ta);
             }
             g.SetActive(false);
             listeObjets.Remove(g);
@@ -386,7 +397,13 @@ public class ObjectManager : MonoBehaviour
             gm.listeFils.Add(gs);
         }
         gs.parent = gm;
+        //un objet groupe n'est plus dans la liste : son groupe le represente
+        listeObjets.Remove(gao);
         gm.setType();
+        if (windowTree != null)
+        {
+            windowTree.AjouterNoeud(gm.gameObject);
+        }
     }
 
     void supprimerGroupeVide(GroupeManager gm)
@@ -409,6 +426,7 @@ public class ObjectManager : MonoBehaviour
             if (gs.isSelected) gs.Unselect2();
             gs.transform.SetParent(racineObjets.transform, true);
             gs.parent = null;
+            listeObjets.Add(gs.gameObject);
             liste.Add(gs.gameObject);
         }
         gm.listeFils.Clear();
@@ -499,6 +517,7 @@ public class ObjectManager : MonoBehaviour
             gm.RetirerFils(g);
             g.transform.SetParent(racineObjets.transform, true);
             gs.parent = null;
+            listeObjets.Add(g);
             supprimerGroupeVide(gm);
         }
     }

@@ -373,7 +373,7 @@ public class OpenFileDialog2 : MonoBehaviour
     /// <param name="g"></param>
     public void AllerA(GameObject g)
     {
-        string chemin = directoryInfo.ToString() + "/";
+        string chemin = directoryInfo.ToString().TrimEnd('/') + "/";
 
         directoryInfo = new DirectoryInfo(chemin + g.name);
 

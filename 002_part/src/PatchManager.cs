@@ -2195,6 +2195,7 @@ public class PatchManager : MonoBehaviour {
                             ind, id, positionGrp,
                             rotationGrp, gs.dimActuel, name, pro.nomProj,gs.myLayer);
                         t.address = pro.adresseDmxDepart;
+                        t.nomGrp = nameGrp;
                         return t;
                     }
                     else
@@ -2211,6 +2212,7 @@ public class PatchManager : MonoBehaviour {
                             ind, id, positionGrp,
                             rotationGrp, gs.dimActuel, name, pro.nomProj,gs.myLayer);
                         t.address = pro.adresseDmxDepart;
+                        t.nomGrp = nameGrp;
                         return t;
                     }
 

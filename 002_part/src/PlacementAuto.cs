@@ -67,7 +67,7 @@ bouton2plusplus.incr=0.1f;
 gaoSize1.SetActive(true);gaoSize2.SetActive(true);
 gaoMatrix.SetActive(true);
 int nbSelectedObjets=managerObjet.getNbObjetsSelected();float nbmedian=Mathf.Sqrt(nbSelectedObjets);
-int origNbColone=(int)Mathf.Sqrt(nbSelectedObjets);int origNbLigne=Mathf.CeilToInt(nbmedian);
+int origNbColone=Mathf.RoundToInt(nbmedian);int origNbLigne=Mathf.CeilToInt(nbmedian);
 int idObjetMatrix=managerObjet.verifierMatrixLight();if(idObjetMatrix>=0){int indiceinfoObjetMatrix=managerObjet.getMatrixInfoIndex(idObjetMatrix);
 origNbColone=managerObjet.MatriceManager[indiceinfoObjetMatrix].nbX;
 origNbLigne=managerObjet.MatriceManager[indiceinfoObjetMatrix].nbY;

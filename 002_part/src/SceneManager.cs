@@ -915,7 +915,6 @@ public class SceneManager : MonoBehaviour
             else
             {
                 ouvrirSauvegarde();
-                actionNext = ActionSuivante._None;
             }
         }
         else
@@ -1068,8 +1067,8 @@ public class SceneManager : MonoBehaviour
             writer.WriteAttributeString("position", str);
 			writer.WriteAttributeString("rotation", strRot);
 
-            writer.WriteAttributeString("size ", cot.panelCot.sizeDelta.x.ToString() );
-			writer.WriteAttributeString("indexColor ", cot.indexColor.ToString());
+            writer.WriteAttributeString("size", cot.panelCot.sizeDelta.x.ToString("0") );
+			writer.WriteAttributeString("indexColor", cot.indexColor.ToString());
 			writer.WriteEndElement();
 		}
 
@@ -1086,10 +1085,10 @@ public class SceneManager : MonoBehaviour
 			writer.WriteAttributeString("rotation",strRot);
 
 			writer.WriteAttributeString("police",com.inputTexte.textComponent.fontSize.ToString());
-			writer.WriteAttributeString("size ", com.RectTexte.sizeDelta.x.ToString() + "|" + com.RectTexte.sizeDelta.y.ToString());
-			writer.WriteAttributeString("indexColor ", com.indexColor.ToString());
+			writer.WriteAttributeString("size", com.RectTexte.sizeDelta.x.ToString() + "|" + com.RectTexte.sizeDelta.y.ToString());
+			writer.WriteAttributeString("indexColor", com.indexColor.ToString());
 
-			writer.WriteAttributeString("texte ",com.inputTexte.text);
+			writer.WriteAttributeString("texte",com.inputTexte.text);
 			writer.WriteEndElement();
 		}
 
@@ -1308,7 +1307,7 @@ public class SceneManager : MonoBehaviour
 
 
 
-            writer.WriteStartElement("camera ");
+            writer.WriteStartElement("camera");
             writer.WriteAttributeString("type",Camera.main.orthographic.ToString());
             Vector3 pos = Camera.main.gameObject.transform.position;
             string strPosCam = pos.x + "|" + pos.y + "|" + pos.z;
@@ -1673,10 +1672,10 @@ public class SceneManager : MonoBehaviour
 				writer.WriteEndElement();
 
 				//transition
-				writer.WriteStartElement("transition ");
+				writer.WriteStartElement("transition");
 				writer.WriteValue(go.TempsTransition);
 				writer.WriteEndElement();
-				writer.WriteStartElement("attente ");
+				writer.WriteStartElement("attente");
 				writer.WriteValue(go.TempsAttente);
 				writer.WriteEndElement();
 
@@ -3552,11 +3551,11 @@ public class SceneManager : MonoBehaviour
 				break;
 
 			case "transition":
-				float t = float.Parse(node.InnerText);
+				float t = XmlConvert.ToSingle(node.InnerText);
                 camAnimator.listeKey[camAnimator.listeKey.Count - 1].TempsTransition = t;
 				break;
 			case "attente":
-				float a = float.Parse(node.InnerText);
+				float a = XmlConvert.ToSingle(node.InnerText);
                 camAnimator.listeKey[camAnimator.listeKey.Count - 1].TempsAttente = a;
 				break;
             case "key":

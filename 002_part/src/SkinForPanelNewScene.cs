@@ -33,5 +33,7 @@ public class SkinForPanelNewScene : SkinGeneric {
 		imCroixFermer.color = Color.white;
 		imButtonFermer.sprite = ButtonFermer;
 		imButtonOk.sprite = ButtonOk;
+		imToggleBack1.sprite = ToggleBack;
+		imToggleCheck1.sprite = ToggleCheck;
     }
 }

@@ -32,6 +32,7 @@ public class SkinForPanelScene : SkinGeneric {
 		imButtonObjet.sprite = ButtonObjet;
 		imButtonPatch.sprite = ButtonPatch;
 		imButtonHome.sprite = ButtonHome;
+		imButtonPoubelle.sprite = ButtonPoubelle;
 
 		imFondWindow.color = FondWindow;
 		imFondListe.color = FondListe;

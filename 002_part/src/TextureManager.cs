@@ -108,7 +108,7 @@ public class TextureManager : MonoBehaviour {
         else
         {
             Texture2D tex = Resources.Load(name) as Texture2D;   
-            listeTexture.Add(tex);
+            if (tex != null) listeTexture.Add(tex);
             return tex;
         }
     }

@@ -377,7 +377,7 @@ public class TrussManager : MonoBehaviour {
 
 	public void DesactiverTruss(TrussAuto tr)
 	{
-		int index = Structure.Count-1;
+		int index = Structure.IndexOf(tr.gameObject);
 		
 		if(tr.target != null)
 			tr.target.SetActive(true);

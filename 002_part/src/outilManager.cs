@@ -38,32 +38,9 @@ public class outilManager : MonoBehaviour
 
     public Cotation ajouterCotation(Vector3 pos, Vector3 rot, int indexColor, int size)
     {
-        GameObject gao;
-        if (prefabCotation != null)
-        {
-            gao = Instantiate(prefabCotation);
-        }
-        else
-        {
-            gao = new GameObject("Cotation", typeof(RectTransform));
-            GameObject panel = new GameObject("panelCot", typeof(RectTransform));
-            panel.transform.SetParent(gao.transform, false);
-            panel.AddComponent<Image>();
-        }
+        GameObject gao = Instantiate(prefabCotation);
         gao.transform.SetParent(transform, false);
         Cotation cot = gao.GetComponent<Cotation>();
-        if (cot == null)
-        {
-            cot = gao.AddComponent<Cotation>();
-        }
-        if (cot.panelCot == null)
-        {
-            cot.panelCot = gao.transform.GetChild(0).GetComponent<RectTransform>();
-        }
-        if (cot.imageCot == null)
-        {
-            cot.imageCot = cot.panelCot.GetComponent<Image>();
-        }
         RectTransform tr = gao.GetComponent<RectTransform>();
         tr.anchoredPosition3D = pos;
         tr.rotation = Quaternion.Euler(rot);
@@ -79,34 +56,9 @@ public class outilManager : MonoBehaviour
 
     public Commentaire ajouterCommentaire(Vector3 pos, Vector3 rot, Vector2 size, int police, int indexColor, string texte)
     {
-        GameObject gao;
-        if (prefabCommentaire != null)
-        {
-            gao = Instantiate(prefabCommentaire);
-        }
-        else
-        {
-            gao = new GameObject("Commentaire", typeof(RectTransform));
-            GameObject gTexte = new GameObject("Texte", typeof(RectTransform));
-            gTexte.transform.SetParent(gao.transform, false);
-            Text t = gTexte.AddComponent<Text>();
-            InputField input = gTexte.AddComponent<InputField>();
-            input.textComponent = t;
-        }
+        GameObject gao = Instantiate(prefabCommentaire);
         gao.transform.SetParent(transform, false);
         Commentaire com = gao.GetComponent<Commentaire>();
-        if (com == null)
-        {
-            com = gao.AddComponent<Commentaire>();
-        }
-        if (com.inputTexte == null)
-        {
-            com.inputTexte = gao.GetComponentInChildren<InputField>();
-        }
-        if (com.RectTexte == null)
-        {
-            com.RectTexte = com.inputTexte.GetComponent<RectTransform>();
-        }
         RectTransform tr = gao.GetComponent<RectTransform>();
         tr.anchoredPosition3D = pos;
         tr.rotation = Quaternion.Euler(rot);

@@ -523,7 +523,7 @@ public class FileIO:MonoBehaviour
 		LSHisActive=false;
 		MakeCollider=false;
 		SaveToProject=false;
-		errorLoaded=success;
+		errorLoaded=!success;
 	}
 
 	public static void CloseGUI()

@@ -125,7 +125,7 @@ namespace UnityEngine
                 }
                 return m_Mesh;
             }
-            set { m_Mesh = value; }
+            set { m_Mesh = value; if (value != null) value.m_Proprietaire = GetInstanceID(); }
         }
     }
 

@@ -155,7 +155,7 @@ public class DAE : MonoBehaviour
 
 			GameObject child = new GameObject(ms.name);
 			child.transform.SetParent(transform, false);
-			child.AddComponent<MeshFilter>().sharedMesh = ms;
+			child.AddComponent<MeshFilter>().mesh = ms;
 			Material[] mats = new Material[subs.Count];
 			for(int i = 0; i < mats.Length; i++)
 			{

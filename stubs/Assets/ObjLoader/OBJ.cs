@@ -188,7 +188,7 @@ public class OBJ : MonoBehaviour
 
 			GameObject child = new GameObject(g.name);
 			child.transform.SetParent(transform, false);
-			child.AddComponent<MeshFilter>().sharedMesh = mesh;
+			child.AddComponent<MeshFilter>().mesh = mesh;
 			Material[] mats = new Material[g.mats.Count];
 			for(int i = 0; i < mats.Length; i++)
 			{

@@ -1,0 +1,119 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class J12_ImportTests
+{
+    public const string Obj = "v 0 0 0\nv 2 0 0\nv 0 1 0\nv 0 0 3\nf 1 2 3\nf 1 2 4\nf 1 3 4\nf 2 3 4\n";
+    public const string Dae = "<COLLADA xmlns=\"http://www.collada.org/2005/11/COLLADASchema\" version=\"1.4.1\"><library_geometries>"
+        + "<geometry id=\"g\" name=\"plaque\"><mesh><source id=\"p\"><float_array id=\"pa\" count=\"9\">0 0 0 1 0 0 0 1 0</float_array>"
+        + "<technique_common><accessor source=\"#pa\" count=\"3\" stride=\"3\"/></technique_common></source>"
+        + "<vertices id=\"v\"><input semantic=\"POSITION\" source=\"#p\"/></vertices>"
+        + "<triangles count=\"1\"><input semantic=\"VERTEX\" source=\"#v\" offset=\"0\"/><p>0 1 2</p></triangles></mesh></geometry></library_geometries></COLLADA>";
+
+    // un dossier de l'utilisateur, avec ses fichiers
+    public static string Dossier(string job, params string[] nomEtContenu)
+    {
+        string dossier = Path.Combine(Path.GetTempPath(), "studiodmx-" + job + "-" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dossier);
+        for (int i = 0; i + 1 < nomEtContenu.Length; i += 2)
+        {
+            File.WriteAllText(Path.Combine(dossier, nomEtContenu[i]), nomEtContenu[i + 1]);
+        }
+        return dossier;
+    }
+
+    // le clic sur le bouton de ce nom, parmi les enfants du panel
+    public static void Cliquer(GameObject panel, string nom)
+    {
+        panel.GetComponentsInChildren<Button>().First(b => b.name == nom).onClick.Invoke();
+    }
+
+    // du disque jusqu'au dossier, bouton par bouton
+    static void Parcourir(ImportGeneric ig, string dossier)
+    {
+        Cliquer(ig.gaoPanel, "/");
+        foreach (string d in dossier.Trim('/').Split('/'))
+        {
+            Cliquer(ig.gaoDossier, d);
+        }
+    }
+
+    static ImportGeneric Ouvrir()
+    {
+        Scene.Construire();
+        Input.Hold(KeyCode.LeftControl);
+        Input.Press(KeyCode.I);
+        Host.Frame();
+        Input.Release(KeyCode.LeftControl);
+        return Scene.Manager<SceneManager>().panelImporter;
+    }
+
+    [Fact]
+    public void ObjDaeEtCubeSontImportesALaTailleEtEnNombre()
+    {
+        string dossier = Dossier("j12", "piece.obj", Obj, "plaque.dae", Dae, "notes.txt", "x");
+        ImportGeneric ig = Ouvrir();
+        ObjectManager om = Scene.Manager<ObjectManager>();
+        SocketClient.limited = 1;
+        Assert.True(ig.gameObject.activeSelf);
+        Parcourir(ig, dossier);
+        Assert.Equal(new[] { "piece.obj", "plaque.dae" }, ig.gaoDossier.GetComponentsInChildren<Button>().Select(b => b.name).OrderBy(n => n));
+
+        Cliquer(ig.gaoDossier, "piece.obj");
+        Assert.Equal("2.00", ig.dimX.text.Replace(',', '.'));
+        ig.dimX.text = "4";
+        ig.modifierScale();
+        ig.AjouterQuantite();
+        ig.importer();
+        Host.Frame();
+        GameObject[] pieces = om.listeObjets.Where(g => g.name == "piece.obj").ToArray();
+        Assert.Equal(2, pieces.Length);
+        foreach (GameObject p in pieces)
+        {
+            Assert.Equal(2f, p.transform.localScale.x, 3);
+            Assert.Equal(12, p.GetComponentInChildren<MeshFilter>().sharedMesh.triangles.Length);
+            Assert.Equal(dossier + "/", p.GetComponent<GizmoSelect>().path);
+            Assert.Same(GameObject.Find("LesObjets").transform, p.transform.parent);
+        }
+        Assert.True(Mathf.Abs(pieces[1].transform.position.x - pieces[0].transform.position.x) >= 4f);
+
+        Cliquer(ig.gaoDossier, "plaque.dae");
+        ig.importer();
+        Host.Frame();
+        GameObject plaque = om.listeObjets.Single(g => g.name == "plaque.dae");
+        Assert.Equal(3, plaque.GetComponentInChildren<MeshFilter>().sharedMesh.vertices.Length);
+
+        ig.CreateCube();
+        ig.dimY.text = "3";
+        ig.modifierScale();
+        ig.importer();
+        Host.Frame();
+        GameObject cube = om.listeObjets.Single(g => g.name == "Cube");
+        Assert.Equal(new Vector3(1, 3, 1), cube.transform.localScale);
+        Assert.Equal(24, cube.GetComponent<MeshFilter>().sharedMesh.vertexCount);
+        Assert.Equal(4, om.getNbObjets());
+    }
+
+    [Fact]
+    public void EnModeLimiteLImportSArreteALaLimiteEtMontreLaFenetreDemo()
+    {
+        ImportGeneric ig = Ouvrir();
+        ObjectManager om = Scene.Manager<ObjectManager>();
+        SocketClient.limited = 0;
+        ig.CreateSphere();
+        ig.nbElement.text = SocketClient.Limit.nbObjet.ToString();
+        ig.UpdateQuantite();
+        ig.importer();
+        Host.Frame();
+        Assert.Equal(SocketClient.Limit.nbObjet, om.getNbObjets());
+        Assert.False(ig.fenetreDemo.activeSelf);
+        ig.CreateSphere();
+        ig.importer();
+        Host.Frame();
+        Assert.Equal(SocketClient.Limit.nbObjet, om.getNbObjets());
+        Assert.True(ig.fenetreDemo.activeSelf);
+    }
+}

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class J15_FileIOTests
+{
+    [Fact]
+    public void LeProjetCreeGardeLesMeshesDuModeleChargeEtLesRelit()
+    {
+        Scene.Construire();
+        string dossier = J12_ImportTests.Dossier("j15", "piece.obj", J12_ImportTests.Obj);
+        string projet = dossier + "/ma_salle_(XProject)";
+        Assert.True(FileIO.ProjectSilentCreate("Ma Salle", dossier, false));
+        Host.Frame();
+        Assert.Contains("<Project_Name>Ma Salle</Project_Name>", File.ReadAllText(projet + "/ProjectData.xml"));
+        Assert.Contains("Ma Salle::" + projet, File.ReadAllLines(Application.dataPath + "/CurrentProjects.log"));
+        Assert.Equal(projet, FileIO.CurProjectFolder);
+
+        GameObject[] charges = null;
+        FileIO.Load3d(dossier + "/piece.obj", true, true, g => charges = g);
+        Host.Frame();
+        Assert.False(FileIO.errorLoaded);
+        Assert.Equal(12, charges[0].GetComponent<MeshFilter>().sharedMesh.triangles.Length);
+        Assert.Single(Directory.GetFiles(projet + "/Meshes", "*.mesh"));
+
+        Assert.True(FileIO.ProjectSilentLoad("Ma Salle", dossier));
+        Host.Frame();
+        Mesh relu = FileIO.LastLoaded[0].GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(charges[0].GetComponent<MeshFilter>().sharedMesh.vertices, relu.vertices);
+        Assert.Equal(12, relu.triangles.Length);
+    }
+
+    [Fact]
+    public void LeModeleIllisibleEstSignaleEnErreur()
+    {
+        Scene.Construire();
+        string dossier = J12_ImportTests.Dossier("j15", "vide.obj", "# rien\n");
+        bool rappel = false;
+        FileIO.Load3d(dossier + "/vide.obj", false, false, g => rappel = true);
+        Host.Frame();
+        Assert.True(FileIO.errorLoaded);
+        Assert.False(rappel);
+    }
+
+    [Fact]
+    public void LesNavigateursDeFileGUISAffichentSansErreur()
+    {
+        Scene.Construire();
+        List<string> erreurs = new List<string>();
+        Application.LogCallback ecoute = (m, pile, type) => { if (type == LogType.Exception || type == LogType.Error) erreurs.Add(m); };
+        Application.logMessageReceived += ecoute;
+        try
+        {
+            FileIO.ProjectsMenu();
+            Host.Frames(2);
+            Assert.NotNull(GameObject.Find("BrowserGUI"));
+            FileIO.CloseGUI();
+            Host.Frame();
+            FileIO.Load3d();
+            Host.Frames(2);
+            FileIO.CloseGUI();
+            Host.Frame();
+            Assert.Null(GameObject.Find("BrowserGUI"));
+        }
+        finally
+        {
+            Application.logMessageReceived -= ecoute;
+        }
+        Assert.Empty(erreurs);
+    }
+}
