@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,7 +9,9 @@ public static partial class Prefabs
     // FileGUI : le skin et les icones du navigateur, vides
     static void EnregistrerImport()
     {
-        Resources.Register("FileIO_Skin", new GUISkin());
+        GUISkin skin = new GUISkin { name = "FileIO_Skin" };
+        skin.customStyles = new[] { "BrowserFileBox", "BrowserItem", "BrowserExtList", "BrowserRoundButton", "BrowserErrorText" }.Select(s => new GUIStyle { name = s }).ToArray();
+        Resources.Register("FileIO_Skin", skin);
         foreach (string icone in new[] { "ProjectLoadLogo", "folder", "folder_s", "folder_ps", "file", "file_project", "file_3d", "file_art", "file_movie", "file_sound" })
         {
             Resources.Register("FILEIO_" + icone + "_img", new Texture2D(2, 2) { name = "FILEIO_" + icone + "_img" });

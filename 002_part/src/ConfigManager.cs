@@ -66,39 +66,6 @@ public class ConfigManager : MonoBehaviour
         Screen.fullScreen = b;
     }
 
-    public void ModifierPatchAuto(bool b)
-    {
-        patchAuto = b;
-    }
-
-    public void ModifierShowAdresse(bool b)
-    {
-        showAdresse = b;
-        if (patchManager == null) return;
-        foreach (Projecteur p in patchManager.listeProjecteur)
-        {
-            if (p == null || p.worldUi == null) continue;
-            if (b)
-                p.worldUi.adresser(p.adresseDmxDepart + 1);
-            else
-                p.worldUi.indexer(p.identif);
-        }
-    }
-
-    public void ModifierShadows(bool b)
-    {
-        shadows = b;
-        if (patchManager != null)
-        {
-            patchManager.modifierShadow(b);
-        }
-    }
-
-    public void ModifierQualite(int q)
-    {
-        qualite = q;
-    }
-
     //le titre : nom du logiciel, puis la scene et le patch ('*' si modifie)
     public static void modifierName(string scene, string patch, bool avecPatch = false)
     {

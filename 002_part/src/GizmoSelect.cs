@@ -478,7 +478,7 @@ public class GizmoSelect : MonoBehaviour
                 {
                     if(k==indice && indice>=0 && indice<textDefault.Count)
                     {
-                        mat.SetTexture(0, textDefault[indice]);
+                        mat.SetTexture("_MainTex", textDefault[indice]);
                         return textDefault[indice];
                     }
                     k++;

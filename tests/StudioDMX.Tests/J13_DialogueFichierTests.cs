@@ -46,4 +46,22 @@ public class J13_DialogueFichierTests
         Assert.Equal(dossier + "/salle", sm.fichierCourantScene);
         Assert.True(sm.clavierActif);
     }
+
+    [Fact]
+    public void LaBoiteDesTexturesNeMontreQueLesMediasEtDonneLaVideoALaFenetre()
+    {
+        Scene.Construire();
+        SceneManager sm = Scene.Manager<SceneManager>();
+        string dossier = J12_ImportTests.Dossier("j13", "notes.txt", "x", "clip.avi", "x", "motif.png", "x");
+        TextureWindow2 fenetre = sm.windowTexture.GetComponent<TextureWindow2>();
+        fenetre.ImporterTexture();
+        OpenFileDialog2 d = fenetre.gaoOpenFileDialog;
+        Parcourir(d, dossier);
+        Assert.Equal(new[] { "clip.avi", "motif.png" }, d.gaoDossierParent.GetComponentsInChildren<Button>().Select(b => b.name).OrderBy(n => n));
+        J12_ImportTests.Cliquer(d.gaoDossierParent, "clip.avi");
+        Assert.False(d.gameObject.activeSelf);
+        string copie = sm.windowTexture.listeVideos.Single();
+        Assert.Equal("clip.avi", Path.GetFileName(copie));
+        Assert.True(File.Exists(copie));
+    }
 }

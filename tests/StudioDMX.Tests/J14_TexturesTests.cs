@@ -29,7 +29,6 @@ public class J14_TexturesTests
         TextureWindow2 fenetre = sm.windowTexture.GetComponent<TextureWindow2>();
         fenetre.ImporterTexture();
         J13_DialogueFichierTests.Parcourir(fenetre.gaoOpenFileDialog, dossier);
-        Assert.Equal(new[] { "clip.avi", "motif.png" }, fenetre.gaoOpenFileDialog.gaoDossierParent.GetComponentsInChildren<Button>().Select(b => b.name).OrderBy(n => n));
         J12_ImportTests.Cliquer(fenetre.gaoOpenFileDialog.gaoDossierParent, "motif.png");
         Texture2D tex = sm.windowTexture.listeTextures.Single();
         Assert.Equal(Color.red, tex.GetPixel(1, 1));
@@ -43,5 +42,27 @@ public class J14_TexturesTests
         Assert.Same(tex, mat.mainTexture);
         ActionManager.AnnulerDerniere();
         Assert.Null(mat.mainTexture);
+    }
+
+    [Fact]
+    public void LeGoboIntrouvableNEstPasGardeEtLeFlouEstCalculeUneFois()
+    {
+        Scene.Construire();
+        Assert.Null(TextureManager.ajouterTexture("System/Gobos/absent"));
+        Texture2D rond = new Texture2D(8, 8) { name = "rond" };
+        for (int x = 0; x < 8; x++)
+        {
+            for (int y = 0; y < 8; y++)
+            {
+                rond.SetPixel(x, y, x < 4 ? Color.black : Color.white);
+            }
+        }
+        rond.Apply();
+        Resources.Register("System/Gobos/rond", rond);
+        Assert.Same(rond, TextureManager.ajouterTexture("System/Gobos/rond"));
+        Texture2D flou = TextureManager.ajouterTextureFlou("System/Gobos/rond");
+        Assert.Equal("rondFlou", flou.name);
+        Assert.InRange(flou.GetPixel(4, 4).r, 0.1f, 0.9f);
+        Assert.Same(flou, TextureManager.ajouterTextureFlou("System/Gobos/rond"));
     }
 }

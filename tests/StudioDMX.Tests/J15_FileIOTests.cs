@@ -21,13 +21,14 @@ public class J15_FileIOTests
         FileIO.Load3d(dossier + "/piece.obj", true, true, g => charges = g);
         Host.Frame();
         Assert.False(FileIO.errorLoaded);
-        Assert.Equal(12, charges[0].GetComponent<MeshFilter>().sharedMesh.triangles.Length);
+        Vector3[] sommets = charges[0].GetComponent<MeshFilter>().sharedMesh.vertices;
+        Assert.Equal(4, sommets.Length);
         Assert.Single(Directory.GetFiles(projet + "/Meshes", "*.mesh"));
 
         Assert.True(FileIO.ProjectSilentLoad("Ma Salle", dossier));
         Host.Frame();
         Mesh relu = FileIO.LastLoaded[0].GetComponent<MeshFilter>().sharedMesh;
-        Assert.Equal(charges[0].GetComponent<MeshFilter>().sharedMesh.vertices, relu.vertices);
+        Assert.Equal(sommets, relu.vertices);
         Assert.Equal(12, relu.triangles.Length);
     }
 

@@ -75,6 +75,7 @@ public class J17_CalquesTests
         lm.AjouterNouveauLayer();
         lm.AjouterNouveauLayer();
         a.Select2();
+        Host.Frame();
         lm.ModifierChoixLayer(5);
         Assert.Equal("New_0", a.myLayer);
 
@@ -88,6 +89,7 @@ public class J17_CalquesTests
         om.MettreDansGroupe("G", a.gameObject, -1, Vector3.zero, Vector3.zero);
         om.MettreDansGroupe("G", b.gameObject, a.parent.id, Vector3.zero, Vector3.zero);
         a.Select();
+        Host.Frame();
         lm.ModifierChoixLayer(0);
         Assert.Equal("None", a.myLayer);
         lm.ModifierChoixLayer(4);

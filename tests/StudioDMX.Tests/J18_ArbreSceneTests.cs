@@ -69,6 +69,23 @@ public class J18_ArbreSceneTests
     }
 
     [Fact]
+    public void LesModesDeCollisionPortentSurLeDernierElementListe()
+    {
+        Scene.Construire();
+        GizmoSelect cube = Importer("Cube");
+        Scene.Manager<SceneManager>().ouvrirExplorer();
+        WindowScene ws = Fenetre();
+        BoxCollider box = cube.GetComponent<BoxCollider>();
+        ws.colliderMesh();
+        Assert.False(box.enabled);
+        Assert.Equal(WindowScene.TypeCollision._mesh, ws.typeCollision);
+        ws.colliderBox();
+        Assert.True(box.enabled);
+        ws.colliderNone();
+        Assert.False(box.enabled);
+    }
+
+    [Fact]
     public void LePanneauDUnProjecteurModifieSesReglages()
     {
         DmxServer.Serveur controleur = Scene.Controleur();

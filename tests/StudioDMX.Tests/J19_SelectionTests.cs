@@ -69,4 +69,19 @@ public class J19_SelectionTests
             controleur.Arreter();
         }
     }
+
+    [Fact]
+    public void LaTextureDOrigineEstRemiseSurLeMateriau()
+    {
+        Scene.Construire();
+        GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        Material mat = cube.GetComponent<MeshRenderer>().material;
+        Texture2D origine = new Texture2D(2, 2);
+        mat.mainTexture = origine;
+        Scene.Manager<ObjectManager>().ImporterNewObjet(cube, false, false);
+        Host.Frames(100);
+        mat.mainTexture = new Texture2D(4, 4);
+        Assert.Same(origine, cube.GetComponent<GizmoSelect>().ReInitTexture(0));
+        Assert.Same(origine, mat.mainTexture);
+    }
 }

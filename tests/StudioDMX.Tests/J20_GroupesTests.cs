@@ -49,4 +49,33 @@ public class J20_GroupesTests
         om.MettreDansGroupe("G3", b, -1, Vector3.zero, Vector3.zero);
         Assert.Equal(0, b.GetComponent<GizmoSelect>().parent.id);
     }
+
+    [Fact]
+    public void LIdDUnGroupeChargeEstReserveEtLeTypeSuitSesFils()
+    {
+        DmxServer.Serveur controleur = Scene.Controleur();
+        try
+        {
+            Scene.Construire("--dmx", "127.0.0.1:" + controleur.Port);
+            PatchManager pm = Scene.Manager<PatchManager>();
+            Assert.True(Scene.Attendre(() => pm.listeProjecteur.Count == 6));
+            ObjectManager om = Scene.Manager<ObjectManager>();
+            WindowManager arbre = GameObject.Find("ManagersTree").GetComponent<WindowManager>();
+            GameObject a = Importer("A", Vector3.zero), b = Importer("B", Vector3.zero);
+            om.MettreDansGroupe("Charge", a, 1, Vector3.zero, Vector3.zero);
+            om.MettreDansGroupe("Nouveau", b, -1, Vector3.zero, Vector3.zero);
+            om.MettreDansGroupe("Nouveau2", pm.listeProjecteur[0].gameObject, -1, Vector3.zero, Vector3.zero);
+            GroupeManager charge = a.GetComponent<GizmoSelect>().parent;
+            GroupeManager lum = pm.listeProjecteur[0].GetComponent<GizmoSelect>().parent;
+            Assert.Equal(new[] { 1, 0, 2 }, new[] { charge.id, b.GetComponent<GizmoSelect>().parent.id, lum.id });
+            Assert.Equal(GroupeManager.TypeContenu._Light, lum.type);
+            Assert.Contains(lum.targetUI, arbre.noeudsLights);
+            om.MettreDansGroupe("Charge", pm.listeProjecteur[1].gameObject, 1, Vector3.zero, Vector3.zero);
+            Assert.Equal(GroupeManager.TypeContenu._Both, charge.type);
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+    }
 }
