@@ -12,6 +12,7 @@ public static partial class Demarrage
 {
     static readonly Dictionary<Type, Component> uniques = new Dictionary<Type, Component>();
     static readonly Dictionary<string, GameObject> nommes = new Dictionary<string, GameObject>();
+    static readonly Dictionary<string, KeyValuePair<Type, GameObject>> panneauxParNom = new Dictionary<string, KeyValuePair<Type, GameObject>>();
     static GameObject canvas;
 
     // composants des panneaux que le code lit sur un champ GameObject
@@ -49,6 +50,7 @@ public static partial class Demarrage
         Host.Reset();
         uniques.Clear();
         nommes.Clear();
+        panneauxParNom.Clear();
         string dossier = AppDomain.CurrentDomain.BaseDirectory;
         Application.dataPath = Path.Combine(dossier, "Data");
         foreach (string d in new[] { "Data", "System/Objects3D", "Projects3D", "Media/Screenshots3D" })
@@ -198,7 +200,7 @@ public static partial class Demarrage
                     f.SetValue(f.IsStatic ? null : c, valeur);
                 }
                 if (valeur is UnityEngine.Object ? (UnityEngine.Object)valeur : valeur != null) continue;
-                object rempli = (f.FieldType == typeof(GameObject) ? Prefabs.Prefab(f.Name) : null) ?? Creer(f.FieldType, f.Name, aFaire);
+                object rempli = (f.FieldType == typeof(GameObject) ? Prefabs.Prefab(f.Name) : null) ?? Creer(f.FieldType, f.Name, aFaire, c.GetType());
                 if (rempli != null)
                 {
                     f.SetValue(f.IsStatic ? null : c, rempli);
@@ -207,7 +209,7 @@ public static partial class Demarrage
         }
     }
 
-    static object Creer(Type type, string nom, Queue<Component> aFaire)
+    static object Creer(Type type, string nom, Queue<Component> aFaire, Type proprietaire)
     {
         if (type == typeof(GameObject))
         {
@@ -216,7 +218,18 @@ public static partial class Demarrage
             {
                 composants = new Type[0];
             }
-            return Remplacant(nom, aFaire, Array.IndexOf(listes, nom) >= 0, composants);
+            // un meme nom de champ dans deux scripts differents designe le meme objet (fenetreDemo, panelChoixSave...)
+            KeyValuePair<Type, GameObject> panneau;
+            if (panneauxParNom.TryGetValue(nom, out panneau) && panneau.Key != proprietaire)
+            {
+                return panneau.Value;
+            }
+            GameObject g = Remplacant(nom, aFaire, Array.IndexOf(listes, nom) >= 0, composants);
+            if (!panneauxParNom.ContainsKey(nom))
+            {
+                panneauxParNom[nom] = new KeyValuePair<Type, GameObject>(proprietaire, g);
+            }
+            return g;
         }
         if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
         {

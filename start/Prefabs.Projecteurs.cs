@@ -69,9 +69,9 @@ public static partial class Prefabs
         Projecteur.TypeProjecteur wash = Projecteur.TypeProjecteur._Wash;
         Projecteur.TypeProjecteur autre = Projecteur.TypeProjecteur._Other;
         GameObject[] table = new GameObject[39];
-        table[0] = Appareil("TRAD1", Famille.Fixe, wash);
-        table[1] = Appareil("TRAD2", Famille.Fixe, wash);
-        table[31] = Appareil("TRAD3", Famille.Fixe, wash);
+        table[0] = LyreFixe(Appareil("TRAD1", Famille.Fixe, wash));
+        table[1] = LyreFixe(Appareil("TRAD2", Famille.Fixe, wash));
+        table[31] = LyreFixe(Appareil("TRAD3", Famille.Fixe, wash));
         table[2] = Appareil("SCAN1", Famille.Lyre, beam);
         table[22] = Appareil("SCAN1_0", Famille.Lyre, beam);
         table[3] = Appareil("MH1", Famille.Lyre, beam);
@@ -196,10 +196,21 @@ public static partial class Prefabs
         return gao;
     }
 
+    // traditionnel : la tete s'incline a la main dans sa lyre (sous-objet tourne autour de X, poignee, touche Tab)
+    static GameObject LyreFixe(GameObject gao)
+    {
+        Projecteur p = gao.GetComponent<Projecteur>();
+        RotationXobjet r = p.pivotTilt.AddComponent<RotationXobjet>();
+        r.mat = new Material(Shader.Find("Standard")) { name = "poignee" };
+        p.listeSousObjet.Add(r);
+        return gao;
+    }
+
     static Projector Impact(GameObject parent)
     {
         GameObject g = Enfant("Projector", parent, typeof(Projector));
         g.layer = LayerMask.NameToLayer("projector");
+        g.GetComponent<Projector>().material = new Material(Shader.Find("Projector/Impact")) { name = "impact" };
         Enfant("Impact", g);
         return g.GetComponent<Projector>();
     }

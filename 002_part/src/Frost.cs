@@ -39,7 +39,7 @@ public class Frost : Effets
 
         if (mPreset.type == lpPresetType.LP_PR_FROST)
         {
-            float param = 0.01f * (((float)(valeurDmx - mPreset.valeurMin) / (mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin)) + mPreset.ParamMin;
+            float param = 0.01f * (((float)(valeurDmx - mPreset.valeurMin) / (mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin);
             if (projecteur.ListeProj.Count > 0)
             {
                 projecteur.ListeProj[0].material.SetFloat("_Focus", param);

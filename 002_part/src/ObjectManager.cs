@@ -98,10 +98,11 @@ public class ObjectManager : MonoBehaviour
 
     public int getNbObjets()
     {
+        //les objets groupes comptent aussi : ils sont sous leur groupe, dans la racine
         int nb = 0;
-        foreach (GameObject g in listeObjets)
+        foreach (Transform t in racineObjets.GetComponentsInChildren<Transform>())
         {
-            if (g != null && g.tag == "OBJET")
+            if (t.tag == "OBJET")
             {
                 nb++;
             }

@@ -938,7 +938,7 @@ public class PatchManager : MonoBehaviour {
                 }
                 if (canal.bMSB || (!canal.bLSB && !canal.bMSB))
                 {
-                    preset = new Preset(0, dimmerMax, lpPresetType.LP_PR_DIMMER, 0, 1);
+                    preset = new Preset(0, dimmerMax, lpPresetType.LP_PR_DIMMER, 0, 100);
                     preset.couleur1 = Color.white;
                     canal.AjouterPreset(preset);
                 }

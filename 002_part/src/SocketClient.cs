@@ -27,6 +27,7 @@ public class SocketClient : MonoBehaviour
     public byte[] bufferTotal;
     public bool PatchOK = false;
     public bool connecte = false;
+    private bool dejaTente = false;
     public PatchManager patchManager;
     public SplashScreenManager splashScreen;
 
@@ -45,6 +46,8 @@ public class SocketClient : MonoBehaviour
 
     void Start()
     {
+        //limite tant que le controleur n'a pas dit le mode
+        limited = 0;
         bufferTotal = new byte[nbCanaux];
         if (patchManager == null)
         {
@@ -196,6 +199,11 @@ public class SocketClient : MonoBehaviour
                 }
                 break;
             case 'F':
+                if (connecte || !dejaTente)
+                {
+                    Debug.Log(LangueManager.get("nonconnecter") + " " + hote + ":" + port);
+                }
+                dejaTente = true;
                 connecte = false;
                 if (splashScreen != null)
                 {

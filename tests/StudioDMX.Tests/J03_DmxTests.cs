@@ -6,7 +6,7 @@ using Xunit;
 public class J03_DmxTests
 {
     // un niveau dans le tampon du client sur le canal offset de l'appareil, transmis par PatchManager.AffecterDmx
-    static void Niveau(Projecteur p, int offset, int niveau)
+    internal static void Niveau(Projecteur p, int offset, int niveau)
     {
         PatchManager pm = Scene.Manager<PatchManager>();
         pm.client.bufferTotal[p.univers * 512 + p.adresseDmxDepart + offset] = (byte)niveau;

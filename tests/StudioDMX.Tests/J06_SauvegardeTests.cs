@@ -76,6 +76,7 @@ public class J06_SauvegardeTests
             lm.ModifierChoixLayer(lm.Find("Decor").index, seul.GetComponent<GizmoSelect>());
             sm.managerOutils.ajouterCotation(new Vector3(1f, 2f, 0f), Vector3.zero, 1, 250);
             sm.managerOutils.ajouterCommentaire(new Vector3(3f, 1f, 0f), Vector3.zero, new Vector2(160f, 30f), 14, 2, "Face public");
+            sm.camAnimator.afficherCameraAnimator();
             sm.camAnimator.inputDuree.text = "2.5";
             sm.camAnimator.Ajouter();
             Camera.main.transform.position = new Vector3(0f, 5f, -12f);
@@ -133,6 +134,7 @@ public class J06_SauvegardeTests
             SceneManager sm = Scene.Manager<SceneManager>();
             sm.NouvelleScene();
             sm.managerOutils.ajouterCotation(Vector3.zero, Vector3.zero, 0, 100).panelCot.sizeDelta = new Vector2(250.6f, 10f);
+            sm.camAnimator.afficherCameraAnimator();
             sm.camAnimator.inputDuree.text = "1,5";
             sm.camAnimator.Ajouter();
             Host.Frames(30);
