@@ -60,6 +60,7 @@ public static partial class Prefabs
     {
         GameObject g = GameObject.CreatePrimitive(type);
         g.name = nom;
+        g.GetComponent<MeshRenderer>().sharedMaterial.shader = Shader.Find("Legacy Shaders/Diffuse");
         g.transform.SetParent(Host.prefabs, false);
         GizmoSelect gz = g.AddComponent<GizmoSelect>();
         gz.dimDepart = gz.dimActuel = g.GetComponent<MeshFilter>().sharedMesh.bounds.size;
@@ -101,7 +102,7 @@ public static partial class Prefabs
         mesh.RecalculateNormals();
         mesh.RecalculateBounds();
         g.GetComponent<MeshFilter>().sharedMesh = mesh;
-        g.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Default-Material" };
+        g.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Legacy Shaders/Diffuse")) { name = "Default-Material" };
         g.AddComponent<BoxCollider>();
         return g;
     }

@@ -13,7 +13,7 @@ public class J06_SauvegardeTests
 
     public static GameObject Cube(Vector3 pos)
     {
-        GameObject cube = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        GameObject cube = Object.Instantiate(Scene.Manager<SceneManager>().panelImporter.listePrefab[0]);
         cube.name = "Cube";
         Scene.Manager<ObjectManager>().ImporterNewObjet(cube, pos);
         GizmoSelect gs = cube.GetComponent<GizmoSelect>();
@@ -71,6 +71,8 @@ public class J06_SauvegardeTests
             sm.NouvelleScene();
             GameObject seul = Cube(new Vector3(1.5f, 0.5f, -2f));
             GameObject fils = Cube(new Vector3(4f, 0.5f, 3f));
+            Host.Frames(90);
+            fils.GetComponent<Renderer>().material.color = Color.green;
             om.MettreDansGroupe("Estrade", fils, -1, new Vector3(4f, 0f, 3f), Vector3.zero);
             lm.AjouterNouveauLayer("Decor", true, false, Color.red);
             lm.ModifierChoixLayer(lm.Find("Decor").index, seul.GetComponent<GizmoSelect>());
@@ -108,6 +110,7 @@ public class J06_SauvegardeTests
             GroupeManager groupe = objets[1].GetComponent<GroupeManager>();
             Assert.Equal("Estrade", groupe.name);
             Assert.Equal(new Vector3(4f, 0.5f, 3f), groupe.listeFils[0].transform.position);
+            Assert.Equal(Color.green, groupe.listeFils[0].GetComponent<Renderer>().material.color);
             Assert.Equal(2, sm.camAnimator.listeKey.Count);
             Assert.Equal(2.5f, sm.camAnimator.listeKey[0].TempsTransition);
             Assert.Equal(new Vector3(0f, 5f, -12f), sm.camAnimator.listeKey[1].position);

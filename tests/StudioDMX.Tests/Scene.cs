@@ -10,8 +10,6 @@ using Xunit;
 
 public static class Scene
 {
-    static Scene() { Application.logMessageReceived += (c, st, t) => { if ((t == LogType.Exception || t == LogType.Error) && Environment.GetEnvironmentVariable("EXC_E") != null) File.AppendAllText("/tmp/exc-E.txt", "### " + t + " [" + TestCourant() + "] " + c + "\n" + st + "\n"); }; } // TEMP-E
-    static string TestCourant() { foreach (var f in new StackTrace().GetFrames()) { var m = f.GetMethod(); if (m != null && m.DeclaringType != null && m.DeclaringType.Name.EndsWith("Tests")) return m.DeclaringType.Name + "." + m.Name; } return "?"; } // TEMP-E
     public static GameObject Construire(params string[] args)
     {
         GameObject managers = Demarrage.Construire(args);
