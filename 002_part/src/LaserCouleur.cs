@@ -1,23 +1,15 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class LaserCouleur : Effets
+public class LaserCouleur : EffetLaser
 {
     public List<Color> listeCouleur;
-
-    PresetData mPreset;
-    bool enAttente;
 
     public override void Awake()
     {
         nameEffets = "LaserCouleur";
         base.Awake();
         listeCouleur = new List<Color>();
-    }
-
-    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
-    {
-        Modifier(preset, adresse);
     }
 
     public override void Modifier(PresetData preset, int adresse)
@@ -27,25 +19,11 @@ public class LaserCouleur : Effets
             return;
         }
         mPreset = preset;
-        enAttente = true;
-        // le laser n'est pret qu'apres son Start
-        if (projecteur.laserRenderer.chargerOk)
-        {
-            ChangeCouleur();
-        }
+        Demander();
     }
 
-    void Update()
+    protected override void Appliquer()
     {
-        if (enAttente && projecteur.laserRenderer.chargerOk)
-        {
-            ChangeCouleur();
-        }
-    }
-
-    void ChangeCouleur()
-    {
-        enAttente = false;
         if (mPreset.type == lpPresetType.LP_PR_COLOR)
         {
             projecteur.laserRenderer.ModifierCouleur(mPreset.couleur1, mPreset.couleur1);

@@ -1,26 +1,18 @@
 using UnityEngine;
-using System.Collections.Generic;
 
-public class LaserZoom : Effets
+public class LaserZoom : EffetLaser
 {
-    PresetData mPreset;
     int valeurDmx;
     public float angle = 16;
     public float angleMin = 16;
     public float angleMax = 16;
     bool ModePulse;
-    bool enAttente;
     private float sens = 1;
 
     public override void Awake()
     {
         nameEffets = "LaserZoom";
         base.Awake();
-    }
-
-    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
-    {
-        Modifier(preset, adresse);
     }
 
     public override void Modifier(PresetData preset, int adresse)
@@ -36,11 +28,7 @@ public class LaserZoom : Effets
         {
             ModePulse = false;
             angle = getValeur();
-            enAttente = true;
-            if (projecteur.laserRenderer.chargerOk)
-            {
-                zoomer();
-            }
+            Demander();
         }
         if (mPreset.type == lpPresetType.LP_PR_ZOOM_PULSE)
         {
@@ -53,23 +41,19 @@ public class LaserZoom : Effets
         return (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
     }
 
-    void Update()
+    protected override void Update()
     {
-        if (!projecteur.laserRenderer.chargerOk)
+        if (!ModePulse)
         {
-            return;
+            Essayer();
         }
-        if (ModePulse)
+        else if (projecteur.laserRenderer.chargerOk)
         {
             Pulse();
         }
-        else if (enAttente)
-        {
-            zoomer();
-        }
     }
 
-    void zoomer()
+    protected override void Appliquer()
     {
         enAttente = false;
         if (angleMin > 0.0f)
@@ -107,6 +91,6 @@ public class LaserZoom : Effets
             }
         }
         angle += Time.deltaTime * target * sens;
-        zoomer();
+        Appliquer();
     }
 }

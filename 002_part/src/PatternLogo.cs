@@ -1,22 +1,13 @@
 using UnityEngine;
-using System.Collections.Generic;
 using System.IO;
 
 // charge dans le laser le pattern nomme par l'icone du preset
-public class PatternLogo : Effets
+public class PatternLogo : EffetLaser
 {
-    PresetData mPreset;
-    bool enAttente;
-
     public override void Awake()
     {
         nameEffets = "PatternLogo";
         base.Awake();
-    }
-
-    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
-    {
-        Modifier(preset, adresse);
     }
 
     public override void Modifier(PresetData preset, int adresse)
@@ -26,24 +17,11 @@ public class PatternLogo : Effets
             return;
         }
         mPreset = preset;
-        enAttente = true;
-        if (projecteur.laserRenderer.chargerOk)
-        {
-            ChargerPattern();
-        }
+        Demander();
     }
 
-    void Update()
+    protected override void Appliquer()
     {
-        if (enAttente && projecteur.laserRenderer.chargerOk)
-        {
-            ChargerPattern();
-        }
-    }
-
-    void ChargerPattern()
-    {
-        enAttente = false;
         if (string.IsNullOrEmpty(mPreset.icone))
         {
             return;

@@ -1,10 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 // rotation du pattern laser autour de X : index (angle fixe) ou rolling (rotation continue)
-public class RotationX : Effets
+public class RotationX : EffetLaser
 {
-    PresetData mPreset;
     int valeurDmx;
     public float angle;
     public float vitesse;
@@ -16,11 +14,6 @@ public class RotationX : Effets
     {
         nameEffets = "RotationX";
         base.Awake();
-    }
-
-    public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
-    {
-        Modifier(preset, adresse);
     }
 
     public override void Modifier(PresetData preset, int adresse)
@@ -44,13 +37,10 @@ public class RotationX : Effets
             vitesse = valeur * 0.1f;
             actif = vitesse >= 0.001f;
         }
-        if (projecteur.laserRenderer.chargerOk)
-        {
-            Tourner();
-        }
+        Demander();
     }
 
-    void Update()
+    protected override void Update()
     {
         if (!projecteur.laserRenderer.chargerOk)
         {
@@ -79,23 +69,23 @@ public class RotationX : Effets
             }
             angle += 360 * vitesse * Time.deltaTime * sens;
         }
-        Tourner();
+        Appliquer();
     }
 
     // le LaserRenderer tourne ses points de eulerAngles a chaque Transformation et cumule dans totalAngles :
     // on applique l'ecart avec l'angle voulu puis on remet l'increment a 0
-    void Tourner()
+    protected override void Appliquer()
     {
         float ecart = angle - projecteur.laserRenderer.totalAngles[axe];
         if (Mathf.Abs(ecart) < 0.01f)
         {
             return;
         }
-        Appliquer(ecart);
-        Appliquer(0);
+        Transformer(ecart);
+        Transformer(0);
     }
 
-    void Appliquer(float a)
+    void Transformer(float a)
     {
         if (axe == 0)
         {

@@ -36,14 +36,20 @@ public class outilManager : MonoBehaviour
         listeCommentaire.Clear();
     }
 
-    public Cotation ajouterCotation(Vector3 pos, Vector3 rot, int indexColor, int size)
+    //copie du prefab posee sur le panel
+    T poser<T>(GameObject prefab, Vector3 pos, Vector3 rot) where T : Component
     {
-        GameObject gao = Instantiate(prefabCotation);
+        GameObject gao = Instantiate(prefab);
         gao.transform.SetParent(transform, false);
-        Cotation cot = gao.GetComponent<Cotation>();
         RectTransform tr = gao.GetComponent<RectTransform>();
         tr.anchoredPosition3D = pos;
         tr.rotation = Quaternion.Euler(rot);
+        return gao.GetComponent<T>();
+    }
+
+    public Cotation ajouterCotation(Vector3 pos, Vector3 rot, int indexColor, int size)
+    {
+        Cotation cot = poser<Cotation>(prefabCotation, pos, rot);
         cot.panelCot.sizeDelta = new Vector2(size, cot.panelCot.sizeDelta.y);
         cot.indexColor = indexColor;
         if (cot.imageCot != null)
@@ -56,12 +62,7 @@ public class outilManager : MonoBehaviour
 
     public Commentaire ajouterCommentaire(Vector3 pos, Vector3 rot, Vector2 size, int police, int indexColor, string texte)
     {
-        GameObject gao = Instantiate(prefabCommentaire);
-        gao.transform.SetParent(transform, false);
-        Commentaire com = gao.GetComponent<Commentaire>();
-        RectTransform tr = gao.GetComponent<RectTransform>();
-        tr.anchoredPosition3D = pos;
-        tr.rotation = Quaternion.Euler(rot);
+        Commentaire com = poser<Commentaire>(prefabCommentaire, pos, rot);
         com.RectTexte.sizeDelta = size;
         com.inputTexte.textComponent.fontSize = police;
         com.inputTexte.textComponent.color = getCouleur(indexColor);
@@ -87,16 +88,7 @@ public class outilManager : MonoBehaviour
     public void Supprimer(Component c)
     {
         if (c == null) return;
-        Cotation cot = c as Cotation;
-        Commentaire com = c as Commentaire;
-        if (cot != null)
-        {
-            listeCotation.Remove(cot);
-        }
-        if (com != null)
-        {
-            listeCommentaire.Remove(com);
-        }
+        retirer(c);
         c.gameObject.SetActive(false);
         enregistrer(Actions.TypeAction._SupprOutils, c);
     }
@@ -113,6 +105,12 @@ public class outilManager : MonoBehaviour
     //annulation d'un ajout
     public void UndoAjouter(Component c)
     {
+        retirer(c);
+        Destroy(c.gameObject);
+    }
+
+    void retirer(Component c)
+    {
         Cotation cot = c as Cotation;
         Commentaire com = c as Commentaire;
         if (cot != null)
@@ -123,7 +121,6 @@ public class outilManager : MonoBehaviour
         {
             listeCommentaire.Remove(com);
         }
-        Destroy(c.gameObject);
     }
 
     //annulation d'une suppression

@@ -6,45 +6,14 @@ using System.Xml;
 using System.Globalization;
 using System.Collections.Generic;
 
-public class DAE : MonoBehaviour
+public class DAE : ChargeurMaillage
 {
-	public string objPath = string.Empty;
-	public bool MakeCollider;
-	public bool SaveToProject;
-	public GameObject importGeneric;
-	public Vector3 size;
-	public Vector3 center;
-	public string[] strTextures;
-	public bool loaded;
-
 	private XmlDocument doc;
 	private XmlNamespaceManager ns;
 	private bool zUp;
 
-	void Start()
+	protected override bool Lire(string basepath)
 	{
-		if(!loaded)
-		{
-			bool ok = Load();
-			if(importGeneric != null)
-			{
-				importGeneric.SendMessage(ok ? "chargementFini" : "ErrorLoad");
-			}
-			else
-			{
-				FileIO.Loaded(ok);
-			}
-		}
-	}
-
-	public bool Load()
-	{
-		loaded = true;
-		if(!File.Exists(objPath))
-		{
-			Debug.LogError("DAE: file not found " + objPath);
-			return false;
-		}
 		doc = new XmlDocument();
 		doc.XmlResolver = null;
 		try
@@ -65,7 +34,6 @@ public class DAE : MonoBehaviour
 		ns.AddNamespace("c", doc.DocumentElement.NamespaceURI);
 		XmlNode up = doc.SelectSingleNode("//c:asset/c:up_axis", ns);
 		zUp = up != null && up.InnerText.Trim() == "Z_UP";
-		string basepath = Path.GetDirectoryName(Path.GetFullPath(objPath)) + Path.DirectorySeparatorChar;
 
 		Dictionary<string, string> images = new Dictionary<string, string>();
 		List<string> textures = new List<string>();
@@ -91,11 +59,6 @@ public class DAE : MonoBehaviour
 		}
 		strTextures = textures.ToArray();
 
-		Dictionary<string, Material> materials = new Dictionary<string, Material>();
-		List<Texture2D> texLoaded = new List<Texture2D>();
-		List<GameObject> children = new List<GameObject>();
-		bool first = true;
-		Bounds b = new Bounds();
 		foreach(XmlNode geo in doc.SelectNodes("//c:library_geometries/c:geometry", ns))
 		{
 			XmlNode mesh = geo.SelectSingleNode("c:mesh", ns);
@@ -121,63 +84,9 @@ public class DAE : MonoBehaviour
 			{
 				continue;
 			}
-			foreach(Vector3 pt in verts)
-			{
-				if(first)
-				{
-					b = new Bounds(pt, Vector3.zero);
-					first = false;
-				}
-				b.Encapsulate(pt);
-			}
-			Mesh ms = new Mesh();
+			Englober(verts);
 			string nom = Attr(geo, "name");
-			ms.name = nom != string.Empty ? nom : Attr(geo, "id");
-			ms.vertices = verts.ToArray();
-			if(uvs.Count == verts.Count)
-			{
-				ms.uv = uvs.ToArray();
-			}
-			ms.subMeshCount = subs.Count;
-			for(int i = 0; i < subs.Count; i++)
-			{
-				ms.SetTriangles(subs[i], i);
-			}
-			if(norms.Count == verts.Count)
-			{
-				ms.normals = norms.ToArray();
-			}
-			else
-			{
-				ms.RecalculateNormals();
-			}
-			ms.RecalculateBounds();
-
-			GameObject child = new GameObject(ms.name);
-			child.transform.SetParent(transform, false);
-			child.AddComponent<MeshFilter>().mesh = ms;
-			Material[] mats = new Material[subs.Count];
-			for(int i = 0; i < mats.Length; i++)
-			{
-				Material m;
-				if(!materials.TryGetValue(matNames[i], out m))
-				{
-					m = ReadMaterial(matNames[i], images);
-					materials[matNames[i]] = m;
-				}
-				mats[i] = m;
-				Texture2D t = m.mainTexture as Texture2D;
-				if(t != null && !texLoaded.Contains(t))
-				{
-					texLoaded.Add(t);
-				}
-			}
-			child.AddComponent<MeshRenderer>().sharedMaterials = mats;
-			if(MakeCollider)
-			{
-				child.AddComponent<MeshCollider>().sharedMesh = ms;
-			}
-			children.Add(child);
+			Enfant(nom != string.Empty ? nom : Attr(geo, "id"), verts.ToArray(), uvs, norms, subs, matNames, n => ReadMaterial(n, images));
 		}
 		if(children.Count == 0)
 		{
@@ -186,12 +95,6 @@ public class DAE : MonoBehaviour
 		}
 		size = b.size;
 		center = b.center;
-		FileIO.LastLoaded = children.ToArray();
-		if(SaveToProject)
-		{
-			FileIO.SaveMeshesToProject(FileIO.LastLoaded, false);
-			FileIO.SaveTexturesToProject(texLoaded.ToArray(), false);
-		}
 		return true;
 	}
 
@@ -325,8 +228,7 @@ public class DAE : MonoBehaviour
 
 	private Material ReadMaterial(string symbol, Dictionary<string, string> images)
 	{
-		Material m = new Material(Shader.Find("Legacy Shaders/Diffuse"));
-		m.name = symbol != string.Empty ? symbol : "default";
+		Material m = Diffuse(symbol != string.Empty ? symbol : "default");
 		XmlNode inst = doc.SelectSingleNode("//c:instance_material[@symbol='" + symbol + "']", ns);
 		string matId = inst != null ? Attr(inst, "target").TrimStart('#') : symbol;
 		XmlNode mat = doc.SelectSingleNode("//c:library_materials/c:material[@id='" + matId + "']", ns);
@@ -371,12 +273,7 @@ public class DAE : MonoBehaviour
 			string file;
 			if(images.TryGetValue(id, out file) && File.Exists(file))
 			{
-				Texture2D tex = new Texture2D(2, 2);
-				if(tex.LoadImage(File.ReadAllBytes(file)))
-				{
-					tex.name = Path.GetFileNameWithoutExtension(file);
-					m.mainTexture = tex;
-				}
+				ChargerTexture(m, file);
 			}
 		}
 		return m;

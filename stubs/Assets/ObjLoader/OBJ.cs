@@ -5,17 +5,9 @@ using System.IO;
 using System.Globalization;
 using System.Collections.Generic;
 
-public class OBJ : MonoBehaviour
+public class OBJ : ChargeurMaillage
 {
-	public string objPath = string.Empty;
-	public bool MakeCollider;
-	public bool SaveToProject;
 	public GameObject gaotmpT;
-	public GameObject importGeneric;
-	public Vector3 size;
-	public Vector3 center;
-	public string[] strTextures;
-	public bool loaded;
 
 	private class Groupe
 	{
@@ -28,36 +20,12 @@ public class OBJ : MonoBehaviour
 		public List<List<int>> tris = new List<List<int>>();
 	}
 
-	void Start()
+	protected override bool Lire(string basepath)
 	{
-		if(!loaded)
-		{
-			bool ok = Load();
-			if(importGeneric != null)
-			{
-				importGeneric.SendMessage(ok ? "chargementFini" : "ErrorLoad");
-			}
-			else
-			{
-				FileIO.Loaded(ok);
-			}
-		}
-	}
-
-	public bool Load()
-	{
-		loaded = true;
-		if(!File.Exists(objPath))
-		{
-			Debug.LogError("OBJ: file not found " + objPath);
-			return false;
-		}
-		string basepath = Path.GetDirectoryName(Path.GetFullPath(objPath)) + Path.DirectorySeparatorChar;
 		List<Vector3> v = new List<Vector3>();
 		List<Vector3> vn = new List<Vector3>();
 		List<Vector2> vt = new List<Vector2>();
 		List<Groupe> groupes = new List<Groupe>();
-		Dictionary<string, Material> materials = new Dictionary<string, Material>();
 		List<string> textures = new List<string>();
 		Groupe cur = null;
 		string curMat = "default";
@@ -93,7 +61,7 @@ public class OBJ : MonoBehaviour
 				string mtl = FileIO.ResolvePath(line.Substring(6).Trim(), basepath, false);
 				if(mtl != string.Empty)
 				{
-					ReadMtl(mtl, materials, textures);
+					ReadMtl(mtl, textures);
 				}
 				break;
 			case "f":
@@ -127,19 +95,9 @@ public class OBJ : MonoBehaviour
 		}
 		strTextures = textures.ToArray();
 
-		bool first = true;
-		Bounds b = new Bounds();
 		foreach(Groupe g in groupes)
 		{
-			foreach(Vector3 pt in g.verts)
-			{
-				if(first)
-				{
-					b = new Bounds(pt, Vector3.zero);
-					first = false;
-				}
-				b.Encapsulate(pt);
-			}
+			Englober(g.verts);
 		}
 		if(first)
 		{
@@ -151,8 +109,6 @@ public class OBJ : MonoBehaviour
 		size = b.size;
 		center = new Vector3(0, size.y * 0.5f, 0);
 
-		List<GameObject> children = new List<GameObject>();
-		List<Texture2D> texLoaded = new List<Texture2D>();
 		foreach(Groupe g in groupes)
 		{
 			if(g.verts.Count == 0)
@@ -164,54 +120,7 @@ public class OBJ : MonoBehaviour
 			{
 				verts[i] -= offset;
 			}
-			Mesh mesh = new Mesh();
-			mesh.name = g.name;
-			mesh.vertices = verts;
-			if(g.uvs.Count == verts.Length)
-			{
-				mesh.uv = g.uvs.ToArray();
-			}
-			mesh.subMeshCount = g.tris.Count;
-			for(int i = 0; i < g.tris.Count; i++)
-			{
-				mesh.SetTriangles(g.tris[i].ToArray(), i);
-			}
-			if(g.norms.Count == verts.Length)
-			{
-				mesh.normals = g.norms.ToArray();
-			}
-			else
-			{
-				mesh.RecalculateNormals();
-			}
-			mesh.RecalculateBounds();
-
-			GameObject child = new GameObject(g.name);
-			child.transform.SetParent(transform, false);
-			child.AddComponent<MeshFilter>().mesh = mesh;
-			Material[] mats = new Material[g.mats.Count];
-			for(int i = 0; i < mats.Length; i++)
-			{
-				Material m;
-				if(!materials.TryGetValue(g.mats[i], out m))
-				{
-					m = new Material(Shader.Find("Legacy Shaders/Diffuse"));
-					m.name = g.mats[i];
-					materials[g.mats[i]] = m;
-				}
-				mats[i] = m;
-				Texture2D t = m.mainTexture as Texture2D;
-				if(t != null && !texLoaded.Contains(t))
-				{
-					texLoaded.Add(t);
-				}
-			}
-			child.AddComponent<MeshRenderer>().sharedMaterials = mats;
-			if(MakeCollider)
-			{
-				child.AddComponent<MeshCollider>().sharedMesh = mesh;
-			}
-			children.Add(child);
+			Enfant(g.name, verts, g.uvs, g.norms, g.tris.ConvertAll(t => t.ToArray()), g.mats, Diffuse);
 		}
 		if(gaotmpT != null)
 		{
@@ -219,12 +128,6 @@ public class OBJ : MonoBehaviour
 			{
 				gaotmpT.GetComponent<TmpTexture>().init(t);
 			}
-		}
-		FileIO.LastLoaded = children.ToArray();
-		if(SaveToProject)
-		{
-			FileIO.SaveMeshesToProject(FileIO.LastLoaded, false);
-			FileIO.SaveTexturesToProject(texLoaded.ToArray(), false);
 		}
 		return true;
 	}
@@ -262,7 +165,7 @@ public class OBJ : MonoBehaviour
 		return i < p.Length ? float.Parse(p[i], CultureInfo.InvariantCulture) : 0f;
 	}
 
-	private void ReadMtl(string path, Dictionary<string, Material> materials, List<string> textures)
+	private void ReadMtl(string path, List<string> textures)
 	{
 		string basepath = Path.GetDirectoryName(Path.GetFullPath(path)) + Path.DirectorySeparatorChar;
 		Material m = null;
@@ -277,8 +180,7 @@ public class OBJ : MonoBehaviour
 			switch(p[0])
 			{
 			case "newmtl":
-				m = new Material(Shader.Find("Legacy Shaders/Diffuse"));
-				m.name = p[1];
+				m = Diffuse(p[1]);
 				materials[p[1]] = m;
 				break;
 			case "Kd":
@@ -319,12 +221,7 @@ public class OBJ : MonoBehaviour
 				}
 				if(m != null && File.Exists(full))
 				{
-					Texture2D tex = new Texture2D(2, 2);
-					if(tex.LoadImage(File.ReadAllBytes(full)))
-					{
-						tex.name = Path.GetFileNameWithoutExtension(full);
-						m.mainTexture = tex;
-					}
+					ChargerTexture(m, full);
 				}
 				break;
 			}
