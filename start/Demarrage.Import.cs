@@ -10,6 +10,8 @@ public static partial class Demarrage
         sm.panelCharger.GetComponent<OpenFileDialog2>().typeWindow = OpenFileDialog2.TypeFenetre._Chargement;
         sm.panelSauvegarde.GetComponent<OpenFileDialog2>().FenetreCurrent = sm.panelSauvegarde;
         sm.panelImporter.nbElement.text = "1";
+        // la fenetre d'import reste fermee jusqu'a ouvrirImporter
+        sm.panelImporter.gameObject.SetActive(false);
 
         // la fenetre des textures ouvre sa propre boite de dialogue (images et videos)
         Queue<Component> aFaire = new Queue<Component>();

@@ -87,7 +87,7 @@ public class MouvementPan : Effets
         {
             int mmax = projecteur.listeChannel[indexChannel].getValeurMax(mPreset);
             int mmin = projecteur.listeChannel[indexChannel].getValeurMin(mPreset);
-            angleAAtteindre = projecteur.prof3D.GetSensRotation() * ((2.0f * (((float)(valeurDmx - mPreset.valeurMin) / (((float)mmax - (float)mmin) - 1))) - 1.0f) * ((float)projecteur.prof3D.GetAmpliPan() * 0.5f));
+            angleAAtteindre = projecteur.invPan * projecteur.prof3D.GetSensRotation() * ((2.0f * (((float)(valeurDmx - mPreset.valeurMin) / (((float)mmax - (float)mmin) - 1))) - 1.0f) * ((float)projecteur.prof3D.GetAmpliPan() * 0.5f));
         }
         if (vitesseEffets <= 0.0f)
         {

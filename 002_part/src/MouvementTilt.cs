@@ -97,7 +97,7 @@ public class MouvementTilt : Effets
             float maxValue = projecteur.listeChannel[indexChannel].getValeurMax( mPreset );
             float minValue = projecteur.listeChannel[indexChannel].getValeurMin( mPreset );
 
-            angleAAtteindre = (float)projecteur.prof3D.GetSensRotation() * ((2.0f * (((float)valeurDmx - mPreset.valeurMin) / ((float)maxValue - minValue -1 )) - 1f) * (projecteur.prof3D.GetAmpliTilt() * .5f));
+            angleAAtteindre = projecteur.invTilt * (float)projecteur.prof3D.GetSensRotation() * ((2.0f * (((float)valeurDmx - mPreset.valeurMin) / ((float)maxValue - minValue -1 )) - 1f) * (projecteur.prof3D.GetAmpliTilt() * .5f));
 
         }
         if (vitesseEffets <= 0f)

@@ -623,7 +623,9 @@ public class PatchManager : MonoBehaviour {
                 }
 
 
+                int n = listeProjecteur.Count;
                 AjouterProjecteur(listeFixture[i], pos, q, liste2, tabParam, listeCol,dimActuelle, p3d, nameProj, name);
+                if (listeProjecteur.Count == n) continue;
 
                 //affectation des paramtres de la matrice
                 if(indexMat>=0)
@@ -634,10 +636,10 @@ public class PatchManager : MonoBehaviour {
                         indiceNewMat = 0;
                         newMat = true;
                     }
-                    objManager.MatriceManager[indexMat].positionProj[listeFixture[i].indiceXmat, listeFixture[i].indiceYmat] = listeProjecteur[i];
-                    listeProjecteur[i].idMatrix = listeFixture[i].idMatrice;
-                    listeProjecteur[i].matricePosX = listeFixture[i].indiceXmat;
-                    listeProjecteur[i].matricePosY = listeFixture[i].indiceYmat;
+                    objManager.MatriceManager[indexMat].positionProj[listeFixture[i].indiceXmat, listeFixture[i].indiceYmat] = listeProjecteur[n];
+                    listeProjecteur[n].idMatrix = listeFixture[i].idMatrice;
+                    listeProjecteur[n].matricePosX = listeFixture[i].indiceXmat;
+                    listeProjecteur[n].matricePosY = listeFixture[i].indiceYmat;
                     objManager.MatriceManager[indexMat].id = listeFixture[i].idMatrice;
                     objManager.MatriceManager[indexMat].nouveau = newMat;
                     
@@ -646,19 +648,19 @@ public class PatchManager : MonoBehaviour {
                 //on met ce projecteur dans le groupe courant
                 if (indiceGroupe != -1)
                 {
-                    objManager.MettreDansGroupe(nomGroupe, listeProjecteur[i].gameObject, indiceGroupe, positionGrp, rotGrp);
+                    objManager.MettreDansGroupe(nomGroupe, listeProjecteur[n].gameObject, indiceGroupe, positionGrp, rotGrp);
                     indiceGroupe = -1;
                 }
 
-                MultibeamLyre ml = listeProjecteur[i].GetComponent<MultibeamLyre>();
+                MultibeamLyre ml = listeProjecteur[n].GetComponent<MultibeamLyre>();
 
-                if (ml && listeProjecteur[i].profile != null)
+                if (ml && listeProjecteur[n].profile != null)
                 {
-                    ml.Init(listeProjecteur[i].profile.nbLightX, listeProjecteur[i].profile.nbLightY, listeProjecteur[i].profile.dim);
+                    ml.Init(listeProjecteur[n].profile.nbLightX, listeProjecteur[n].profile.nbLightY, listeProjecteur[n].profile.dim);
                 }
 
                 // calcul pour la position du prochain cone dans le patch
-                pos.x += listeProjecteur[i].GetComponent<BoxCollider>().size.x * 1.2f * listeProjecteur[i].transform.localScale.x;
+                pos.x += listeProjecteur[n].GetComponent<BoxCollider>().size.x * 1.2f * listeProjecteur[n].transform.localScale.x;
                 
 
                 namePOld = nameP;
@@ -704,7 +706,7 @@ public class PatchManager : MonoBehaviour {
             if(pr.isClone)
             {
                 Projecteur pp = getProjecteur(pr.adresseDmxDepart);
-                if(pp != null)
+                if(pp != null && pr.listeChannel.Count == 0)
                 {
                     pr.profile = pp.profile;
 

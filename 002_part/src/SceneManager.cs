@@ -812,10 +812,11 @@ public class SceneManager : MonoBehaviour
                                 }
                             }
 
-                            if (listTmpMat[i].indiceMat < giz.couleurParDefaut.Count)
+                            int k = listTmpMat.FindAll(t => t.parent == giz.gameObject).IndexOf(listTmpMat[i]);
+                            if (k < giz.couleurParDefaut.Count)
                             {
 								if (i < listTmpMat.Count)
-                                    giz.couleurParDefaut[ listTmpMat[i].indiceMat] = listTmpMat[i].coul;
+                                    giz.couleurParDefaut[k] = listTmpMat[i].coul;
                             }
                             panelImporter.initTexture(giz.gameObject);
                         }
@@ -1374,7 +1375,7 @@ public class SceneManager : MonoBehaviour
                         string s11 = chemin + "/../";
                         string s1 = Path.GetFullPath(s11);
                         string s2 = cheminSauvegarde.Replace(s1, "#PATH");
-                        giz.path = s2 +"\\";
+                        giz.path = s2 +"/";
                     }
 
                     TrussAuto  ta = gao.GetComponent<TrussAuto>();
@@ -2073,7 +2074,7 @@ public class SceneManager : MonoBehaviour
                                     writer.WriteEndElement();
                                     indice++;
                                 }
-                                MultiBeam mb = gao.GetComponent<MultiBeam>();
+                                MultiBeam mb = gs.GetComponent<MultiBeam>();
                                 if (mb != null)
                                 {
                                     writer.WriteStartElement("nbBeam");
@@ -2488,14 +2489,14 @@ public class SceneManager : MonoBehaviour
                                     writer.WriteEndElement();
                                     indice++;
                                 }
-                                MultiBeam mb = gao.GetComponent<MultiBeam>();
+                                MultiBeam mb = gs.GetComponent<MultiBeam>();
                                 if (mb != null)
                                 {
                                     writer.WriteStartElement("nbBeam");
                                     writer.WriteValue(mb.NbBeam);
                                     writer.WriteEndElement();
                                 }
-                                MultibeamLyre mbl = gao.GetComponent<MultibeamLyre>();
+                                MultibeamLyre mbl = gs.GetComponent<MultibeamLyre>();
                                 if (mbl)
                                 {
                                     writer.WriteStartElement("MultiBeamLyre");

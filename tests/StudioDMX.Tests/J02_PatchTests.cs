@@ -113,6 +113,20 @@ public class J02_PatchTests
     }
 
     [Fact]
+    public void UnAppareilSansObjet3DConnuEstSaute()
+    {
+        DmxServer.Serveur controleur = Scene.Controleur(Patch.Ecrire("Inconnu.png", Patch.Gradateur, 1, 1, 1));
+        try
+        {
+            Assert.Empty(Patch.Construire(controleur).listeProjecteur);
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+    }
+
+    [Fact]
     public void UnPatchVideNEmpechePasLePatchSuivant()
     {
         string vide = Path.Combine(Path.GetTempPath(), "patch-vide.xml");
@@ -149,11 +163,15 @@ public class J02_RepatchTests
             Projecteur spot = Patch.Appareil("Spot.1");
             spot.transform.localPosition = new Vector3(1, 2, 3);
             Scene.Manager<ObjectManager>().MettreDansGroupe("Face", spot.gameObject, 7, Vector3.zero, Vector3.zero);
+            pm.DupliquerProjecteur(spot);
+            Projecteur clone = pm.listeProjecteur.Last();
             pm.necessiteUpdatePatch = true;
             Assert.True(Scene.Attendre(() => spot == null && pm.client.PatchOK));
             Projecteur nouveau = Patch.Appareil("Spot.1");
             Assert.Equal(new Vector3(1, 2, 3), nouveau.transform.localPosition);
             Assert.Equal("Face", nouveau.transform.parent.name);
+            // le clone garde ses canaux sans doublons
+            Assert.Equal(17, clone.GetComponents<ChannelData>().Length);
         }
         finally
         {

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -182,6 +183,28 @@ public class J03_DmxTests
             avant = lyre.pivotPan.transform.localRotation;
             Host.Frame();
             Assert.Equal(avant, lyre.pivotPan.transform.localRotation);
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+    }
+
+    [Fact]
+    public void LInversionPanTiltDuPatchRetourneLeMouvement()
+    {
+        string canaux = "<LPChannel LPChannelType=\"0\" LPChannelName=\"Pan\"><LPPresets LPNbPreset=\"0\"/></LPChannel><LPChannel LPChannelType=\"1\" LPChannelName=\"Tilt\"><LPPresets LPNbPreset=\"0\"/></LPChannel>";
+        string fichier = Patch.Ecrire("System/3D/MH/MH1.png", canaux, 2, 1, 2);
+        File.WriteAllText(fichier, File.ReadAllText(fichier).Replace("LPInvTilt=\"0\" LPInvPan=\"0\"", "LPInvTilt=\"1\" LPInvPan=\"1\""));
+        DmxServer.Serveur controleur = Scene.Controleur(fichier);
+        try
+        {
+            Patch.Construire(controleur);
+            Projecteur lyre = Patch.Appareil("App.1");
+            Niveau(lyre, 0, 255);
+            Niveau(lyre, 1, 255);
+            Assert.True(lyre.GetComponent<MouvementPan>().angleAAtteindre < -260);
+            Assert.True(lyre.GetComponent<MouvementTilt>().angleAAtteindre < -130);
         }
         finally
         {

@@ -127,6 +127,37 @@ public class J06_SauvegardeTests
     }
 
     [Fact]
+    public void UnModeleImporteSeCopieParEnregistrerSousEtGardeSesCouleursParPartie()
+    {
+        string source = J12_ImportTests.Dossier("j06", "deux.obj", "o a\nv 0 0 0\nv 1 0 0\nv 0 1 0\nf 1 2 3\no b\nv 0 0 1\nv 1 0 1\nv 0 1 1\nf 4 5 6\n");
+        Scene.Construire();
+        SceneManager sm = Scene.Manager<SceneManager>();
+        sm.NouvelleScene();
+        sm.panelImporter.chargementGeneric(source + "/deux.obj", false);
+        GameObject modele = Object.Instantiate(sm.panelImporter.theGameObject);
+        Scene.Manager<ObjectManager>().ImporterNewObjet(modele, false, true);
+        modele.GetComponent<GizmoSelect>().path = source + "/";
+        modele.GetComponent<GizmoSelect>().nomObjet = "deux.obj";
+        sm.panelImporter.detruire();
+        Host.Frames(90);
+        modele.GetComponent<GizmoSelect>().arrayRenderer[1].material.color = Color.green;
+        sm.panelSauvegarde.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
+        string fichier = Path.Combine(Dossier(), "salle.csd");
+        sm.sauvegarder(fichier);
+        string copie = Dossier();
+        sm.sauvegarder(Path.Combine(copie, "copie.csd"));
+        Assert.True(File.Exists(Path.Combine(copie, "copie/deux.obj")));
+
+        sm.panelCharger.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
+        sm.charger(fichier);
+        Host.Frames(120);
+        GizmoSelect relu = Scene.Manager<ObjectManager>().listeObjets.Find(g => g.tag == "OBJET").GetComponent<GizmoSelect>();
+        relu.DeSelectionCouleur();
+        Assert.Equal(Color.green, relu.arrayRenderer[1].material.color);
+        Assert.NotEqual(Color.green, relu.arrayRenderer[0].material.color);
+    }
+
+    [Fact]
     public void EnFrancaisLesClesEtLesCotationsSeRelisent()
     {
         System.Globalization.CultureInfo avant = System.Threading.Thread.CurrentThread.CurrentCulture;

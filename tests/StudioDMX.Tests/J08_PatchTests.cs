@@ -15,6 +15,7 @@ public class J08_PatchTests
             PatchManager pm = Scene.Manager<PatchManager>();
             Assert.True(Scene.Attendre(() => pm.listeProjecteur.Count == 6));
             pm.listeProjecteur[1].transform.position = new Vector3(3f, 4f, 5f);
+            Scene.Manager<ObjectManager>().MettreDansGroupe("Pont", pm.listeProjecteur[3].gameObject, -1, Vector3.zero, Vector3.zero);
             sm.ouvrirSauvegardePatch();
             OpenFileDialog2 dialogue = sm.panelSauvegarde.GetComponent<OpenFileDialog2>();
             string dossier = J06_SauvegardeTests.Dossier();
@@ -33,7 +34,8 @@ public class J08_PatchTests
             Host.Frames(60);
             Assert.Equal(6, pm.listeProjecteur.Count);
             Assert.Equal(new Vector3(3f, 4f, 5f), pm.listeProjecteur[1].transform.position);
-            Assert.Equal(new[] { 0, 20, 40, 60, 80, 100 }, pm.listeProjecteur.ConvertAll(p => p.adresseDmxDepart).ToArray());
+            Assert.Equal(new[] { 0, 20, 40, 80, 100, 60 }, pm.listeProjecteur.ConvertAll(p => p.adresseDmxDepart).ToArray());
+            Assert.Equal(4, pm.listeProjecteur[5].GetComponent<MultiBeam>().NbBeam);
             Assert.Equal("ParLED.2", pm.listeProjecteur[1].nomProj);
             Assert.Equal(Path.Combine(dossier, "plateau"), sm.fichierCourantPatch);
         }
