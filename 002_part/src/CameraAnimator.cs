@@ -302,7 +302,7 @@ public class CameraAnimator : MonoBehaviour
         refreshIndice();
         camSelected.SetActive(false);
         scroll.refresh();
-
+        ConfigManager.modifierScene();
     }
 
     int GetIndexImage(Vector2 pos)
@@ -329,7 +329,7 @@ public class CameraAnimator : MonoBehaviour
         listeKey.Insert(Dest, key);
 
         recalculerIndice();
-
+        ConfigManager.modifierScene();
     }
 
 
@@ -477,6 +477,7 @@ public class CameraAnimator : MonoBehaviour
             if (b)
             {
                 listeKey[indiceSelected].TempsTransition = result;
+                ConfigManager.modifierScene();
             }
         }
     }
@@ -490,6 +491,7 @@ public class CameraAnimator : MonoBehaviour
             if (b)
             {
                 listeKey[indiceSelected].TempsAttente = result;
+                ConfigManager.modifierScene();
             }
         }
     }

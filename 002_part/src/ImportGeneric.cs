@@ -201,6 +201,7 @@ public void createDisqueDur()
 	foreach(string l in lecteurs)
 	{
         GameObject bt = Instantiate(prefabDisqueDur) as GameObject;
+        listeBouton.Add(bt);
 		bt.transform.SetParent(gaoPanel.transform, false);
 		bt.transform.localScale = new Vector3(1 ,1, 1);
 		Text t = bt.GetComponentInChildren<Text>();
@@ -238,7 +239,7 @@ public void UpdateListe()
 	foreach(FileInfo f in directoryInfo.GetFiles())
 	{			
 		// seulement les fichiers qui nous intéressent
-		if(listeExtension.Count==0 || listeExtension.Contains(Path.GetExtension(f.Name)))
+		if(listeExtension.Count==0 || listeExtension.Contains(Path.GetExtension(f.Name).ToLower()))
 		{	
 			ajouterButtonFichier(f.Name,h);
             gaoDossier.GetComponent<RectTransform>().sizeDelta += new Vector2(0, 25);
@@ -1269,6 +1270,7 @@ public void UpdateQuantite()
 		{
 			float tmp = 0;
 			bool est = float.TryParse(dimX.text, out tmp);
+			tmp = ConvertisseurManager.Convert(tmp);
 			if (est)
 			{
 				Vector3 dimDepart = theGameObject.GetComponent<GizmoSelect>().dimDepart;
@@ -1285,6 +1287,7 @@ public void UpdateQuantite()
 		{
 			float tmp = 0;
 			bool est = float.TryParse(dimY.text, out tmp);
+			tmp = ConvertisseurManager.Convert(tmp);
 			if (est)
 			{
 				Vector3 dimDepart = theGameObject.GetComponent<GizmoSelect>().dimDepart;
@@ -1301,6 +1304,7 @@ public void UpdateQuantite()
 		{
 			float tmp = 0;
 			bool est = float.TryParse(dimZ.text, out tmp);
+			tmp = ConvertisseurManager.Convert(tmp);
 			if (est)
 			{
 				Vector3 dimDepart = theGameObject.GetComponent<GizmoSelect>().dimDepart;
@@ -1314,6 +1318,7 @@ public void UpdateQuantite()
 	{
 		float tmp = 0;
 		bool est = float.TryParse(dimX.text, out tmp);
+		tmp = ConvertisseurManager.Convert(tmp);
 		if (est && tmp > 0.1f)
 		{
 			tmp -= 0.1f;
@@ -1328,6 +1333,7 @@ public void UpdateQuantite()
 	{
 		float tmp = 0;
 		bool est = float.TryParse(dimX.text, out tmp);
+		tmp = ConvertisseurManager.Convert(tmp);
 		if (est)
 		{
 			tmp += 0.1f;
@@ -1343,6 +1349,7 @@ public void UpdateQuantite()
 	{
 		float tmp = 0;
 		bool est = float.TryParse(dimY.text, out tmp);
+		tmp = ConvertisseurManager.Convert(tmp);
 		if (est && tmp > 0.1f)
 		{
 			tmp -= 0.1f;
@@ -1356,6 +1363,7 @@ public void UpdateQuantite()
 	{
 		float tmp = 0;
 		bool est = float.TryParse(dimY.text, out tmp);
+		tmp = ConvertisseurManager.Convert(tmp);
 		if (est)
 		{
 			tmp += 0.1f;
@@ -1370,6 +1378,7 @@ public void UpdateQuantite()
 	{
 		float tmp = 0;
 		bool est = float.TryParse(dimZ.text, out tmp);
+		tmp = ConvertisseurManager.Convert(tmp);
 		if (est && tmp > 0.1f)
 		{
 			tmp -= 0.1f;
@@ -1383,6 +1392,7 @@ public void UpdateQuantite()
 	{
 		float tmp = 0;
 		bool est = float.TryParse(dimZ.text, out tmp);
+		tmp = ConvertisseurManager.Convert(tmp);
 		if (est)
 		{
 			tmp += 0.1f;
@@ -1403,6 +1413,7 @@ public void UpdateQuantite()
 
 		if (estX && estY && estZ)
 		{
+			x = ConvertisseurManager.Convert(x); y = ConvertisseurManager.Convert(y); z = ConvertisseurManager.Convert(z);
 			dim = new Vector3(x, y, z);
 			//on divise par dimdepart pour qu'il y ait une uniformite dans les unités
 			Vector3 dimDepart = theGameObject.GetComponent<GizmoSelect>().dimDepart;

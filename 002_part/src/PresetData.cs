@@ -21,8 +21,6 @@ public class PresetData : MonoBehaviour
     public Color couleur3;
     public Effets effets;
 
-    static readonly System.Type[] signatureBeam = { typeof(PresetData), typeof(int), typeof(List<int>) };
-
     // valeur -1 : on relache le preset
     public void Modifier(int valeur)
     {
@@ -34,16 +32,7 @@ public class PresetData : MonoBehaviour
 
     public void Modifier(int valeur, List<int> listeBeam)
     {
-        if (effets == null)
-        {
-            return;
-        }
-        // les effets sans version multi-faisceaux (Focus, Frost, Vitesse...) recoivent le niveau global
-        if (effets.GetType().GetMethod("Modifier", signatureBeam).DeclaringType == typeof(Effets))
-        {
-            effets.Modifier(this, valeur);
-        }
-        else
+        if (effets != null)
         {
             effets.Modifier(this, valeur, listeBeam);
         }

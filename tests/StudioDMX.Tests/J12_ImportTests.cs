@@ -32,7 +32,7 @@ public class J12_ImportTests
     }
 
     // du disque jusqu'au dossier, bouton par bouton
-    static void Parcourir(ImportGeneric ig, string dossier)
+    public static void Parcourir(ImportGeneric ig, string dossier)
     {
         Cliquer(ig.gaoPanel, "/");
         foreach (string d in dossier.Trim('/').Split('/'))
@@ -41,7 +41,7 @@ public class J12_ImportTests
         }
     }
 
-    static ImportGeneric Ouvrir()
+    public static ImportGeneric Ouvrir()
     {
         Scene.Construire();
         Input.Hold(KeyCode.LeftControl);
@@ -115,5 +115,33 @@ public class J12_ImportTests
         Host.Frame();
         Assert.Equal(SocketClient.Limit.nbObjet, om.getNbObjets());
         Assert.True(ig.fenetreDemo.activeSelf);
+    }
+}
+
+public class J12_ImportReglesTests
+{
+    [Fact]
+    public void LesDisquesNeSEmpilentPasLesModelesMajusculesSontListesLesPiedsSontRelus()
+    {
+        string dossier = J12_ImportTests.Dossier("j12", "GROS.OBJ", J12_ImportTests.Obj);
+        ImportGeneric ig = J12_ImportTests.Ouvrir();
+        Scene.Manager<SceneManager>().ouvrirImporter();
+        Assert.Single(ig.gaoPanel.GetComponentsInChildren<Button>(), b => b.name == "/");
+        J12_ImportTests.Parcourir(ig, dossier);
+        ConvertisseurManager.unitee = ConvertisseurManager.TypeUnitee._Pieds;
+        try
+        {
+            J12_ImportTests.Cliquer(ig.gaoDossier, "GROS.OBJ");
+            Assert.Equal("6.56", ig.dimX.text.Replace(',', '.'));
+            ig.modifierScale();
+            Assert.Equal(1f, ig.theGameObject.transform.localScale.x, 3);
+            ig.modifierSizeXplus();
+            Assert.Equal(1.05f, ig.theGameObject.transform.localScale.x, 3);
+            Assert.Equal("6.89", ig.dimX.text.Replace(',', '.'));
+        }
+        finally
+        {
+            ConvertisseurManager.unitee = ConvertisseurManager.TypeUnitee._Metrique;
+        }
     }
 }

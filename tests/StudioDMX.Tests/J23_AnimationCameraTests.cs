@@ -66,7 +66,9 @@ public class J23_AnimationCameraTests
         vignette.OnBeginDrag(new PointerEventData(null));
         PointerEventData fin = new PointerEventData(null);
         fin.position = new Vector2(140 + 105 * 8, 0);
+        ConfigManager.dejaSauvegarderScene = true;
         vignette.OnEndDrag(fin);
+        Assert.False(ConfigManager.dejaSauvegarderScene);
         Assert.Same(premiere, ca.listeKey[2]);
         Assert.Equal(new[] { 0, 1, 2 }, ca.listeKey.ConvertAll(t => t.indice).ToArray());
         Assert.Equal(new Vector3(1, 0, 0), ca.listeKey[0].position);
@@ -81,11 +83,15 @@ public class J23_AnimationCameraTests
         Clic(ca, 0, PointerEventData.InputButton.Left);
         Assert.Equal("0.5", ca.inputAttente.text);
         ca.inputDuree.text = "4";
+        ConfigManager.dejaSauvegarderScene = true;
         ca.ModifierDuree();
+        Assert.False(ConfigManager.dejaSauvegarderScene);
         Assert.Equal(4f, ca.listeKey[0].TempsTransition);
         Assert.Equal(3f, ca.listeKey[1].TempsTransition);
+        ConfigManager.dejaSauvegarderScene = true;
         Clic(ca, 0, PointerEventData.InputButton.Right);
         Host.Frame();
+        Assert.False(ConfigManager.dejaSauvegarderScene);
         Assert.Single(ca.listeKey);
         Assert.Equal(0, ca.listeKey[0].indice);
         Assert.Equal(new Vector3(2, 0, 0), ca.listeKey[0].position);
