@@ -70,7 +70,7 @@ public class Dimmer : Effets
         }
         if (projecteur.mLight)
         {
-            intensityMax = TextureManager.coefGlobalIntensity*projecteur.mLight.intensity;
+            intensityMax = projecteur.mLight.intensity;
         }
 	}
 
@@ -190,7 +190,7 @@ public class Dimmer : Effets
             dimmer = 1;
             temps = 0;
             Color LightColor = Color.black;
-            intensityCurrent = dimmer * intensityMax*TextureManager.coefGlobalIntensity;
+            intensityCurrent = dimmer * intensityMax;
             if (shutter == null || (shutter != null && shutter.Visible))
             {
                 if (indexLight < 0)
@@ -231,7 +231,7 @@ public class Dimmer : Effets
         {
             dimmer = getValeur(valeurCourante);
             Color LightColor = Color.black;
-            intensityCurrent = dimmer * intensityMax * TextureManager.coefGlobalIntensity;
+            intensityCurrent = dimmer * intensityMax;
             if (shutter == null || (shutter != null && shutter.Visible))
             {
                 if (indexLight < 0)
@@ -341,7 +341,7 @@ public class Dimmer : Effets
         {
 
             Color LightColor = Color.black;
-            intensityCurrent = temps * intensityMax * TextureManager.coefGlobalIntensity;
+            intensityCurrent = temps * intensityMax;
             if (shutter == null || (shutter != null && shutter.Visible))
             {
                 if (indexLight < 0)

@@ -8,7 +8,7 @@ public class MouvementTilt : Effets
 	public float angleAAtteindre;
 	PresetData mPreset;
 	int valeurDmx;
-	int lastValeurDmx;
+	int lastValeurDmx = -1;
 	public float angleCourant;
 	public bool mouvPlus;
 	public bool mouvMoins;

@@ -450,7 +450,7 @@ public class Projecteur : MonoBehaviour
 		if (mml != null) {
 			int val = (int)mml.size + 1;
 			if (mLight) {
-				alpha = val * (Mathf.Abs (hypothenuse) / Mathf.Abs (Mathf.Tan (mLight.spotAngle * 0.5f))/255f) +epsilon;
+				alpha = val * (Mathf.Abs (hypothenuse) / Mathf.Abs (Mathf.Tan (mLight.spotAngle * 0.5f * Mathf.Deg2Rad))/255f) +epsilon;
 			}
 		} else {
 			if (mLight) {
@@ -770,10 +770,10 @@ public class Projecteur : MonoBehaviour
 			break;
 		case 5://CpuMaster
 			mLight.shadows = LightShadows.Hard;
-			mLightVolum.m_CullingMask = (1 << LayerMask.NameToLayer ("import"));
+			mLightVolum.m_CullingMask = (1 << LayerMask.NameToLayer ("Import"));
 			if (light2) {
 				light2.mLight.shadows = LightShadows.Hard;
-				light2.mLightVolum.m_CullingMask = (1 << LayerMask.NameToLayer ("import"));
+				light2.mLightVolum.m_CullingMask = (1 << LayerMask.NameToLayer ("Import"));
 			}
 			ModifierQualiteVolumetric(2);
 			break;

@@ -86,6 +86,7 @@ public class RotationGobos : Effets {
                 if (p.type == lpPresetType.LP_PR_GOBO)
                 {
                     nomParam = (p.effets as RoueGobos).nomParam;
+                    numRoue = (p.effets as RoueGobos).numRoue;
                     return;
                 }
             }

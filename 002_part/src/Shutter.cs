@@ -124,6 +124,7 @@ public class Shutter : Effets
                 if (matGlow)
                 {
                     matGlow.SetColor("_MKGlowColor", blanc);
+                    matGlow.SetColor("_Color", blanc);
                 }
                 Visible = true;
             }

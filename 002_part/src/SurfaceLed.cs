@@ -66,7 +66,7 @@ public class SurfaceLed : MonoBehaviour {
 
         mat.mainTexture = texDyn;
         mat.SetTexture("_MKGlowTex",texDyn);
-        mat.color = new Color(1, 1, 1, projecteur.profile.puissanceLampe / 10);
+        mat.color = new Color(1, 1, 1, projecteur.profile.puissanceLampe / 10f);
         projecteur.matForGlow = mat;
 
     }

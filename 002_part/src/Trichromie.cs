@@ -393,7 +393,7 @@ public class Trichromie : Effets
 				}
 				if(dimmerColorMel != null){
 					dimmerColorMel.melangerAll();
-					coul = melangeCouleur(projecteur.coulRGBW[i], dimmerColorMel.colorRes);
+					coul = melangeCouleur(coul, dimmerColorMel.colorRes);
 				}
 				if(projecteur.laserRenderer != null){
 					projecteur.laserRenderer.ModifierCouleur(coul,coul);

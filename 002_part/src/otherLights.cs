@@ -56,7 +56,7 @@ public class otherLights : MonoBehaviour
 		
 		mLight.gameObject.transform.localPosition = new Vector3(0,0,val);
 		mLightVolum.m_SpotNear = near;
-		mLight.range = 20+d2;
+		mLight.range = GetComponent<Projecteur>().longueurFaisceau+d2;
 		mLight.color = c;
 	}
 

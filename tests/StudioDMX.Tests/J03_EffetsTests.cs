@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -194,6 +195,95 @@ public class J03_EffetsTests
             Assert.Equal(33023 / 65535f, dimmer.dimmer, 4);
             Niveau(pc, 0, 255);
             Assert.Equal(dimmer.intensityMax, pc.mLight.intensity, 3);
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+    }
+
+    [Fact]
+    public void LyreDoubleFaisceauTiltRoueDeuxEtReglagesGlobaux()
+    {
+        string gobo = Preset(26, 0, 255, "LPPresetIcon=\"System/Gobos/Gobo01.png\"");
+        string canaux = Canal(1, "") + Patch.Gradateur + Canal(17, "", gobo) + Canal(17, "", gobo) + Canal(18, "", Preset(27, 128, 255, "LPPresetTarget=\"3\" LPPresetParamMin=\"5\" LPPresetParamMax=\"300\""));
+        string fichier = Patch.Ecrire("System/3D/MH/MH1.png", canaux, 5, 1, 5);
+        File.WriteAllText(fichier, File.ReadAllText(fichier).Replace("LPBeamNumber=\"1\"", "LPBeamNumber=\"2\"").Replace("\"/><LPModes>", "\"/>" + Faisceaux + "<LPModes>"));
+        DmxServer.Serveur controleur = Scene.Controleur(fichier);
+        ConfigManager.qualite = 5;
+        try
+        {
+            PatchManager pm = Patch.Construire(controleur);
+            Projecteur lyre = Patch.Appareil("App.1");
+            // tilt au niveau 0 des le depart ; volumetrique de la qualite 5 sur le calque Import, pour les deux faisceaux
+            Assert.Equal(-135f, lyre.GetComponent<MouvementTilt>().angleAAtteindre, 1);
+            Assert.Equal(1 << LayerMask.NameToLayer("Import"), (int)lyre.light2.mLightVolum.m_CullingMask);
+            // la rotation qui vise la seconde roue active son mot-cle
+            Niveau(lyre, 4, 200);
+            Assert.True(lyre.GetComponent<effect>().mat.IsKeywordEnabled("ROUE2_ROTATE"));
+            // la longueur du faisceau vaut pour le second faisceau ; l'intensite globale ne compte qu'une fois
+            pm.SetLongFaisceauSpot(30);
+            Assert.Equal(lyre.mLight.range, lyre.light2.mLight.range, 3);
+            pm.ModifierIntensiteGlobal(50);
+            Niveau(lyre, 1, 255);
+            Assert.Equal(0.5f * (0.5f + 6 / 2f), lyre.mLight.intensity, 3);
+        }
+        finally
+        {
+            ConfigManager.qualite = 1;
+            TextureManager.coefGlobalIntensity = 1f;
+            controleur.Arreter();
+        }
+    }
+
+    const string Faisceaux = "<LPBeams LPNbBeam=\"2\"><LPBeam LPBeamPosX=\"25\" LPBeamPosY=\"50\"/><LPBeam LPBeamPosX=\"75\" LPBeamPosY=\"50\"/></LPBeams>";
+
+    static string CanalFaisceau(int type, int faisceau)
+    {
+        return "<LPChannel LPChannelType=\"" + type + "\" LPChannelName=\"C" + type + "\" LPChannelColorMax=\"16711808\"><LPBeams LPNbBeam=\"" + (faisceau < 0 ? "0\">" : "1\"><LPBeam LPBeamIndex=\"" + faisceau + "\"/>") + "</LPBeams><LPPresets LPNbPreset=\"0\"/></LPChannel>";
+    }
+
+    [Fact]
+    public void FaisceauxDesBarresEtMatricesEtSurfaceLed()
+    {
+        // barre a deux faisceaux avec dimmer de couleur : la valeur TSV du faisceau passe par le melange
+        string fichier = Patch.Ecrire("System/3D/LED/LED5.png", CanalFaisceau(6, 0) + CanalFaisceau(16, 0) + CanalFaisceau(3, -1), 3, 1, 3);
+        File.WriteAllText(fichier, File.ReadAllText(fichier).Replace("LPBeamNumber=\"1\"", "LPBeamNumber=\"2\"").Replace("\"/><LPModes>", "\"/>" + Faisceaux + "<LPModes>"));
+        DmxServer.Serveur controleur = Scene.Controleur(fichier);
+        try
+        {
+            Patch.Construire(controleur);
+            Projecteur barre = Patch.Appareil("App.1");
+            Niveau(barre, 1, 255);
+            Assert.Equal(new[] { 1f, 1f, 1f }, Rvb(barre.GetComponent<effect>().couleursBeam[0]));
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+        // matrice : l'alpha du faisceau decroit avec l'angle (tangente en degres)
+        controleur = Scene.Controleur(Patch.Ecrire("System/3D/MH/MH5.png", Patch.Gradateur, 1, 1, 1));
+        try
+        {
+            Patch.Construire(controleur);
+            Projecteur matrice = Patch.Appareil("App.1");
+            float[] alphas = new[] { 10f, 12.566f, 20f }.Select(a => { matrice.mLight.spotAngle = a; matrice.DeplacerSource(); return matrice.alphaColor; }).ToArray();
+            Assert.True(alphas[0] > alphas[1] && alphas[1] > alphas[2]);
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+        // surface led : alpha puissance / 10 ; l'obturateur rouvert rend la couleur
+        controleur = Scene.Controleur(Patch.Ecrire("System/3D/LED/LED2.png", Canal(6, "") + Canal(24, "", Preset(42, 0, 127), Preset(43, 128, 255)), 2, 1, 2));
+        try
+        {
+            Patch.Construire(controleur);
+            Projecteur panneau = Patch.Appareil("App.1");
+            Assert.Equal(0.6f, panneau.matForGlow.color.a, 3);
+            Niveau(panneau, 1, 200);
+            Niveau(panneau, 1, 0);
+            Assert.Equal(Color.white, panneau.matForGlow.GetColor("_Color"));
         }
         finally
         {
