@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public enum IdOEM
-{
-    OEM_NONE = 0,
-    OEM_PELBETEC_LIGHTING = 1
-}
-
 // Version OEM du logiciel : applique le skin du constructeur au démarrage
 public class OEMManager : MonoBehaviour
 {
