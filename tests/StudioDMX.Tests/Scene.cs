@@ -23,7 +23,7 @@ public static class Scene
     }
 
     // avance les frames jusqu'a la condition (le reseau prend du temps reel)
-    public static bool Attendre(Func<bool> condition, int ms = 5000)
+    public static bool Attendre(Func<bool> condition, int ms = 20000)
     {
         Stopwatch sw = Stopwatch.StartNew();
         while (!condition())
