@@ -238,9 +238,13 @@ public static partial class Demarrage
             {
                 return c;
             }
-            if (ParObjet(type) || type == typeof(Transform) || type == typeof(RectTransform))
+            if (type == typeof(Transform) || type == typeof(RectTransform))
             {
-                return type == typeof(Transform) || type == typeof(RectTransform) ? Remplacant(nom, aFaire, true).transform : null;
+                return Remplacant(nom, aFaire, true).transform;
+            }
+            if (ParObjet(type))
+            {
+                return null;
             }
             return Remplacant(nom, aFaire, true, type).GetComponent(type);
         }

@@ -29,11 +29,11 @@ public static partial class Prefabs
             case "prefabBoutonFichier":
             case "prefabDisqueDur":
                 GameObject bt = Host.NewPrefab(champ, typeof(RectTransform), typeof(Image), typeof(Button));
-                new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(bt.transform, false);
+                EnfantInterface(bt, "Text", typeof(Text));
                 return bt;
             case "prefabTexture":
                 GameObject el = Host.NewPrefab(champ, typeof(RectTransform), typeof(RawImage));
-                new GameObject("Text", typeof(RectTransform), typeof(Text)).transform.SetParent(el.transform, false);
+                EnfantInterface(el, "Text", typeof(Text));
                 return el;
         }
         return null;

@@ -58,9 +58,7 @@ public static partial class Prefabs
     static GameObject InfosCam()
     {
         GameObject g = Host.NewPrefab("InfosCamera", typeof(RectTransform), typeof(Image), typeof(InfosCamera));
-        GameObject image = new GameObject("Image", typeof(RectTransform), typeof(RawImage));
-        image.transform.SetParent(g.transform, false);
-        g.GetComponent<InfosCamera>().image = image.GetComponent<RawImage>();
+        g.GetComponent<InfosCamera>().image = EnfantInterface(g, "Image", typeof(RawImage)).GetComponent<RawImage>();
         return g;
     }
 
@@ -70,8 +68,7 @@ public static partial class Prefabs
         GameObject g = Host.NewPrefab("Cotation", typeof(RectTransform), typeof(Cotation));
         Cotation c = g.GetComponent<Cotation>();
         c.myCotation = g;
-        GameObject barre = new GameObject("panelCot", typeof(RectTransform), typeof(Image));
-        barre.transform.SetParent(g.transform, false);
+        GameObject barre = EnfantInterface(g, "panelCot", typeof(Image));
         c.panelCot = barre.GetComponent<RectTransform>();
         c.imageCot = barre.GetComponent<Image>();
         return g;
@@ -83,12 +80,9 @@ public static partial class Prefabs
         GameObject g = Host.NewPrefab("Commentaire", typeof(RectTransform), typeof(Commentaire));
         Commentaire c = g.GetComponent<Commentaire>();
         c.myCommentaire = g;
-        GameObject cadre = new GameObject("Texte", typeof(RectTransform), typeof(Image), typeof(InputField));
-        cadre.transform.SetParent(g.transform, false);
-        GameObject texte = new GameObject("Text", typeof(RectTransform), typeof(Text));
-        texte.transform.SetParent(cadre.transform, false);
+        GameObject cadre = EnfantInterface(g, "Texte", typeof(Image), typeof(InputField));
         c.inputTexte = cadre.GetComponent<InputField>();
-        c.inputTexte.textComponent = texte.GetComponent<Text>();
+        c.inputTexte.textComponent = EnfantInterface(cadre, "Text", typeof(Text)).GetComponent<Text>();
         c.RectTexte = cadre.GetComponent<RectTransform>();
         return g;
     }

@@ -12,9 +12,7 @@ public static partial class Prefabs
     static void EnregistrerProjecteurs()
     {
         GameObject etiquette = Host.NewPrefab("panelAdresse", typeof(RectTransform), typeof(WorldToUi));
-        GameObject texte = new GameObject("Text", typeof(RectTransform));
-        texte.transform.SetParent(etiquette.transform, false);
-        etiquette.GetComponent<WorldToUi>().texte = texte.AddComponent<Text>();
+        etiquette.GetComponent<WorldToUi>().texte = EnfantInterface(etiquette, "Text", typeof(Text)).GetComponent<Text>();
         Resources.Register("modele/Prefab/panelAdresse", etiquette);
 
         // gobos nommes par les profils : une image vierge si le dossier n'en a pas

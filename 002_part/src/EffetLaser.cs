@@ -34,4 +34,10 @@ public abstract class EffetLaser : Effets
     }
 
     protected abstract void Appliquer();
+
+    // le niveau dmx ramene entre les parametres du preset
+    protected float valeurPreset(int valeurDmx)
+    {
+        return (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
+    }
 }

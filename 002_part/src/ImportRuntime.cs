@@ -18,21 +18,10 @@ public class ImportRuntime
         }
 
         GameObject racine = new GameObject(Path.GetFileName(fichier));
-        bool ok;
-        if (ext == ".obj")
-        {
-            OBJ obj = racine.AddComponent<OBJ>();
-            obj.objPath = chemin;
-            ok = obj.Load();
-        }
-        else
-        {
-            DAE dae = racine.AddComponent<DAE>();
-            dae.objPath = chemin;
-            ok = dae.Load();
-        }
+        ChargeurMaillage chargeur = ext == ".obj" ? (ChargeurMaillage)racine.AddComponent<OBJ>() : racine.AddComponent<DAE>();
+        chargeur.objPath = chemin;
 
-        if (!ok)
+        if (!chargeur.Load())
         {
             Debug.LogError("ImportRuntime : echec du chargement de " + chemin);
             Object.DestroyImmediate(racine);

@@ -27,18 +27,13 @@ public class LaserZoom : EffetLaser
         if (mPreset.type == lpPresetType.LP_PR_ZOOM)
         {
             ModePulse = false;
-            angle = getValeur();
+            angle = valeurPreset(valeurDmx);
             Demander();
         }
         if (mPreset.type == lpPresetType.LP_PR_ZOOM_PULSE)
         {
             ModePulse = true;
         }
-    }
-
-    float getValeur()
-    {
-        return (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
     }
 
     protected override void Update()
@@ -66,7 +61,7 @@ public class LaserZoom : EffetLaser
     // va-et-vient de l'ouverture entre angleMin et angleMax, vitesse donnee par le niveau dmx
     void Pulse()
     {
-        float target = getValeur();
+        float target = valeurPreset(valeurDmx);
         if (angle > Mathf.Max(angleMin, angleMax))
         {
             if (mPreset.nType == 0 || mPreset.nType == 2)

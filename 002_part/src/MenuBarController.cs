@@ -14,7 +14,6 @@ public class MenuBarController : MonoBehaviour
     public Image imageModeCam;
     public Color couleurOrtho = new Color(0.3f, 0.7f, 1f, 1f);
     public Color couleurPerspective = Color.white;
-    public bool modePlanFeu = false;
 
     //menu fichier : nouvelle scene (Ctrl+N)
     public void AfficherNouvelleScene()
@@ -28,7 +27,6 @@ public class MenuBarController : MonoBehaviour
         else
         {
             ActiverNouvelleScene();
-            sceneManager.actionNext = SceneManager.ActionSuivante._None;
         }
     }
 
@@ -42,22 +40,11 @@ public class MenuBarController : MonoBehaviour
     //retour au rendu 3D (sortie du plan de feu)
     public void ModeRendu3D()
     {
-        modePlanFeu = false;
         if (cameraManager != null)
         {
             cameraManager.ChangeModeCameraPersp();
         }
         cacherInfosPlanFeu();
-    }
-
-    public void AfficherInfosPlanFeu()
-    {
-        modePlanFeu = true;
-        if (fondInfosPLanFeu != null)
-        {
-            fondInfosPLanFeu.SetActive(true);
-        }
-        sceneManager.AfficherInfosPlanFeu();
     }
 
     public void cacherInfosPlanFeu()
@@ -67,15 +54,6 @@ public class MenuBarController : MonoBehaviour
             fondInfosPLanFeu.SetActive(false);
         }
         sceneManager.CacherInfosPlanFeu();
-    }
-
-    public void ChangerVerrous()
-    {
-        VerrousBarre = !VerrousBarre;
-        if (!VerrousBarre)
-        {
-            CacherPanel();
-        }
     }
 
     //barre verrouillee, souris hors de la barre : on ferme les menus deroulants
@@ -89,13 +67,6 @@ public class MenuBarController : MonoBehaviour
                 return;
             }
         }
-    }
-
-    public void AfficherPanel(GameObject panel)
-    {
-        bool visible = panel.activeSelf;
-        CacherPanel();
-        panel.SetActive(!visible);
     }
 
     public void CacherPanel()

@@ -28,6 +28,13 @@ public class PanelWindowTextureScript : MonoBehaviour
     // copie l'image dans le dossier de la scene et l'ajoute a la liste
     public void copierTexture(string chemin, string nom)
     {
+        getTexture(copierDansScene(chemin, nom));
+        ConfigManager.modifierScene();
+    }
+
+    // copie le fichier dans le dossier de la scene (s'il n'y est pas deja), rend son chemin complet
+    string copierDansScene(string chemin, string nom)
+    {
         string dossier = dossierTextures();
         if (!Directory.Exists(dossier))
         {
@@ -38,8 +45,7 @@ public class PanelWindowTextureScript : MonoBehaviour
         {
             File.Copy(chemin, dest);
         }
-        getTexture(dest);
-        ConfigManager.modifierScene();
+        return dest;
     }
 
     // la texture de ce nom (chemin complet ou nom du fichier), chargee si besoin; null si introuvable
@@ -93,20 +99,7 @@ public class PanelWindowTextureScript : MonoBehaviour
     // ajoute une video a la liste (copiee dans le dossier de la scene si demande)
     public void ajouterMovie(Texture video, string chemin, int indice, bool copier)
     {
-        string dest = chemin;
-        if (copier)
-        {
-            string dossier = dossierTextures();
-            if (!Directory.Exists(dossier))
-            {
-                Directory.CreateDirectory(dossier);
-            }
-            dest = Path.GetFullPath(dossier + Path.GetFileName(chemin));
-            if (!File.Exists(dest))
-            {
-                File.Copy(chemin, dest);
-            }
-        }
+        string dest = copier ? copierDansScene(chemin, Path.GetFileName(chemin)) : chemin;
         if (video != null)
         {
             textureVideos[dest] = video;
@@ -132,8 +125,7 @@ public class PanelWindowTextureScript : MonoBehaviour
     // la video sur une surface de l'environnement (0 sol, 1 plafond, 2 mur gauche, 3 mur droit, 4 fond, 5 face)
     public void chargerVideo(int surface, string chemin)
     {
-        ReglageScene reg = sceneManager.sceneReg;
-        Material[] surfaces = { reg.sol, reg.plafond, reg.murGauche, reg.murDroit, reg.fond, reg.face };
+        Material[] surfaces = sceneManager.sceneReg.materiaux();
         if (surface >= 0 && surface < surfaces.Length && surfaces[surface] != null)
         {
             surfaces[surface].mainTexture = textureVideo(chemin);
@@ -147,8 +139,7 @@ public class PanelWindowTextureScript : MonoBehaviour
         if (!textureVideos.TryGetValue(chemin, out t))
         {
             Debug.LogWarning("lecture video indisponible, texture d'attente pour " + chemin);
-            Texture2D attente = new Texture2D(2, 2);
-            t = attente;
+            t = new Texture2D(2, 2);
             textureVideos[chemin] = t;
         }
         t.name = chemin;

@@ -95,12 +95,17 @@ public class ReglageScene : MonoBehaviour
         gao.transform.localScale = taille;
     }
 
+    //les materiaux des six faces : 0 sol, 1 plafond, 2 mur gauche, 3 mur droit, 4 fond, 5 face
+    public Material[] materiaux()
+    {
+        return new Material[] { sol, plafond, murGauche, murDroit, fond, face };
+    }
+
     //nouvel environement : faces par defaut
     public void reinitEnv(bool interieur)
     {
         interieurEnv = interieur;
-        Material[] tab = { sol, plafond, murGauche, murDroit, fond, face };
-        foreach (Material m in tab)
+        foreach (Material m in materiaux())
         {
             m.mainTexture = null;
             m.mainTextureScale = new Vector2(1, 1);
@@ -225,8 +230,7 @@ public class ReglageScene : MonoBehaviour
 
     public void retirerTexture(string nomMat)
     {
-        Material[] tab = { sol, plafond, murGauche, murDroit, fond, face };
-        foreach (Material m in tab)
+        foreach (Material m in materiaux())
         {
             if (m.name.Replace(" (Instance)", string.Empty) == nomMat.Replace(" (Instance)", string.Empty))
             {

@@ -3,7 +3,6 @@ using UnityEngine;
 // rotation du pattern laser autour de X : index (angle fixe) ou rolling (rotation continue)
 public class RotationX : EffetLaser
 {
-    int valeurDmx;
     public float angle;
     public float vitesse;
     public bool actif;
@@ -24,8 +23,7 @@ public class RotationX : EffetLaser
             return;
         }
         mPreset = preset;
-        valeurDmx = adresse;
-        float valeur = (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
+        float valeur = valeurPreset(adresse);
         if (mPreset.type == lpPresetType.LP_PR_X_INDEX || mPreset.type == lpPresetType.LP_PR_Y_INDEX || mPreset.type == lpPresetType.LP_PR_Z_INDEX)
         {
             actif = false;

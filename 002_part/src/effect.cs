@@ -5,11 +5,9 @@ using UnityEngine;
 public class effect : MonoBehaviour
 {
     public Light mLight;
-    public Light light2;
     public Projecteur.TypeProjecteur typeProj;
     public int nbX = 1;
     public int nbY = 1;
-    public int indexLight = -1;
     public Material mat;
 
     public float iris = 1;
@@ -42,8 +40,6 @@ public class effect : MonoBehaviour
         typeProj = t;
         this.nbX = Mathf.Max(1, nbX);
         this.nbY = Mathf.Max(1, nbY);
-        this.light2 = light2;
-        this.indexLight = indexLight;
         mLight = main;
         if (indexLight == 1 && light2 != null)
         {
