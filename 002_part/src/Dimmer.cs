@@ -420,6 +420,10 @@ public class Dimmer : Effets
         float reste = intensityCurrent / intensityMax;
         intensityMax = val;
         intensityCurrent = reste * val;
+        if (mPreset != null)
+        {
+            ModifierPreset(mPreset, valeurCourante);
+        }
     }
 
     public void SetIntensitylaser()

@@ -54,4 +54,29 @@ public class J29_ReglagesGlobauxTests
             controleur.Arreter();
         }
     }
+
+    [Fact]
+    public void LesCurseursDIntensiteGardentLeNiveauDuDimmer()
+    {
+        DmxServer.Serveur controleur = Scene.Controleur();
+        try
+        {
+            PatchManager pm = Patch.Construire(controleur);
+            Projecteur spot = Patch.Appareil("Spot.1"), pc = Patch.Appareil("PC.5");
+            J03_DmxTests.Niveau(spot, 6, 40);
+            J03_DmxTests.Niveau(spot, 5, 102);
+            J03_DmxTests.Niveau(pc, 0, 0);
+            pm.ModifierIntensiteSpot(50);
+            Assert.Equal(0.4f * spot.GetComponent<Dimmer>().intensityMax, spot.mLight.intensity, 3);
+            pm.ModifierIntensiteGlobal(80);
+            Assert.Equal(0f, pc.mLight.intensity);
+            Assert.Equal(0.4f * spot.GetComponent<Dimmer>().intensityMax, spot.mLight.intensity, 3);
+        }
+        finally
+        {
+            TextureManager.coefGlobalIntensitySpot = 1f;
+            TextureManager.coefGlobalIntensity = 1f;
+            controleur.Arreter();
+        }
+    }
 }
