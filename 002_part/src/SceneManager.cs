@@ -1334,6 +1334,7 @@ public class SceneManager : MonoBehaviour
                    
                     writer.WriteStartElement("objets");
                     GizmoSelect giz = gao.GetComponent<GizmoSelect>();
+                    giz.path = giz.path.Replace("#PATH", Application.dataPath + "/../");
 
                     writer.WriteStartElement("modele");
                     string nomobjetPath = DossierCourant + ajoutChemin + "/../System/Objects3d/";
@@ -3162,6 +3163,7 @@ public class SceneManager : MonoBehaviour
                             gao.SetActive(interieur);
                         }
                     }
+                    sky.enabled = !interieur;
                 }
                 break;
             case "scaleEnv":

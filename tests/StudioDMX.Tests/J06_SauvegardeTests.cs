@@ -142,7 +142,9 @@ public class J06_SauvegardeTests
         Host.Frames(90);
         modele.GetComponent<GizmoSelect>().arrayRenderer[1].material.color = Color.green;
         sm.panelSauvegarde.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
-        string fichier = Path.Combine(Dossier(), "salle.csd");
+        // d'abord dans Projects3D (chemin ecrit en #PATH), puis ailleurs
+        string fichier = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "Projects3D", System.Guid.NewGuid().ToString("N"), "salle.csd");
+        Directory.CreateDirectory(Path.GetDirectoryName(fichier));
         sm.sauvegarder(fichier);
         string copie = Dossier();
         sm.sauvegarder(Path.Combine(copie, "copie.csd"));
@@ -166,6 +168,7 @@ public class J06_SauvegardeTests
         {
             Scene.Construire();
             SceneManager sm = Scene.Manager<SceneManager>();
+            sm.interieur = true;
             sm.NouvelleScene();
             sm.managerOutils.ajouterCotation(Vector3.zero, Vector3.zero, 0, 100).panelCot.sizeDelta = new Vector2(250.6f, 10f);
             sm.camAnimator.afficherCameraAnimator();
@@ -175,8 +178,12 @@ public class J06_SauvegardeTests
             string fichier = Path.Combine(Dossier(), "salle.csd");
             sm.panelSauvegarde.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
             sm.sauvegarder(fichier);
+            // une scene interieure ouverte par-dessus une exterieure : plus de ciel
+            sm.interieur = false;
+            sm.NouvelleScene();
             sm.panelCharger.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
             sm.charger(fichier);
+            Assert.False(sm.sky.enabled);
             Assert.Equal(1.5f, sm.camAnimator.listeKey[0].TempsTransition);
             Assert.Equal(251f, sm.managerOutils.listeCotation[0].panelCot.sizeDelta.x);
         }
