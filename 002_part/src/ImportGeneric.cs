@@ -886,7 +886,7 @@ public void importer()
                     }
                 }
                 detruire();
-				pos.x += boxSize.x * dim.x;
+				pos.x += boxSize.x * tmp.transform.localScale.x;
 
 			}
 
@@ -1261,6 +1261,7 @@ public void UpdateQuantite()
 		dimZ.text = ConvertisseurManager.Get(1, 1);
 
 		dim = new Vector3(1, 1, 1);
+		isObjetWithPath = false;
 	}
 
 	public void modifierSizeX()

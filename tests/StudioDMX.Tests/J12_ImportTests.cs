@@ -54,7 +54,15 @@ public class J12_ImportTests
     [Fact]
     public void ObjDaeEtCubeSontImportesALaTailleEtEnNombre()
     {
+        // les modeles du dossier du programme : leur chemin relatif est sauve avec eux
         string dossier = Dossier("j12", "piece.obj", Obj, "plaque.dae", Dae, "notes.txt", "x");
+        string systeme = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "System/Objects3D", Path.GetFileName(dossier));
+        Directory.CreateDirectory(systeme);
+        foreach (string f in Directory.GetFiles(dossier))
+        {
+            File.Copy(f, Path.Combine(systeme, Path.GetFileName(f)));
+        }
+        dossier = systeme;
         ImportGeneric ig = Ouvrir();
         ObjectManager om = Scene.Manager<ObjectManager>();
         SocketClient.limited = 1;
@@ -78,7 +86,7 @@ public class J12_ImportTests
             Assert.Equal(dossier + "/", p.GetComponent<GizmoSelect>().path);
             Assert.Same(GameObject.Find("LesObjets").transform, p.transform.parent);
         }
-        Assert.True(Mathf.Abs(pieces[1].transform.position.x - pieces[0].transform.position.x) >= 4f);
+        Assert.Equal(4f, pieces[1].transform.position.x - pieces[0].transform.position.x, 3);
 
         Cliquer(ig.gaoDossier, "plaque.dae");
         ig.importer();
@@ -93,6 +101,7 @@ public class J12_ImportTests
         Host.Frame();
         GameObject cube = om.listeObjets.Single(g => g.name == "Cube");
         Assert.Equal(new Vector3(1, 3, 1), cube.transform.localScale);
+        Assert.Equal("", cube.GetComponent<GizmoSelect>().cheminRelatif);
         Assert.Equal(24, cube.GetComponent<MeshFilter>().sharedMesh.vertexCount);
         Assert.Equal(4, om.getNbObjets());
     }
