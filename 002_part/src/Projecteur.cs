@@ -732,7 +732,9 @@ public class Projecteur : MonoBehaviour
 	public void ModifierIntensiteOmbre(float val)
 	{
 		Debug.Log (" modifier ombre :"+val);
-		mLight.shadowStrength = val;
+		if (mLight != null) {
+			mLight.shadowStrength = val;
+		}
 	}
 
 	public void modifierRendu(bool etat)

@@ -28,6 +28,8 @@ public class J29_ReglagesGlobauxTests
             Assert.All(pm.listeProjecteur.Where(p => p.mLight), p => Assert.Equal(LightShadows.None, p.mLight.shadows));
             pm.modifierGenererShadow(true);
             Assert.Equal(LightShadows.Hard, wash.mLight.shadows);
+            pm.ModifierIntensiteOmbre(0.3f);
+            Assert.All(pm.listeProjecteur.Where(p => p.mLight), p => Assert.Equal(0.3f, p.mLight.shadowStrength));
             pm.ModifierQualiteVolumetric(2);
             Assert.Equal(512, wash.mLightVolum.m_EpipolarLines);
 
