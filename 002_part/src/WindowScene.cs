@@ -971,6 +971,8 @@ public class WindowScene : MonoBehaviour
 			}
 		}
 		if (!multi) {
+			selections.Clear ();
+			selectionsObjets.Clear ();
 			lastSelectedImage.Clear ();
 		}
 	}

@@ -94,8 +94,14 @@ public class J18_ArbreSceneTests
             Scene.Construire("--dmx", "127.0.0.1:" + controleur.Port);
             PatchManager pm = Scene.Manager<PatchManager>();
             Assert.True(Scene.Attendre(() => pm.listeProjecteur.Count == 6));
-            Scene.Manager<SceneManager>().ouvrirExplorerPatch();
+            // un objet supprime de la liste ne reste pas dans la selection
+            GizmoSelect cube = Importer("Cube");
+            Scene.Manager<SceneManager>().ouvrirExplorer();
             WindowScene ws = Fenetre();
+            Cliquer(ws, cube.gameObject);
+            ws.Supprimer();
+            Host.Frame();
+            Scene.Manager<SceneManager>().ouvrirExplorerPatch();
             Projecteur spot = pm.listeProjecteur[0];
             Cliquer(ws, spot.gameObject);
             Assert.True(ws.panelForLight.activeSelf);
