@@ -130,6 +130,29 @@ public class J12_ImportTests
 public class J12_ImportReglesTests
 {
     [Fact]
+    public void LesPrimitivesSeSelectionnentEtSeRedimensionnent()
+    {
+        ImportGeneric ig = J12_ImportTests.Ouvrir();
+        SocketClient.limited = 1;
+        ig.CreateCone();
+        ig.dimX.text = "2";
+        ig.modifierScale();
+        Assert.Equal(new Vector3(2, 1, 1), ig.theGameObject.transform.localScale);
+
+        ig.CreateSphere();
+        ig.importer();
+        Host.Frame();
+        GameObject sphere = Scene.Manager<ObjectManager>().listeObjets.Single(g => g.name == "Sphere");
+        Host.Frames(100);
+        Host.mouseOver = sphere;
+        Input.PressMouse(0);
+        Host.Frames(2);
+        Assert.True(sphere.GetComponent<GizmoSelect>().isSelected);
+        GlobalManager.mPanelSelection.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+        Assert.False(sphere.GetComponent<GizmoSelect>().isSelected);
+    }
+
+    [Fact]
     public void LesDisquesNeSEmpilentPasLesModelesMajusculesSontListesLesPiedsSontRelus()
     {
         string dossier = J12_ImportTests.Dossier("j12", "GROS.OBJ", J12_ImportTests.Obj);
