@@ -250,7 +250,7 @@ public static partial class Demarrage
         }
         if (type == typeof(Material))
         {
-            return new Material(Shader.Find("Standard"));
+            return new Material(Shader.Find("Standard")) { name = nom };
         }
         if (type == typeof(Texture2D) || type == typeof(Texture))
         {

@@ -163,16 +163,28 @@ public class ReglageScene : MonoBehaviour
     //validation des champs du panel environement
     public void ValiderDimension()
     {
-        float x, y, z;
-        if (float.TryParse(inputLargeur.text, out x) && float.TryParse(inputHauteur.text, out y)
-            && float.TryParse(inputProfondeur.text, out z) && x > 0 && y > 0 && z > 0)
+        float x = lireDimension(inputLargeur, dimension.x);
+        float y = lireDimension(inputHauteur, dimension.y);
+        float z = lireDimension(inputProfondeur, dimension.z);
+        if (x > 0 && y > 0 && z > 0)
         {
-            changeDim(new Vector3(ConvertisseurManager.Convert(x), ConvertisseurManager.Convert(y), ConvertisseurManager.Convert(z)));
+            changeDim(new Vector3(x, y, z));
         }
         else
         {
             UpdateInfos();
         }
+    }
+
+    //un champ qui n'a pas ete retape garde sa dimension exacte (son texte est arrondi a 2 decimales)
+    float lireDimension(InputField champ, float valeur)
+    {
+        float v;
+        if (champ.text == ConvertisseurManager.Get(valeur, 2))
+        {
+            return valeur;
+        }
+        return float.TryParse(champ.text, out v) ? ConvertisseurManager.Convert(v) : 0;
     }
 
     public void ModifierCouleur(Material mat, Color c)

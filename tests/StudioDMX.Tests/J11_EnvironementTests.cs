@@ -39,4 +39,58 @@ public class J11_EnvironementTests
         Assert.Equal(image, salle.sol.mainTexture.name);
         Assert.Equal(new Vector2(4f, 4f), salle.sol.mainTextureScale);
     }
+
+    [Fact]
+    public void LesLignesDuPanneauColorentTexturentEtLaTailleSeValideParEntree()
+    {
+        Scene.Construire();
+        SceneManager sm = Scene.Manager<SceneManager>();
+        ReglageScene salle = sm.sceneReg;
+        sm.OuvrirScene();
+        materialInfos[] lignes = sm.panelEnvironement.GetComponentsInChildren<materialInfos>();
+        Assert.Equal(6, lignes.Length);
+        HSVPicker picker = ObjectManager.gColorPicker.GetComponent<HSVPicker>();
+        // des couleurs de suite, chacune sur sa face, deux fois sur le mur gauche
+        int[] faces = { 2, 0, 2 };
+        for (int k = 0; k < faces.Length; k++)
+        {
+            lignes[faces[k]].couleur.onClick.Invoke();
+            Assert.True(picker.gameObject.activeSelf);
+            picker.inputR.text = "255";
+            picker.inputG.text = k.ToString();
+            picker.inputB.text = "0";
+            picker.inputB.onEndEdit.Invoke("0");
+            picker.boutonValider.onClick.Invoke();
+            Assert.False(picker.gameObject.activeSelf);
+        }
+        Assert.Equal(new Color(1, 2 / 255f, 0), salle.murGauche.color);
+        Assert.Equal(new Color(1, 1 / 255f, 0), salle.sol.color);
+        Assert.Equal(new Color(1, 1 / 255f, 0), lignes[0].imageColor.color);
+
+        GameObject image = new GameObject("parquet", typeof(RectTransform), typeof(UnityEngine.UI.RawImage));
+        image.GetComponent<UnityEngine.UI.RawImage>().texture = new Texture2D(2, 2);
+        lignes[0].texDrop.OnDrop(new UnityEngine.EventSystems.PointerEventData(null) { pointerDrag = image });
+        Assert.NotNull(salle.sol.mainTexture);
+        Assert.Null(salle.plafond.mainTexture);
+        lignes[0].sliderUV.value = 3;
+        Assert.Equal(new Vector2(3, 3), salle.sol.mainTextureScale);
+        salle.plafond.mainTexture = new Texture2D(2, 2);
+        lignes[0].retirerTexture();
+        Assert.Null(salle.sol.mainTexture);
+        Assert.NotNull(salle.plafond.mainTexture);
+
+        // en pieds, seule la largeur tapee change
+        ConvertisseurManager.unitee = ConvertisseurManager.TypeUnitee._Pieds;
+        try
+        {
+            salle.UpdateInfos();
+            salle.inputLargeur.text = "40";
+            salle.inputLargeur.onEndEdit.Invoke("40");
+            Assert.Equal(new Vector3(ConvertisseurManager.Convert(40), 8, 20), salle.dimension);
+        }
+        finally
+        {
+            ConvertisseurManager.unitee = ConvertisseurManager.TypeUnitee._Metrique;
+        }
+    }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent (runtime listeners, called in order).
+// Stand-in for Unity's UnityEngine.Events: UnityAction delegates and UnityEvent (the scene's persistent calls, then
+// runtime listeners, called in order).
 using System;
 using System.Collections.Generic;
 
@@ -12,18 +13,22 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         protected readonly List<Delegate> ecouteurs = new List<Delegate>();
+        // les appels enregistres dans la scene (l'inspecteur) : RemoveAllListeners ne les retire pas
+        protected readonly List<Delegate> persistants = new List<Delegate>();
 
         protected void Ajouter(Delegate d) { if (d != null) ecouteurs.Add(d); }
         protected void Retirer(Delegate d) { ecouteurs.Remove(d); }
         public void RemoveAllListeners() { ecouteurs.Clear(); }
-        public int GetPersistentEventCount() { return 0; }
+        public int GetPersistentEventCount() { return persistants.Count; }
         // Copie : un écouteur peut en ajouter ou en retirer pendant l'appel.
-        protected Delegate[] Instantane() { return ecouteurs.ToArray(); }
+        protected Delegate[] Instantane() { List<Delegate> l = new List<Delegate>(persistants); l.AddRange(ecouteurs); return l.ToArray(); }
     }
 
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { Ajouter(call); }
+        // pour l'hote qui construit la scene
+        public void AjouterPersistant(UnityAction call) { persistants.Add(call); }
         public void RemoveListener(UnityAction call) { Retirer(call); }
         public void Invoke() { foreach (var d in Instantane()) ((UnityAction)d)(); }
     }
