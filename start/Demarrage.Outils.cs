@@ -32,6 +32,9 @@ public static partial class Demarrage
         p.fieldEvent2 = Champ(p.input2, p.gameObject, "ModifierInput2");
         p.fieldEventCol = Champ(p.colonne, p.gameObject, "ModifierColonneMatrix");
         p.fieldEventLig = Champ(p.ligne, p.gameObject, "ModifierLigneMatrix");
+        // colonnes et lignes : des nombres entiers
+        p.fieldEventCol.precision = 0;
+        p.fieldEventLig.precision = 0;
         p.button2moins = BoutonChamp(p.fieldEvent2, false);
         p.button2plus = BoutonChamp(p.fieldEvent2, true);
         p.bouton2moinsmoins = BoutonChamp(p.fieldEvent2, false);

@@ -170,8 +170,10 @@ public static partial class Demarrage
             }
             aFaire.Enqueue(c);
         }
-        if (nom == "panelTooltip")
+        // le panneau des infobulles est actif au chargement : chaque Tooltip y prend son texte a son Start
+        if (nom == "panelTooltip" || nom == "gaoTooltip")
         {
+            g.SetActive(true);
             GameObject texte = new GameObject("Text", typeof(RectTransform), typeof(Text));
             texte.transform.SetParent(g.transform, false);
         }

@@ -90,5 +90,11 @@ public class J25_PlacementTests
         Assert.Equal(int.Parse(p.ligne.text), objets.Select(g => g.transform.position.z).Distinct().Count());
         // une colonne de moins : la deuxieme ligne commence un objet plus tot, un metre derriere
         Assert.Equal(new Vector3(0, 0, -1), objets[colonnes - 1].transform.position - objets[0].transform.position);
+        // la molette sur le champ des colonnes en ajoute une
+        p.fieldEventCol.focus = true;
+        Input.Scroll(new Vector2(0, 1));
+        Host.Frame();
+        Assert.Equal(colonnes.ToString(), p.colonne.text);
+        Assert.Equal(colonnes, p.nbColonne);
     }
 }

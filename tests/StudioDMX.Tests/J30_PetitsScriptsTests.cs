@@ -52,15 +52,14 @@ public class J30_PetitsScriptsTests
         Scene.Construire();
         GameObject panneau = ConfigManager.gaoTooltipSt;
         Tooltip tip = Ajouter<Tooltip>("bouton");
-        tip.textTooltip = new GameObject("Text", typeof(Text)).GetComponent<Text>();
         tip.texte = "modeFull";
         tip.transform.position = new Vector3(100, 200, 0);
         Host.Frame();
         PointerEventData data = new PointerEventData(null);
         ExecuteEvents.Execute(tip.gameObject, data, ExecuteEvents.pointerEnterHandler);
-        Assert.Equal("Mode complet", tip.textTooltip.text);
+        Assert.Equal("Mode complet", panneau.GetComponentInChildren<Text>().text);
         Host.Frames(20);
-        Assert.False(panneau.activeSelf);
+        Assert.NotEqual(new Vector3(120, 170, 0), panneau.transform.position);
         Host.Frames(10);
         Assert.True(panneau.activeSelf);
         Assert.Equal(new Vector3(120, 170, 0), panneau.transform.position);
