@@ -27,8 +27,8 @@ public class ActionManager : MonoBehaviour
     {
         if (listeActions.Count == 0) return false;
         Actions ac = listeActions[listeActions.Count - 1];
-        listeActions.RemoveAt(listeActions.Count - 1);
         ac.Annuler();
+        listeActions.Remove(ac);
         ConfigManager.modifierScene();
         return true;
     }

@@ -246,13 +246,14 @@ public class ObjectManager : MonoBehaviour
         ConfigManager.modifierScene();
     }
 
-    void enregistrer(Actions.TypeAction type, List<GameObject> liste)
+    Actions enregistrer(Actions.TypeAction type, List<GameObject> liste)
     {
         Actions ac = new Actions();
         ac.typeAction = type;
         ac.listeObjet.AddRange(liste);
         ActionManager.Actionner(ac);
         ConfigManager.modifierScene();
+        return ac;
     }
 
     //suppression des objets selectionnes (gardes inactifs pour l'annulation)
@@ -450,8 +451,13 @@ public class ObjectManager : MonoBehaviour
         }
         foreach (GroupeManager gm in groupes)
         {
-            List<GameObject> liste = sortirDuGroupe(gm);
-            enregistrer(Actions.TypeAction._Degrouper, liste);
+            //l'action garde le nom et le pivot du groupe pour l'annulation
+            string nom = gm.gameObject.name;
+            Vector3 pivot = gm.transform.position;
+            Actions ac = enregistrer(Actions.TypeAction._Degrouper, sortirDuGroupe(gm));
+            ac.mName = nom;
+            ac.position = pivot;
+            ac.rotation = gm.mRotationGrp;
         }
         if (gizmoControl != null)
         {
@@ -528,17 +534,12 @@ public class ObjectManager : MonoBehaviour
     {
         liste.RemoveAll(g => g == null);
         if (liste.Count == 0) return;
-        Vector3 centre = Vector3.zero;
+        //l'action annulee est encore dans l'historique : le groupe revient avec son nom et son pivot
+        Actions ac = ActionManager.listeActions.FindLast(a => a.listeObjet == liste);
+        GroupeManager gm = creerGroupe(ac.mName, -1, ac.position, ac.rotation);
         foreach (GameObject g in liste)
         {
-            centre += g.transform.position;
-        }
-        centre /= liste.Count;
-        GroupeManager gm = creerGroupe("Groupe", -1, centre, Vector3.zero);
-        gm.gameObject.name = "Groupe" + gm.id;
-        foreach (GameObject g in liste)
-        {
-            MettreDansGroupe(gm.gameObject.name, g, gm.id, centre, Vector3.zero);
+            MettreDansGroupe(ac.mName, g, gm.id, ac.position, ac.rotation);
         }
     }
 

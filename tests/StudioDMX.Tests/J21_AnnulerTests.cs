@@ -27,8 +27,8 @@ public class J21_AnnulerTests
         Assert.True(a.activeSelf);
         Assert.Contains(a, om.listeObjets);
 
-        om.MettreDansGroupe("G", a, -1, Vector3.zero, Vector3.zero);
-        om.MettreDansGroupe("G", b, a.GetComponent<GizmoSelect>().parent.id, Vector3.zero, Vector3.zero);
+        om.MettreDansGroupe("Decor", a, -1, new Vector3(-1, 0, 1), Vector3.zero);
+        om.MettreDansGroupe("Decor", b, a.GetComponent<GizmoSelect>().parent.id, new Vector3(-1, 0, 1), Vector3.zero);
         a.GetComponent<GizmoSelect>().Select();
         om.DeGrouper();
         Assert.Null(a.GetComponent<GizmoSelect>().parent);
@@ -36,6 +36,8 @@ public class J21_AnnulerTests
         GroupeManager g = a.GetComponent<GizmoSelect>().parent;
         Assert.NotNull(g);
         Assert.Same(g, b.GetComponent<GizmoSelect>().parent);
+        Assert.Equal("Decor", g.name);
+        Assert.Equal(new Vector3(-1, 0, 1), g.transform.position);
 
         outils.NouveauCommentaire();
         Commentaire com = outils.listeCommentaire[0];
