@@ -55,19 +55,14 @@ public static partial class Prefabs
         return null;
     }
 
-    // les primitives de Unity (CreateCube et consorts n'ajoutent pas de GizmoSelect)
+    // les primitives de Unity, avec le BoxCollider que lit GizmoSelect et leur GizmoSelect a leur taille
+    // (CreateCube et consorts ne l'ajoutent pas)
     static GameObject Primitive(string nom, PrimitiveType type)
     {
         GameObject g = GameObject.CreatePrimitive(type);
         g.name = nom;
         g.GetComponent<MeshRenderer>().sharedMaterial.shader = Shader.Find("Legacy Shaders/Diffuse");
         g.transform.SetParent(Host.prefabs, false);
-        return Objet3D(g);
-    }
-
-    // les objets du programme : le BoxCollider que lit GizmoSelect, et un GizmoSelect a leur taille
-    static GameObject Objet3D(GameObject g)
-    {
         if (g.GetComponent<BoxCollider>() == null)
         {
             UnityEngine.Object.DestroyImmediate(g.GetComponent<Collider>());
@@ -114,6 +109,7 @@ public static partial class Prefabs
         mesh.RecalculateBounds();
         g.GetComponent<MeshFilter>().sharedMesh = mesh;
         g.GetComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Legacy Shaders/Diffuse")) { name = "Default-Material" };
-        return Objet3D(g);
+        g.AddComponent<BoxCollider>();
+        return g;
     }
 }

@@ -988,7 +988,8 @@ public void CreatePlan()
 	theGameObject.transform.localScale = dim;
 	theGameObject.transform.rotation = Quaternion.identity;
 	chargerOk = true;
-	theGameObject.AddComponent<GizmoSelect>();
+	GizmoSelect gz = theGameObject.AddComponent<GizmoSelect>();
+	gz.dimDepart = gz.dimActuel = dim;
     modifierAlpha(1);
 }
 
@@ -1002,7 +1003,8 @@ public void CreateCone()
 	theGameObject.transform.localScale = dim;
 	theGameObject.transform.rotation = Quaternion.identity;
 	chargerOk = true;
-	theGameObject.AddComponent<GizmoSelect>();
+	GizmoSelect gz = theGameObject.AddComponent<GizmoSelect>();
+	gz.dimDepart = gz.dimActuel = dim;
     modifierAlpha(1);
 }
 
@@ -1016,7 +1018,8 @@ public void CreatePyramide()
 	theGameObject.transform.localScale = dim;
 	theGameObject.transform.rotation = Quaternion.identity;
 	chargerOk = true;
-	theGameObject.AddComponent<GizmoSelect>();
+	GizmoSelect gz = theGameObject.AddComponent<GizmoSelect>();
+	gz.dimDepart = gz.dimActuel = dim;
     modifierAlpha(1);
 }
 

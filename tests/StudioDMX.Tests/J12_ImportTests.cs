@@ -138,18 +138,21 @@ public class J12_ImportReglesTests
         ig.dimX.text = "2";
         ig.modifierScale();
         Assert.Equal(new Vector3(2, 1, 1), ig.theGameObject.transform.localScale);
-
+        ig.importer();
         ig.CreateSphere();
         ig.importer();
-        Host.Frame();
-        GameObject sphere = Scene.Manager<ObjectManager>().listeObjets.Single(g => g.name == "Sphere");
         Host.Frames(100);
-        Host.mouseOver = sphere;
-        Input.PressMouse(0);
-        Host.Frames(2);
-        Assert.True(sphere.GetComponent<GizmoSelect>().isSelected);
-        GlobalManager.mPanelSelection.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
-        Assert.False(sphere.GetComponent<GizmoSelect>().isSelected);
+        // un clic les selectionne, le fond les deselectionne
+        foreach (string nom in new[] { "Cone", "Sphere" })
+        {
+            GizmoSelect gz = Scene.Manager<ObjectManager>().listeObjets.Single(g => g.name == nom).GetComponent<GizmoSelect>();
+            Host.mouseOver = gz.gameObject;
+            Input.PressMouse(0);
+            Host.Frames(2);
+            Assert.True(gz.isSelected);
+            GlobalManager.mPanelSelection.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current) { button = UnityEngine.EventSystems.PointerEventData.InputButton.Left });
+            Assert.False(gz.isSelected);
+        }
     }
 
     [Fact]
