@@ -451,12 +451,10 @@ public class ObjectManager : MonoBehaviour
         }
         foreach (GroupeManager gm in groupes)
         {
-            //l'action garde le nom et le pivot du groupe pour l'annulation
-            string nom = gm.gameObject.name;
-            Vector3 pivot = gm.transform.position;
+            //l'action garde le nom, le pivot et la rotation du groupe pour l'annulation (il n'est detruit qu'en fin de frame)
             Actions ac = enregistrer(Actions.TypeAction._Degrouper, sortirDuGroupe(gm));
-            ac.mName = nom;
-            ac.position = pivot;
+            ac.mName = gm.gameObject.name;
+            ac.position = gm.transform.position;
             ac.rotation = gm.mRotationGrp;
         }
         if (gizmoControl != null)
