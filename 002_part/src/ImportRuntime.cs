@@ -11,6 +11,21 @@ public class ImportRuntime
         ObjectRoot = null;
         string chemin = dossier + fichier;
         string ext = Path.GetExtension(fichier).ToLower();
+        if (ext == ".fbx" || ext == ".3ds" || ext == ".dxf" || ext == ".stl" || ext == ".x")
+        {
+            // converti en .obj par l'outil assimp (assimp-utils), dans un dossier temporaire, puis lu comme un .obj
+            string dossierTmp = Path.Combine(Path.GetTempPath(), "StudioDMX-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dossierTmp);
+            string obj = Path.Combine(dossierTmp, Path.GetFileNameWithoutExtension(fichier) + ".obj");
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("assimp", "export \"" + chemin + "\" \"" + obj + "\"");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            System.Diagnostics.Process assimp = System.Diagnostics.Process.Start(psi);
+            assimp.StandardOutput.ReadToEnd();
+            assimp.WaitForExit();
+            chemin = obj;
+            ext = ".obj";
+        }
         if (ext != ".obj" && ext != ".dae")
         {
             Debug.LogError("ImportRuntime : pas de lecteur pour le format " + ext + " : " + chemin);

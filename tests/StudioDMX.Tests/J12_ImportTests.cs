@@ -107,6 +107,39 @@ public class J12_ImportTests
     }
 
     [Fact]
+    public void UnStlEstImporteParAssimpALaTailleDeSesSommetsEtRevientALOuverture()
+    {
+        string facette = "facet normal 0 0 1\nouter loop\nvertex {0}\nvertex {1}\nvertex {2}\nendloop\nendfacet\n";
+        string stl = "solid piece\n" + string.Format(facette, "0 0 0", "2 0 0", "0 1 0.5") + string.Format(facette, "2 0 0", "2 1 0", "0 1 0.5") + "endsolid piece\n";
+        string dossier = Dossier("j12", "piece.stl", stl);
+        ImportGeneric ig = Ouvrir();
+        SceneManager sm = Scene.Manager<SceneManager>();
+        ObjectManager om = Scene.Manager<ObjectManager>();
+        SocketClient.limited = 1;
+        sm.NouvelleScene();
+        Parcourir(ig, dossier);
+        Cliquer(ig.gaoDossier, "piece.stl");
+        Assert.Equal(new[] { "2.00", "1.00", "0.50" }, new[] { ig.dimX, ig.dimY, ig.dimZ }.Select(f => f.text.Replace(',', '.')));
+        Assert.Single(Directory.GetFiles(dossier));
+        ig.importer();
+        Host.Frames(90);
+        Assert.Equal(new Vector3(2f, 1f, 0.5f), om.listeObjets.Single(g => g.name == "piece.stl").GetComponentInChildren<MeshFilter>().sharedMesh.bounds.size);
+        sm.fermerImporter();
+
+        sm.panelSauvegarde.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
+        string fichier = Path.Combine(J06_SauvegardeTests.Dossier(), "salle.csd");
+        sm.sauvegarder(fichier);
+        sm.NouvelleScene();
+        Assert.Empty(om.listeObjets.FindAll(g => g.tag == "OBJET"));
+        sm.panelCharger.GetComponent<OpenFileDialog2>().listeExtension[0] = ".csd";
+        sm.charger(fichier);
+        Host.Frames(120);
+        GameObject relu = om.listeObjets.Single(g => g.tag == "OBJET");
+        Assert.Equal("piece.stl", relu.GetComponent<GizmoSelect>().nomObjet);
+        Assert.Equal(new Vector3(2f, 1f, 0.5f), relu.GetComponentInChildren<MeshFilter>().sharedMesh.bounds.size);
+    }
+
+    [Fact]
     public void EnModeLimiteLImportSArreteALaLimiteEtMontreLaFenetreDemo()
     {
         ImportGeneric ig = Ouvrir();
