@@ -636,6 +636,11 @@ public class Projecteur : MonoBehaviour
 					if (d != null) {
 						d.ModifierIntensiteMax (mLight.intensity);
 					}
+					if (s != null && !s.Visible) {
+						// un shutter ferme garde la lumiere eteinte au nouveau maximum
+						s.Visible = true;
+						s.CloseShutter ();
+					}
 				} else {
 					if (laserRenderer != null) {
 						listeMatVolumetric [0].SetFloat ("_Intensite", TextureManager.coefGlobalIntensity);
@@ -673,6 +678,11 @@ public class Projecteur : MonoBehaviour
 					if (d != null) {
 						d.ModifierIntensiteMax (mLight.intensity);
 					}
+					if (s != null && !s.Visible) {
+						// un shutter ferme garde la lumiere eteinte au nouveau maximum
+						s.Visible = true;
+						s.CloseShutter ();
+					}
 				}
 			}
 
@@ -692,6 +702,11 @@ public class Projecteur : MonoBehaviour
 					}
 					if (d != null) {
 						d.ModifierIntensiteMax (mLight.intensity);
+					}
+					if (s != null && !s.Visible) {
+						// un shutter ferme garde la lumiere eteinte au nouveau maximum
+						s.Visible = true;
+						s.CloseShutter ();
 					}
 				}
 			}

@@ -201,7 +201,7 @@ public class Shutter : Effets
         }
     }
 
-    void CloseShutter()
+    public void CloseShutter()
     {
         if (projecteur.typeproj == Projecteur.TypeProjecteur._Glow)
         {

@@ -81,4 +81,30 @@ public class J29_ReglagesGlobauxTests
             controleur.Arreter();
         }
     }
+
+    [Fact]
+    public void UnShutterFermeResteEteintApresLesCurseursEtSOuvreAuNouveauMaximum()
+    {
+        DmxServer.Serveur controleur = Scene.Controleur();
+        try
+        {
+            PatchManager pm = Patch.Construire(controleur);
+            Projecteur spot = Patch.Appareil("Spot.1");
+            J03_DmxTests.Niveau(spot, 5, 255);
+            J03_DmxTests.Niveau(spot, 6, 5);
+            Assert.Equal(0f, spot.mLight.intensity);
+            pm.ModifierIntensiteSpot(50);
+            Assert.Equal(0f, spot.mLight.intensity);
+            pm.ModifierIntensiteGlobal(80);
+            Assert.Equal(0f, spot.mLight.intensity);
+            J03_DmxTests.Niveau(spot, 6, 40);
+            Assert.Equal(0.8f * (0.5f + 8 / 2f), spot.mLight.intensity, 3);
+        }
+        finally
+        {
+            TextureManager.coefGlobalIntensitySpot = 1f;
+            TextureManager.coefGlobalIntensity = 1f;
+            controleur.Arreter();
+        }
+    }
 }
