@@ -166,6 +166,7 @@ public class Trichromie : Effets
 				
 				if (mPreset.type == lpPresetType.LP_PR_AMBER)
 				{
+					coul.r = valeurCourante/limiteMax;
 				}
 				
 				if (mPreset.type == lpPresetType.LP_PR_HUE)

@@ -49,6 +49,10 @@ public class J03_EffetsTests
             Assert.Equal(new[] { 0.502f, 0f, 1f }, Rvb(par.mLight.color));
             Niveau(par, 6, 0);
             Assert.Equal(new[] { 0f, 0f, 0f }, Rvb(par.mLight.color));
+            // ambre seul : le rouge suit son niveau, comme sur les appareils multi-faisceaux
+            Niveau(par, 5, 255);
+            Assert.Equal(new[] { 1f, 0f, 0f }, Rvb(par.mLight.color));
+            Niveau(par, 5, 0);
             // TSV : valeur, saturation, puis la teinte 85 = 120 degres, 170 = 240
             Niveau(par, 9, 255);
             Assert.Equal(new[] { 1f, 1f, 1f }, Rvb(par.mLight.color));
