@@ -636,10 +636,8 @@ public class Projecteur : MonoBehaviour
 					if (d != null) {
 						d.ModifierIntensiteMax (mLight.intensity);
 					}
-					if (s != null && !s.Visible) {
-						// un shutter ferme garde la lumiere eteinte au nouveau maximum
-						s.Visible = true;
-						s.CloseShutter ();
+					if (s != null) {
+						s.GarderFerme ();
 					}
 				} else {
 					if (laserRenderer != null) {
@@ -678,10 +676,8 @@ public class Projecteur : MonoBehaviour
 					if (d != null) {
 						d.ModifierIntensiteMax (mLight.intensity);
 					}
-					if (s != null && !s.Visible) {
-						// un shutter ferme garde la lumiere eteinte au nouveau maximum
-						s.Visible = true;
-						s.CloseShutter ();
+					if (s != null) {
+						s.GarderFerme ();
 					}
 				}
 			}
@@ -703,10 +699,8 @@ public class Projecteur : MonoBehaviour
 					if (d != null) {
 						d.ModifierIntensiteMax (mLight.intensity);
 					}
-					if (s != null && !s.Visible) {
-						// un shutter ferme garde la lumiere eteinte au nouveau maximum
-						s.Visible = true;
-						s.CloseShutter ();
+					if (s != null) {
+						s.GarderFerme ();
 					}
 				}
 			}

@@ -201,7 +201,17 @@ public class Shutter : Effets
         }
     }
 
-    public void CloseShutter()
+    // un shutter ferme garde la lumiere eteinte quand l'intensite max change
+    public void GarderFerme()
+    {
+        if (!Visible)
+        {
+            Visible = true;
+            CloseShutter();
+        }
+    }
+
+    void CloseShutter()
     {
         if (projecteur.typeproj == Projecteur.TypeProjecteur._Glow)
         {

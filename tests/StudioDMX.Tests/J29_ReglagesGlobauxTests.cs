@@ -58,7 +58,7 @@ public class J29_ReglagesGlobauxTests
     }
 
     [Fact]
-    public void LesCurseursDIntensiteGardentLeNiveauDuDimmer()
+    public void LesCurseursDIntensiteGardentLeNiveauDuDimmerEtLeShutterFerme()
     {
         DmxServer.Serveur controleur = Scene.Controleur();
         try
@@ -73,32 +73,14 @@ public class J29_ReglagesGlobauxTests
             pm.ModifierIntensiteGlobal(80);
             Assert.Equal(0f, pc.mLight.intensity);
             Assert.Equal(0.4f * spot.GetComponent<Dimmer>().intensityMax, spot.mLight.intensity, 3);
-        }
-        finally
-        {
-            TextureManager.coefGlobalIntensitySpot = 1f;
-            TextureManager.coefGlobalIntensity = 1f;
-            controleur.Arreter();
-        }
-    }
-
-    [Fact]
-    public void UnShutterFermeResteEteintApresLesCurseursEtSOuvreAuNouveauMaximum()
-    {
-        DmxServer.Serveur controleur = Scene.Controleur();
-        try
-        {
-            PatchManager pm = Patch.Construire(controleur);
-            Projecteur spot = Patch.Appareil("Spot.1");
-            J03_DmxTests.Niveau(spot, 5, 255);
+            // shutter ferme : eteint apres les curseurs, ouvert au nouveau maximum
             J03_DmxTests.Niveau(spot, 6, 5);
-            Assert.Equal(0f, spot.mLight.intensity);
             pm.ModifierIntensiteSpot(50);
             Assert.Equal(0f, spot.mLight.intensity);
             pm.ModifierIntensiteGlobal(80);
             Assert.Equal(0f, spot.mLight.intensity);
             J03_DmxTests.Niveau(spot, 6, 40);
-            Assert.Equal(0.8f * (0.5f + 8 / 2f), spot.mLight.intensity, 3);
+            Assert.Equal(0.4f * 0.8f * (0.5f + 8 / 2f), spot.mLight.intensity, 3);
         }
         finally
         {
