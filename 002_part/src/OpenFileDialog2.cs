@@ -473,6 +473,7 @@ public class OpenFileDialog2 : MonoBehaviour
         {
             sceneManager.sauvegarder(str2);
             FenetreCurrent.SetActive(false);
+            sceneManager.reactiveClavier();
             sceneManager.ExecuterAction();
         }
         else

@@ -51,7 +51,6 @@ public class J06_SauvegardeTests
 
         Cube(new Vector3(3f, 0f, 0f));
         File.Delete(fichier);
-        sm.reactiveClavier();
         Raccourci(KeyCode.S);
         Assert.Equal(2, new System.Text.RegularExpressions.Regex("<objets>").Matches(File.ReadAllText(fichier)).Count);
     }
