@@ -160,7 +160,7 @@ public class RoueGobos : Effets
                 return i;
             }
         }
-        return 0;
+        return -1;
     }
      
     public void changeGobos()
