@@ -234,7 +234,10 @@ public class LayerManager : MonoBehaviour {
 			if (g.tag != "GROUPE") {
 				GizmoSelect gs = g.GetComponent<GizmoSelect> ();
 				if (gs && gs.getMyLayer ().Equals (lay.name)) {
-					gs.ModifierMyLayer(listeLayer[0], false);
+					if (lay != listeLayer[0])
+						gs.ModifierMyLayer(listeLayer[0], false);
+					else
+						gs.ModifierLayerNone ();
 				}
 			} else {
 
@@ -243,7 +246,10 @@ public class LayerManager : MonoBehaviour {
 				if (gm != null) {
 					foreach (GizmoSelect gs2 in gm.listeFils) {
 						if (gs2.getMyLayer ().Equals (lay.name)) {
-							gs2.ModifierMyLayer(listeLayer[0], false);
+							if (lay != listeLayer[0])
+								gs2.ModifierMyLayer(listeLayer[0], false);
+							else
+								gs2.ModifierLayerNone ();
 						}
 					}
 				} 
@@ -299,7 +305,7 @@ public class LayerManager : MonoBehaviour {
 		foreach (GameObject g in managerObjet.listeObjets) {
 			if (g.tag != "GROUPE") {
 				GizmoSelect gs = g.GetComponent<GizmoSelect> ();
-				if (gs.getMyLayer ().Equals (listeLayer [index].name)) {
+				if (gs && gs.getMyLayer ().Equals (listeLayer [index].name)) {
 					gs.setFilaire (b);
 				}
 			} else {

@@ -63,6 +63,12 @@ public class J17_CalquesTests
         Assert.Null(Ligne(lm, 3));
         Assert.Equal(4, lm.comboLayer.options.Count);
         Assert.Equal("Projector", cube.myLayer);
+
+        // le premier layer supprime, ses objets ne gardent ni son nom ni son rendu filaire
+        Ligne(lm, 0).filaire.isOn = true;
+        Ligne(lm, 0).supprimer.onClick.Invoke();
+        Assert.Equal("None", cube.myLayer);
+        Assert.Equal(LayerMask.NameToLayer("Import"), cube.gameObject.layer);
     }
 
     [Fact]
