@@ -415,7 +415,7 @@ public class TrussManager : MonoBehaviour {
 			
 			newTruss.transform.SetParent(parentObj.transform);
 			
-			if(newTruss.name.Equals("embase"))
+			if(newTruss.name.Replace("(Clone)", "").Equals("embase"))
 			{
 				newTruss.transform.localRotation = Quaternion.Euler(new Vector3(90f,0,0));
 			}

@@ -58,6 +58,12 @@ public class J24_TrussTests
         Assert.True(t2 == null);
         Assert.DoesNotContain(t2, om.listeObjets);
         Assert.True(Sphere(t1, 1).activeSelf);
+
+        // une embase ajoutee se pose a plat
+        tm.listeTruss[0].name = "embase";
+        tm.changerSelection(0);
+        tm.AjouterTruss();
+        Assert.True(Quaternion.Angle(Quaternion.Euler(90, 0, 0), tm.Structure[1].transform.localRotation) < 0.1f);
     }
 
     [Fact]
