@@ -52,7 +52,9 @@ public class GroupeManager : MonoBehaviour {
 
     public void ReCalculerCentre()
     {
-        Vector3 v = this.transform.position;
+        if (listeFils.Count == 0)
+            return;
+        Vector3 v = Vector3.zero;
         foreach (GizmoSelect g in listeFils)
         {
             v += g.transform.position;
