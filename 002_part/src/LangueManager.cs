@@ -24,9 +24,11 @@ public class LangueManager : MonoBehaviour {
 		
 		for(int i = 0;i < donnees.Length - 1;i++){
 			string[] d = donnees[i].Split(';');
+			if (d.Length <= GetColonneCSV())
+				continue;
 			string a = d[0];
 			string b = d[GetColonneCSV()];//num col du csv svt la langue actuelle (currentlangue = 1)
-			dico.Add(a,b);
+			dico[a] = b;
 		}
 	}
 
