@@ -19,10 +19,11 @@ public class SkinForPanelEnv : SkinGeneric
 
     public override void ModifierSkin()
     {
+        Color fond = FondWindow;
         if (config.windowTransparente == true)
-            FondWindow.a = 0.3f;
+            fond.a = 0.3f;
         imButtonScale.sprite = ButtonScale;
-        imFondWindow.color = FondWindow;
+        imFondWindow.color = fond;
         imCroixFermer.color = Color.white;
     }
 }

@@ -47,8 +47,9 @@ public class SkinForPanelInfos : SkinGeneric
 
     public override void ModifierSkin()
     {
+        Color fond = fondWindow;
         if (config.windowTransparente == true)
-            fondWindow.a = 0.3f;
+            fond.a = 0.3f;
         imButtonPosition.sprite = ButtonPosition;
         imButtonRotation.sprite = ButtonRotation;
         imButtonScale.sprite = ButtonScale;
@@ -64,7 +65,7 @@ public class SkinForPanelInfos : SkinGeneric
         imButtonPlacementProf.sprite = ButtonPlacementProf;
         imButtonPlacementCercle.sprite = ButtonPlacementCercle;
         imButtonPlacementMatrix.sprite = ButtonPlacementMatrix;
-        imFondWindow.color = fondWindow;
+        imFondWindow.color = fond;
         imCroixFermer.color = Color.white;
         imZone1.sprite = ButtonScale;
         imZone2.sprite = ButtonScale;
