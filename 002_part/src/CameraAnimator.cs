@@ -173,6 +173,7 @@ public class CameraAnimator : MonoBehaviour
             if (enregistrement)
             {
                 VRCapture.VRCapture.Instance.StopCapture();
+                panelCamera.GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 95f);
             }
         }
 
@@ -258,7 +259,7 @@ public class CameraAnimator : MonoBehaviour
         tr.init(Camera.main.transform.position, Camera.main.transform.rotation);
         tr.indice = listeKey.Count;
         float duree = 1f;
-        float.TryParse(inputDuree.text, out duree);
+        if (!float.TryParse(inputDuree.text, out duree)) duree = 1f;
         float att = 0f;
         float.TryParse(inputAttente.text, out att);
 

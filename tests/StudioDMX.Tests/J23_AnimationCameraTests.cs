@@ -131,6 +131,17 @@ public class J23_AnimationCameraTests
         Host.Frames(90);
         Assert.False(ca.MovingEnCours);
         Assert.False(VRCapture.VRCapture.Instance.enCapture);
+        Assert.Equal(new Vector2(0f, 95f), ca.panelCamera.GetComponent<RectTransform>().anchoredPosition);
+
+        // arretee par la barre d'espace en cours de lecture, le panneau revient aussi
+        ca.Play();
+        Host.Frames(30);
+        Assert.Equal(-200f, ca.panelCamera.GetComponent<RectTransform>().anchoredPosition.y);
+        Input.Press(KeyCode.Space);
+        Host.Frame();
+        Assert.False(ca.MovingEnCours);
+        Assert.False(VRCapture.VRCapture.Instance.enCapture);
+        Assert.Equal(new Vector2(0f, 95f), ca.panelCamera.GetComponent<RectTransform>().anchoredPosition);
     }
 
     [Fact]
