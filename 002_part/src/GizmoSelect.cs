@@ -44,6 +44,8 @@ public class GizmoSelect : MonoBehaviour
 
     public Shader lastShader;
 
+    public List<Shader> shaderParDefaut;
+
     public BoxCollider collider;
 
 
@@ -55,6 +57,7 @@ public class GizmoSelect : MonoBehaviour
 		couleurParDefaut = new List<Color>();
 		couleurInitiale = new List<Color>();
 		matParDefaut = new List<string>();
+		shaderParDefaut = new List<Shader>();
 
         myLayer = "Undef";
 
@@ -125,7 +128,8 @@ public class GizmoSelect : MonoBehaviour
                         matParDefaut.Add(mat.name);
                     }
 
-                    textDefault.Add(mat.mainTexture as Texture2D);
+                    if (renderer.gameObject.layer != LayerMask.NameToLayer("glow"))
+                        textDefault.Add(mat.mainTexture as Texture2D);
                 }
 
             }
@@ -152,6 +156,7 @@ public class GizmoSelect : MonoBehaviour
 
     public void ModifierShader(Shader sh=null)
     {
+        int k = 0;
         foreach (MeshRenderer renderer in arrayRenderer)
         {
             foreach (Material mat in renderer.materials)
@@ -160,16 +165,23 @@ public class GizmoSelect : MonoBehaviour
                 {
                     if (sh != null)
                     {
-                        lastShader = mat.shader;
+                        // le shader d'origine de chaque materiau n'est garde qu'au premier changement
+                        if (k == shaderParDefaut.Count)
+                        {
+                            lastShader = mat.shader;
+                            shaderParDefaut.Add(lastShader);
+                        }
                         mat.shader = sh;
                     }
                     else
                     {
-                        mat.shader = lastShader;
+                        mat.shader = k < shaderParDefaut.Count ? shaderParDefaut[k] : lastShader;
                     }
+                    k++;
                 }
             }
         }
+        if (sh == null) shaderParDefaut.Clear();
 
     }
 
@@ -321,7 +333,7 @@ public class GizmoSelect : MonoBehaviour
                     isSelected = true;
                     SelectionCouleur();
                     gizmoControl.refreshPanel(false);
-                    collider.enabled = false;
+                    if (collider != null) collider.enabled = false;
                 }
                 else
                 {
@@ -354,7 +366,7 @@ public class GizmoSelect : MonoBehaviour
 
          selection.Selectionnable = true;
 		 
-		collider.enabled = true;
+		if (collider != null) collider.enabled = true;
 		
 		Transform[] gaoArray = gameObject.GetComponentsInChildren<Transform>();
 		foreach (Transform GO in gaoArray)

@@ -84,4 +84,31 @@ public class J19_SelectionTests
         Assert.Same(origine, cube.GetComponent<GizmoSelect>().ReInitTexture(0));
         Assert.Same(origine, mat.mainTexture);
     }
+
+    [Fact]
+    public void UnObjetSansBoxColliderAuReveilSeDeselectionneEtRetrouveSesShaders()
+    {
+        Scene.Construire();
+        GameObject objet = new GameObject("Deux");
+        Shader[] origine = { Shader.Find("Standard"), Shader.Find("Legacy Shaders/Specular") };
+        objet.AddComponent<MeshRenderer>().sharedMaterials = new[] { new Material(origine[0]), new Material(origine[1]) };
+        // le GizmoSelect se reveille avant que l'import ajoute le BoxCollider
+        GizmoSelect gs = objet.AddComponent<GizmoSelect>();
+        Scene.Manager<ObjectManager>().ImporterNewObjet(objet, false, false);
+        Host.Frames(100);
+        Color avant = gs.arrayRenderer[0].materials[0].color;
+        Cliquer(objet);
+        Assert.Equal(new[] { objet }, Selection());
+        Host.mouseOver = null;
+        GlobalManager.mPanelSelection.OnPointerDown(new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left });
+        Assert.Empty(Selection());
+        Assert.False(gs.isSelected);
+        Assert.Equal(avant, gs.arrayRenderer[0].materials[0].color);
+
+        // deux changements de shader puis le retour : chaque materiau retrouve le sien
+        gs.ModifierShader(Shader.Find("Unlit/Color"));
+        gs.ModifierShader(Shader.Find("Unlit/Texture"));
+        gs.ModifierShader();
+        Assert.Equal(origine, System.Array.ConvertAll(gs.arrayRenderer[0].materials, m => m.shader));
+    }
 }
