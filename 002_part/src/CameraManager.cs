@@ -234,7 +234,7 @@ public class CameraManager : MonoBehaviour
         
         if (Application.platform == RuntimePlatform.OSXPlayer)
         {
-            if (sizeXFenetre != Screen.width || sizeYFenetre != Screen.height)
+            if (sizeXFenetre != Screen.width - Screen.width % 2 || sizeYFenetre != Screen.height)
             {
                 if (Screen.width % 2 == 1)
                 {
