@@ -29,6 +29,7 @@ public class captureEcran : MonoBehaviour
         c.targetTexture = cibleAvant;
         RenderTexture.active = null;
         rt.Release();
+        Destroy(rt);
         screenShot2 = tex;
     }
 }
