@@ -2561,6 +2561,7 @@ public class SceneManager : MonoBehaviour
 
         XmlDocument doc = new XmlDocument();
         doc.XmlResolver = null;
+        SceneWithPatch = false;
         doc.Load(wrappername);
         foreach (XmlNode node in doc.ChildNodes)
         {
@@ -3272,6 +3273,8 @@ public class SceneManager : MonoBehaviour
                 string type = node.Attributes["type"].InnerText;
 				if (type == "True")
 				{
+                    Camera.main.orthographic = true;
+                    camForFilaire.orthographic = true;
                 }
                 else
                 {
