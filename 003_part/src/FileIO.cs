@@ -260,7 +260,7 @@ public class FileIO:MonoBehaviour
 					found=true;
 				}
 			}
-			if(found)
+			if(found || File.Exists(path + m + newName + projectfolderamend + m + projectdatafile))
 			{
 				FileIO.path=path + m + newName + projectfolderamend + m + projectdatafile;
 				LoadHandle();
