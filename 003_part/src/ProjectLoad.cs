@@ -41,7 +41,15 @@ public class ProjectLoad:MonoBehaviour
 			System.Array.Sort(files);
 			foreach(string f in files)
 			{
-				Mesh ms=ProjectModelSave.ReadMesh(f);
+				Mesh ms=null;
+				try
+				{
+					ms=ProjectModelSave.ReadMesh(f);
+				}
+				catch
+				{
+					// un fichier tronque ou abime est passe, comme un fichier qui n'est pas un mesh de projet
+				}
 				if(ms==null)
 				{
 					Debug.Log("Not a project mesh file: " + f);
