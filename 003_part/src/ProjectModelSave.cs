@@ -1,18 +1,20 @@
 using UnityEngine;
+using UnityEngine.Rendering;
 using System.IO;
 
 // ecriture des meshes et textures d'un projet FileIO (Meshes/*.mesh, Textures/*.png)
 public class ProjectModelSave
 {
-	public const int MeshVersion=1;
+	public const int MeshVersion=2;
 
-	// format .mesh : "FIOMESH", version, nom, sommets, normales, uv, sous-meshes (triangles)
+	// format .mesh : "FIOMESH", version, format des indices (depuis la version 2), nom, sommets, normales, uv, sous-meshes (triangles)
 	public static void WriteMesh(Mesh ms, string path)
 	{
 		using(BinaryWriter bw=new BinaryWriter(File.Open(path, FileMode.Create)))
 		{
 			bw.Write("FIOMESH");
 			bw.Write(MeshVersion);
+			bw.Write((int)ms.indexFormat);
 			bw.Write(ms.name ?? string.Empty);
 			Vector3[] v=ms.vertices;
 			bw.Write(v.Length);
@@ -55,16 +57,26 @@ public class ProjectModelSave
 	{
 		using(BinaryReader br=new BinaryReader(File.OpenRead(path)))
 		{
-			if(br.ReadString()!="FIOMESH" || br.ReadInt32()!=MeshVersion)
+			int version=0;
+			if(br.ReadString()!="FIOMESH" || (version=br.ReadInt32())<1 || version>MeshVersion)
 			{
 				return null;
 			}
 			Mesh ms=new Mesh();
+			if(version>=2)
+			{
+				ms.indexFormat=(IndexFormat)br.ReadInt32();
+			}
 			ms.name=br.ReadString();
 			Vector3[] v=new Vector3[br.ReadInt32()];
 			for(int i=0; i<v.Length; i++)
 			{
 				v[i]=new Vector3(br.ReadSingle(), br.ReadSingle(), br.ReadSingle());
+			}
+			// version 1 : format des indices non stocke, 32 bits au-dela de 65535 sommets
+			if(version<2 && v.Length>65535)
+			{
+				ms.indexFormat=IndexFormat.UInt32;
 			}
 			ms.vertices=v;
 			Vector3[] n=new Vector3[br.ReadInt32()];

@@ -3,6 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat { UInt16 = 0, UInt32 = 1 }
+}
+
 namespace UnityEngine
 {
     public enum PrimitiveType { Sphere = 0, Capsule = 1, Cylinder = 2, Cube = 3, Plane = 4, Quad = 5 }
@@ -39,6 +44,7 @@ namespace UnityEngine
         public Mesh() { name = ""; }
 
         public Bounds bounds { get; set; }
+        public Rendering.IndexFormat indexFormat { get; set; }
         public int vertexCount => m_Vertices.Length;
 
         static T[] Copie<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.Rendering;
 using Xunit;
 
 public class J15_FileIOTests
@@ -30,6 +32,36 @@ public class J15_FileIOTests
         Mesh relu = FileIO.LastLoaded[0].GetComponent<MeshFilter>().sharedMesh;
         Assert.Equal(sommets, relu.vertices);
         Assert.Equal(12, relu.triangles.Length);
+    }
+
+    [Fact]
+    public void LeProjetHorsDeLaListeSOuvreEtRelitSesMeshesMalgreUnFichierTronque()
+    {
+        Scene.Construire();
+        string dossier = J12_ImportTests.Dossier("j15");
+        string projet = dossier + "/copie_(XProject)";
+        Directory.CreateDirectory(projet);
+        File.WriteAllText(projet + "/ProjectData.xml", "<UnityProject><Project_Name>Copie</Project_Name></UnityProject>");
+        Assert.True(FileIO.ProjectSilentLoad("Copie", dossier));
+        Host.Frame();
+        Assert.Equal(projet, FileIO.CurProjectFolder);
+
+        // plus de 65535 sommets, en indices 32 bits, et a cote un mesh tronque
+        Mesh grand = new Mesh();
+        grand.indexFormat = IndexFormat.UInt32;
+        grand.vertices = new Vector3[70000];
+        grand.triangles = new[] { 0, 69998, 69999 };
+        GameObject go = new GameObject("grand");
+        go.AddComponent<MeshFilter>().sharedMesh = grand;
+        FileIO.SaveMeshesToProject(new[] { go }, false);
+        byte[] octets = File.ReadAllBytes(Directory.GetFiles(projet + "/Meshes").Single());
+        File.WriteAllBytes(projet + "/Meshes/abime.mesh", octets.Take(40).ToArray());
+
+        Assert.True(FileIO.ProjectSilentLoad("Copie", dossier));
+        Host.Frame();
+        Mesh relu = FileIO.LastLoaded.Single().GetComponent<MeshFilter>().sharedMesh;
+        Assert.Equal(IndexFormat.UInt32, relu.indexFormat);
+        Assert.Equal(new[] { 0, 69998, 69999 }, relu.triangles);
     }
 
     [Fact]
