@@ -503,6 +503,8 @@ public class FileIO:MonoBehaviour
 			if(!set)
 			{
 				Debug.Log("A Load Handler for this file type does not yet exist");
+				isCallback=false;
+				_CurLoadCallBack=null;
 				LSHisActive=false;
 			}
 		}
