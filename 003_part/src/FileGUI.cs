@@ -71,7 +71,7 @@ public class FileGUI : MonoBehaviour
 		{
 			//Add all in, all lower case if Windows
 			extnList.Add(tmpext.ToLower());
-			if(FileIO.OS == 0)
+			if(FileIO.OS == 0 && tmpext.ToUpper() != tmpext.ToLower())
 			{
 				//All to upper for Windows also
 				extnList.Add(tmpext.ToUpper());     
@@ -152,7 +152,7 @@ public class FileGUI : MonoBehaviour
 		if(GUI.Button(new Rect(485,64,32,32), Icn_ParentFolder))
 		{
 			if(FileIO.dI.FullName != FileIO.RootDir && !drivelevel)
-				FileIO.dI = FileIO.dI.Parent;
+				OpenDir(FileIO.dI.Parent);
 			else
 			{
 				//At Root dir - drives throw exceptions, so need to run checks
@@ -212,28 +212,35 @@ public class FileGUI : MonoBehaviour
 				{
 					if(GUILayout.Button(new GUIContent(df.Name, Icn_File_Project), "BrowserItem"))
 					{
-						FileIO.dI = df;
+						OpenDir(df);
 					}
 				}
 				else
 				{
 					if(GUILayout.Button(new GUIContent(df.Name, Icn_SmallFolder), "BrowserItem"))
 					{
-						FileIO.dI = df;
+						OpenDir(df);
 					}
 		    	}
 		    }
 
 
 			//Files of matching defined extension
+			List<string> listed = new List<string>();
 			foreach(string ext in extnList)
 			{
 				GetIcon(ext);
 				
 				foreach(FileInfo fi in FileIO.dI.GetFiles(ext))
 				{
+					//Once only: a case-insensitive file system matches both cases
+					if(listed.Contains(fi.FullName))
+						continue;
+					listed.Add(fi.FullName);
 					if(GUILayout.Button(new GUIContent(fi.Name, Icon), "BrowserItem"))
 					{
+						GUILayout.EndScrollView();
+						GUILayout.EndArea();
 						return fi.FullName;
 					}
 				}
@@ -296,6 +303,8 @@ public class FileGUI : MonoBehaviour
 			{
 				if(GUILayout.Button(new GUIContent(LocalProject.name, Icn_File_Project), "BrowserItem"))
 				{
+					GUILayout.EndScrollView();
+					GUILayout.EndArea();
 					return LocalProject.projectfolder + sep + FileIO.projectdatafile;
 				}
 			}
@@ -342,7 +351,7 @@ public class FileGUI : MonoBehaviour
 		if(GUI.Button(new Rect(485,84,32,32), Icn_ParentFolder))
 		{
 			if(FileIO.dI.FullName != FileIO.RootDir && !drivelevel)
-				FileIO.dI = FileIO.dI.Parent;
+				OpenDir(FileIO.dI.Parent);
 			else
 			{
 				//At Root dir - drives throw exceptions, so need to run checks
@@ -407,7 +416,7 @@ public class FileGUI : MonoBehaviour
 				{
 					if(GUILayout.Button(new GUIContent(df.Name, Icn_SmallFolder), "BrowserItem"))
 					{
-						FileIO.dI = df;
+						OpenDir(df);
 					}
 				}
 			}
@@ -511,7 +520,7 @@ public class FileGUI : MonoBehaviour
 		if(GUI.Button(new Rect(485,64,32,32), Icn_ParentFolder))
 		{
 			if(FileIO.dI.FullName != FileIO.RootDir && !drivelevel)
-				FileIO.dI = FileIO.dI.Parent;
+				OpenDir(FileIO.dI.Parent);
 			else
 			{
 				//At Root dir - drives throw exceptions, so need to run checks
@@ -572,6 +581,8 @@ public class FileGUI : MonoBehaviour
 				{
 					if(GUILayout.Button(new GUIContent(df.Name, Icn_File_Project), "BrowserItem"))
 					{
+						GUILayout.EndScrollView();
+						GUILayout.EndArea();
 						return df.FullName + sep + FileIO.projectdatafile;
 					}
 				}
@@ -579,7 +590,7 @@ public class FileGUI : MonoBehaviour
 				{
 					if(GUILayout.Button(new GUIContent(df.Name, Icn_SmallFolder), "BrowserItem"))
 					{
-						FileIO.dI = df;
+						OpenDir(df);
 					}
 				}
 			}
@@ -613,6 +624,19 @@ public class FileGUI : MonoBehaviour
 		}
 		
 		return string.Empty;
+	}
+
+	//Enter a folder only if it can be listed (a folder without read permission throws)
+	void OpenDir(DirectoryInfo df)
+	{
+		try
+		{
+			df.GetDirectories();
+			FileIO.dI = df;
+		}
+		catch
+		{
+		}
 	}
 
 	void GetIcon(string ext)
