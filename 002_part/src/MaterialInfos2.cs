@@ -44,7 +44,7 @@ public class MaterialInfos2 : MonoBehaviour {
 		indexMaterial = indice;
 		listeMat = new List<Material>();
 		initTableau ();//listeMat
-		if (indice >= 0 && indice < gizmoSelect.matParDefaut.Count) {
+		if (gizmoSelect != null && indice >= 0 && indice < gizmoSelect.matParDefaut.Count) {
 
 			Material m = getTexture (gizmoSelect.matParDefaut [indice]);
 			if (m != null) {
@@ -120,6 +120,7 @@ public class MaterialInfos2 : MonoBehaviour {
 						foreach (Material mm in renderer.sharedMaterials) {
 							if (cptMat == indexMaterial) {
 								listeMat.Add (mm);
+								cptMat++;
 								break;
 							}
 							cptMat++;
@@ -136,6 +137,7 @@ public class MaterialInfos2 : MonoBehaviour {
 								foreach (Material mm in renderer.sharedMaterials) {
 									if (cptMat == indexMaterial) {
 										listeMat.Add (mm);
+										cptMat++;
 										break;
 									}
 									cptMat++;
@@ -161,6 +163,7 @@ public class MaterialInfos2 : MonoBehaviour {
 						if (cptMat == indexMaterial) {
 							AjouterAction (Actions.TypeAction._Texturer, go, mm.GetTexture ("_MainTex"), mm);
 							mm.SetTexture ("_MainTex", tex);
+							cptMat++;
 							break;
 						}
 						cptMat++;
@@ -176,6 +179,7 @@ public class MaterialInfos2 : MonoBehaviour {
 								if (cptMat == indexMaterial) {
 									AjouterAction (Actions.TypeAction._Texturer, go, mm.GetTexture ("_MainTex"), mm);
 									mm.SetTexture ("_MainTex", tex);
+									cptMat++;
 									break;
 								}
 								cptMat++;
@@ -252,6 +256,7 @@ public class MaterialInfos2 : MonoBehaviour {
 					{
 						if (cptMat == indexMaterial) {
 							mm.color = coulActive;
+							cptMat++;
 							break;
 						}
 						cptMat++;
@@ -269,6 +274,7 @@ public class MaterialInfos2 : MonoBehaviour {
 							foreach (Material mm in renderer.sharedMaterials) {
 								if (cptMat == indexMaterial) {
 									mm.color = coulActive;
+									cptMat++;
 									break;
 								}
 								cptMat++;
@@ -315,6 +321,7 @@ public class MaterialInfos2 : MonoBehaviour {
 					{
 						if (cptMat == indexMaterial) {
 							mm.mainTextureScale = new Vector2 (sliderUV.value, sliderUV.value);
+							cptMat++;
 							break;
 						}
 						cptMat++;
@@ -329,6 +336,7 @@ public class MaterialInfos2 : MonoBehaviour {
 							foreach (Material mm in renderer.sharedMaterials) {
 								if (cptMat == indexMaterial) {
 									mm.mainTextureScale = new Vector2 (sliderUV.value, sliderUV.value);
+									cptMat++;
 									break;
 								}
 								cptMat++;
@@ -386,6 +394,7 @@ public class MaterialInfos2 : MonoBehaviour {
 					{
 						if (cptMat == indexMaterial) {
 							mm.mainTextureScale = uv;
+							cptMat++;
 							break;
 						}
 						cptMat++;
@@ -400,6 +409,7 @@ public class MaterialInfos2 : MonoBehaviour {
 							foreach (Material mm in renderer.sharedMaterials) {
 								if (cptMat == indexMaterial) {
 									mm.mainTextureScale = uv;
+									cptMat++;
 									break;
 								}
 								cptMat++;

@@ -65,4 +65,43 @@ public class J14_TexturesTests
         Assert.InRange(flou.GetPixel(4, 4).r, 0.1f, 0.9f);
         Assert.Same(flou, TextureManager.ajouterTextureFlou("System/Gobos/rond"));
     }
+    [Fact]
+    public void SurUnModeleADeuxPiecesSeulLeMateriauChoisiChange()
+    {
+        string dossier = J12_ImportTests.Dossier("j14", "deux.obj", "v 0 0 0\nv 1 0 0\nv 0 1 0\nv 0 0 1\no a\nusemtl rouge\nf 1 2 3\no b\nusemtl bleu\nf 1 2 4\n");
+        ImportGeneric ig = J12_ImportTests.Ouvrir();
+        SocketClient.limited = 1;
+        J12_ImportTests.Parcourir(ig, dossier);
+        J12_ImportTests.Cliquer(ig.gaoDossier, "deux.obj");
+        ig.importer();
+        Host.Frame();
+        GameObject modele = Scene.Manager<ObjectManager>().listeObjets.Single(g => g.name == "deux.obj");
+        Host.mouseOver = modele;
+        Input.PressMouse(0);
+        Host.Frames(2);
+        Material[] mats = modele.GetComponentsInChildren<MeshRenderer>().Select(r => r.sharedMaterial).ToArray();
+        Assert.Equal(2, mats.Length);
+
+        MaterialInfos2 panneau = GameObject.Find("panelMateriau").GetComponent<MaterialInfos2>();
+        panneau.init(0);
+        HSVPicker pick = ObjectManager.gColorPicker.GetComponent<HSVPicker>();
+        Assert.Equal(new[] { mats[0] }, pick.tabMat);
+        Texture2D tex = new Texture2D(2, 2);
+        panneau.modifierTex(tex);
+        panneau.couleur.onClick.Invoke();
+        pick.currentColor = Color.green;
+        pick.boutonValider.onClick.Invoke();
+        panneau.sliderUV.value = 0.5f;
+        panneau.modifierUV();
+        Assert.Equal(new Vector2(0.5f, 0.5f), mats[0].mainTextureScale);
+        panneau.inputU.text = "2";
+        panneau.inputV.text = "5";
+        panneau.ModifierUVInput();
+        Assert.Same(tex, mats[0].mainTexture);
+        Assert.Equal(Color.green, mats[0].color);
+        Assert.Equal(new Vector2(2, 5), mats[0].mainTextureScale);
+        Assert.Null(mats[1].mainTexture);
+        Assert.NotEqual(Color.green, mats[1].color);
+        Assert.Equal(Vector2.one, mats[1].mainTextureScale);
+    }
 }
