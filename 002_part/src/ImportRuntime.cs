@@ -11,10 +11,11 @@ public class ImportRuntime
         ObjectRoot = null;
         string chemin = dossier + fichier;
         string ext = Path.GetExtension(fichier).ToLower();
+        string dossierTmp = null;
         if (ext == ".fbx" || ext == ".3ds" || ext == ".dxf" || ext == ".stl" || ext == ".x")
         {
             // converti en .obj par l'outil assimp (assimp-utils), dans un dossier temporaire, puis lu comme un .obj
-            string dossierTmp = Path.Combine(Path.GetTempPath(), "StudioDMX-" + System.Guid.NewGuid().ToString("N"));
+            dossierTmp = Path.Combine(Path.GetTempPath(), "StudioDMX-" + System.Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dossierTmp);
             string obj = Path.Combine(dossierTmp, Path.GetFileNameWithoutExtension(fichier) + ".obj");
             System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("assimp", "export \"" + chemin + "\" \"" + obj + "\"");
@@ -23,6 +24,7 @@ public class ImportRuntime
             System.Diagnostics.Process assimp = System.Diagnostics.Process.Start(psi);
             assimp.StandardOutput.ReadToEnd();
             assimp.WaitForExit();
+            assimp.Dispose();
             chemin = obj;
             ext = ".obj";
         }
@@ -36,7 +38,13 @@ public class ImportRuntime
         ChargeurMaillage chargeur = ext == ".obj" ? (ChargeurMaillage)racine.AddComponent<OBJ>() : racine.AddComponent<DAE>();
         chargeur.objPath = chemin;
 
-        if (!chargeur.Load())
+        bool charge = chargeur.Load();
+        // le .obj converti et ses textures sont lus : le dossier temporaire est retire
+        if (dossierTmp != null)
+        {
+            Directory.Delete(dossierTmp, true);
+        }
+        if (!charge)
         {
             Debug.LogError("ImportRuntime : echec du chargement de " + chemin);
             Object.DestroyImmediate(racine);
