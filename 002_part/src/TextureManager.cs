@@ -129,6 +129,7 @@ public class TextureManager : MonoBehaviour {
         listeTexture.Add(tex);
 
         yield return www;
+        www.Dispose();
     }
 
     public static Texture2D ajouterTextureFlou(string name)
@@ -164,8 +165,12 @@ public class TextureManager : MonoBehaviour {
         Texture2D returnImage = image;
         for (var i = 0; i < iterations; i++)
         {
-            returnImage = BlurImage(returnImage, radius, true);
-            returnImage = BlurImage(returnImage, radius, false);
+            Texture2D intermediaire = BlurImage(returnImage, radius, true);
+            // les passes precedentes ne servent plus, l'image d'origine est gardee
+            if (returnImage != image)
+                Destroy(returnImage);
+            returnImage = BlurImage(intermediaire, radius, false);
+            Destroy(intermediaire);
         }
         return returnImage;
     }
