@@ -58,6 +58,7 @@ public class ImportGeneric : MonoBehaviour
 	public GameObject prefabDisqueDur;
 	public GameObject gaoPanel;
 	public RectTransform rectDD;
+	float largeurDD = -1; // largeur de la barre des disques sans leurs boutons
 	// pour les taille 
 	// le nombre et les dimensions
 	public InputField nbElement;
@@ -129,7 +130,7 @@ public class ImportGeneric : MonoBehaviour
             listeExtension.Add(".png");
             listeExtension.Add(".jpg");
             listeExtension.Add(".jpeg");
-            listeExtension.Add(".giff");
+            listeExtension.Add(".gif");
             listeExtension.Add(".bmp");
             listeExtension.Add(".dds");
         }
@@ -198,6 +199,11 @@ public void createDisqueDur()
 {
 	string[] lecteurs = Directory.GetLogicalDrives();
 	float x = 2;
+	if (largeurDD < 0)
+	{
+		largeurDD = rectDD.sizeDelta.x;
+	}
+	rectDD.sizeDelta = new Vector2(largeurDD, rectDD.sizeDelta.y);
 	foreach(string l in lecteurs)
 	{
         GameObject bt = Instantiate(prefabDisqueDur) as GameObject;
@@ -813,10 +819,10 @@ public void creationObjet3D(string name)
 
 public IEnumerator charger(string nom)
 {
-		WWW www = new WWW(path);
+		WWW www = new WWW("file://" + strPath + nom);
 		yield return www;
 		texPreviewForTexture.mainTexture = www.texture;
-		texPreviewForTexture.mainTexture.name = path;
+		texPreviewForTexture.mainTexture.name = strPath + nom;
         yield return null;
 }
 
