@@ -406,6 +406,11 @@ public void chargerAllFormat(string nom)
 
    ImportRuntime.init(strPath, nom);
    theGameObject = ImportRuntime.ObjectRoot;
+   if (theGameObject == null)
+   {
+        ErrorLoad();
+        return;
+   }
    theGameObject.transform.position = new Vector3(0, -200, 0);
 
     getSize();

@@ -191,11 +191,15 @@ public class J12_ImportReglesTests
     [Fact]
     public void LesDisquesNeSEmpilentPasLesModelesMajusculesSontListesLesPiedsSontRelus()
     {
-        string dossier = J12_ImportTests.Dossier("j12", "GROS.OBJ", J12_ImportTests.Obj);
+        string dossier = J12_ImportTests.Dossier("j12", "GROS.OBJ", J12_ImportTests.Obj, "vieux.c4d", "x");
         ImportGeneric ig = J12_ImportTests.Ouvrir();
         Scene.Manager<SceneManager>().ouvrirImporter();
         Assert.Single(ig.gaoPanel.GetComponentsInChildren<Button>(), b => b.name == "/");
         J12_ImportTests.Parcourir(ig, dossier);
+        // un format sans lecteur : le message d'erreur, pas d'objet
+        J12_ImportTests.Cliquer(ig.gaoDossier, "vieux.c4d");
+        Assert.True(ig.messageError.activeSelf);
+        Assert.Null(ig.theGameObject);
         ConvertisseurManager.unitee = ConvertisseurManager.TypeUnitee._Pieds;
         try
         {
