@@ -226,8 +226,9 @@ public class RotationCouleur : Effets {
                     roueColor.progression = 0;
 
                     roueColor.index = roueColor.index + 1;
-                    if (roueColor.index == roueColor.listeCouleur.Count-1)
+                    if (roueColor.index >= roueColor.listeCouleur.Count-1)
                     {
+                        roueColor.index = roueColor.listeCouleur.Count-1;
                         sens = -1;
                     }
 
@@ -428,8 +429,9 @@ public class RotationCouleur : Effets {
                     roueColor.progression = 0;
 
                     roueColor.index = roueColor.index + 1;
-                    if (roueColor.index == roueColor.listeCouleur.Count-1)
+                    if (roueColor.index >= roueColor.listeCouleur.Count-1)
                     {
+                        roueColor.index = roueColor.listeCouleur.Count-1;
                         sens = -1;
                     }
 
@@ -495,11 +497,11 @@ public class RotationCouleur : Effets {
                         roueColor.progression = 0;
                         if (projecteur.ListeProj.Count > 0)
                         {
-                            projecteur.ListeProj[0].material.SetColor("_Color2", roueColor.listeCouleur[1]);
+                            projecteur.ListeProj[0].material.SetColor("_Color2", roueColor.listeCouleur[(roueColor.index + 1) % roueColor.listeCouleur.Count]);
                         }
                         if (projecteur.listeMatVolumetric.Count > 0)
                         {
-                            projecteur.listeMatVolumetric[0].SetColor("_Color2", roueColor.listeCouleur[1]);
+                            projecteur.listeMatVolumetric[0].SetColor("_Color2", roueColor.listeCouleur[(roueColor.index + 1) % roueColor.listeCouleur.Count]);
                         }
                     }
 
