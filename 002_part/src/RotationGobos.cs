@@ -193,7 +193,7 @@ public class RotationGobos : Effets {
 
     public void indexation()
     {
-        float index = (360f / (mPreset.valeurMax - mPreset.valeurMin))* valeurDmx;
+        float index = (360f / (mPreset.valeurMax - mPreset.valeurMin))* (valeurDmx - mPreset.valeurMin);
 
         RotationGobo1Speed = (index * Mathf.PI)/180;
 

@@ -179,7 +179,7 @@ public class RotationPrisme : Effets {
 
     public void indexation()
     {
-        float index = (360f / (mPreset.valeurMax - mPreset.valeurMin)) * valeurDmx;
+        float index = (360f / (mPreset.valeurMax - mPreset.valeurMin)) * (valeurDmx - mPreset.valeurMin);
 
         if (gaoPrisme)
         {
