@@ -73,7 +73,7 @@ public class Frost : Effets
     {
         float vitesse = ((float)(valeurDmx - mPreset.valeurMin) / (mPreset.valeurMax - mPreset.valeurMin)) * (mPreset.ParamMax - mPreset.ParamMin) + mPreset.ParamMin;
         float maxLevel = mPreset.LevelMax - mPreset.LevelMin;
-        float value = ((temps / vitesse) * maxLevel) + mPreset.LevelMin;
+        float value = vitesse > 0 ? ((temps / vitesse) * maxLevel) + mPreset.LevelMin : mPreset.LevelMax;
         temps += Time.deltaTime * sens;
         if (temps > vitesse)
         {
