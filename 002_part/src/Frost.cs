@@ -34,6 +34,7 @@ public class Frost : Effets
                 projecteur.ListeProj[0].material.SetFloat("_Focus", val);
             }
             modifierAngle(val);
+            ModePulse = false;
             return;
         }
 
