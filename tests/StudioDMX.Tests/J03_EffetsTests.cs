@@ -184,6 +184,41 @@ public class J03_EffetsTests
     }
 
     [Fact]
+    public void AllerRetourDUneSeuleCouleurIndexHautsDuCanalEtFrostPulse()
+    {
+        string canaux = Canal(4, "", Preset(12, 0, 63, "LPPresetColor=\"255\""), Preset(14, 128, 255, "LPPresetParamMin=\"300\" LPPresetParamMax=\"300\" LPPresetEffectType=\"2\""))
+            + Canal(26, "", Preset(41, 128, 255)) + Canal(30, "", Preset(51, 128, 255, "LPPresetParamMax=\"360\"")) + Canal(18, "", Preset(28, 128, 255, "LPPresetParamMax=\"360\""));
+        DmxServer.Serveur controleur = Scene.Controleur(Patch.Ecrire("System/3D/MH/MH1.png", canaux, 4, 1, 4));
+        try
+        {
+            Patch.Construire(controleur);
+            Projecteur lyre = Patch.Appareil("App.1");
+            // aller-retour sur une roue d'une seule couleur : l'index reste sur cette couleur
+            Niveau(lyre, 0, 255);
+            Host.Frames(10);
+            Assert.Equal(0, lyre.GetComponent<RoueCouleur>().index);
+            // index du prisme et de la roue de gobos sur 128..255 : 0..360 degres depuis le bas du preset
+            Niveau(lyre, 2, 191);
+            Assert.Equal(360f * 63 / 127, lyre.mLight.transform.localEulerAngles.z, 1);
+            Niveau(lyre, 3, 191);
+            Assert.Equal(360f * 63 / 127, lyre.GetComponent<effect>().angle1 * Mathf.Rad2Deg, 2);
+            // frost pulse au maximum du preset : une valeur finie ; hors preset, le frost revient a zero et y reste
+            Material impact = lyre.ListeProj[0].material;
+            Niveau(lyre, 1, 255);
+            float[] frost = Enumerable.Range(0, 4).Select(i => { Host.Frame(); return impact.GetFloat("_Focus"); }).ToArray();
+            Assert.All(frost, v => Assert.InRange(v, 0f, 1f));
+            Niveau(lyre, 1, 0);
+            Host.Frames(3);
+            Assert.Equal(0f, impact.GetFloat("_Focus"));
+            Assert.Equal(1f, lyre.scaleFrost);
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+    }
+
+    [Fact]
     public void LeDimmer16BitsSansPresetVaDuNoirAuPleinFeu()
     {
         string canaux = Canal(2, "LPChannelMSB=\"1\" LPChannel16BitsIndex=\"1\"") + Canal(2, "LPChannelLSB=\"1\" LPChannel16BitsIndex=\"0\"");
