@@ -63,6 +63,7 @@ public class RoueCouleur : Effets {
 
     public override void Modifier(PresetData preset, int adresse, List<int> listeBeam)
     {
+        indexLight = listeBeam[0];
         mPreset = preset;
         valeurDmx = adresse;
         
@@ -119,9 +120,9 @@ public class RoueCouleur : Effets {
 
                 if (projecteur.autreIndiceMat.Count > 0)
                 {
-                    foreach (Material mat in projecteur.lentilleMesh.materials)
+                    foreach (int indiceMateriel in projecteur.autreIndiceMat)
                     {
-                        mat.color = col;
+                        projecteur.lentilleMesh.materials[indiceMateriel].color = col;
                     }
                 }
             }
