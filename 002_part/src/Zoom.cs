@@ -114,7 +114,7 @@ public class Zoom : Effets
 				sens = 1;
 		}
 		angle += Time.deltaTime * target * sens;
-		projecteur.GetLightActif(indexLight).spotAngle = angle;
+		projecteur.GetLightActif(indexLight).spotAngle = angle + prismeZoom;
 		projecteur.DeplacerSource();
 		
 	}
