@@ -26,7 +26,7 @@ public class IldaPoint {
 
     //copy the given palette into the point's palette
     public void SetPalette(int[,] PALETTE) {
-        for (int index = 0; index < 255; index++) {
+        for (int index = 0; index < 256; index++) {
             palette[index, 0] = PALETTE[index, 0];
             palette[index, 1] = PALETTE[index, 1];
             palette[index, 2] = PALETTE[index, 2];
@@ -140,7 +140,7 @@ public class IldaPoint {
 
     public Color GetColor() {
         if (blank_color && blanked)
-            return new Color(1f, 1f, 1f);
+            return new Color(0f, 0f, 0f);
         return new Color(r / 255f, g / 255f, b / 255f);
     }
 
