@@ -51,7 +51,11 @@ public class LaserRenderer : MonoBehaviour {
  	public void SetDistance(float dist)
  	{
  		distance = dist;
+ 		// seule la distance change : le dessin deja tourne ne tourne pas de nouveau
+ 		Vector3 angles = eulerAngles;
+ 		eulerAngles = Vector3.zero;
  		StartCoroutine ("Transformation");
+ 		eulerAngles = angles;
  	}
  	
  	public void init(){
