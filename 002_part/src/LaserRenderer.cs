@@ -142,6 +142,10 @@ public class LaserRenderer : MonoBehaviour {
  	
  	public void ChargerLogo(LogoLaser logos)
  	{
+ 		if (logos == null)
+ 		{
+ 			return;
+ 		}
  		mLogos = logos;
  		int taille = logos.listePoints.Count;
  		
@@ -427,6 +431,10 @@ public class LaserRenderer : MonoBehaviour {
 
 	private bool plot(int x,int y,Color c)
 	{
+		if(x < 0)x = 0;
+		if(y < 0)y = 0;
+		if(x > 255)x = 255;
+		if(y > 255)y = 255;
 		tabCouleurTex[x+tailleTex*(tailleTex-y-1)] = c;
 		return true;
 	}
@@ -608,7 +616,8 @@ public class LaserRenderer : MonoBehaviour {
 		if (mLogos == null) {
 			return;
 		}
-		int taille = mLogos.listePoints.Count;
+		// les points affiches : ceux du pattern ou d'une frame ilda chargee depuis
+		int taille = points.Length/2;
 		
 		// reinit texture
 		
@@ -678,9 +687,9 @@ public class LaserRenderer : MonoBehaviour {
 		if(proj.profile != null)
 		{
 			proj.profile.BeamOpening = (int)alpha;
+			coefopenBeam = proj.profile.BeamOpening / fieldDefault;
 		}
 		projection.fieldOfView = alpha;
-		coefopenBeam = proj.profile.BeamOpening / fieldDefault;
 		ChargerLogo(mLogos);
 	}
 	

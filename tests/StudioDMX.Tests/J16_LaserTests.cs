@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -28,12 +29,20 @@ public class J16_LaserTests
         w.Write((byte)v);
     }
 
-    // fichier .ild (gros-boutiste) : nbFrames frames identiques au format donne
-    static string EcrireIlda(int format, int nbFrames)
+    // fichier .ild (gros-boutiste) : une palette de nbCouleurs (format 2, total de frames reserve a 0) si > 0,
+    // puis nbFrames frames identiques au format donne
+    static string EcrireIlda(int format, int nbFrames, int nbCouleurs = 0)
     {
-        string chemin = Path.Combine(Path.GetTempPath(), "j16-format" + format + "-" + nbFrames + ".ild");
+        string chemin = Path.Combine(Path.GetTempPath(), "j16-format" + format + "-" + nbFrames + "-" + nbCouleurs + ".ild");
         using (BinaryWriter w = new BinaryWriter(File.Create(chemin)))
         {
+            if (nbCouleurs > 0)
+            {
+                w.Write(new byte[] { (byte)'I', (byte)'L', (byte)'D', (byte)'A', 0, 0, 0, 2 });
+                w.Write(System.Text.Encoding.ASCII.GetBytes("palette NovaBeam"));
+                Be(w, nbCouleurs);
+                w.Write(new byte[4 + 2 + nbCouleurs * 3]);
+            }
             for (int f = 0; f < nbFrames; f++)
             {
                 w.Write(new byte[] { (byte)'I', (byte)'L', (byte)'D', (byte)'A', 0, 0, 0, (byte)format });
@@ -105,6 +114,13 @@ public class J16_LaserTests
             Assert.Equal(1.5f, lr.transform.localScale.x, 3);
             Assert.Equal(32 / 127f * 360f, lr.totalAngles.x, 1);
 
+            // la distance seule ne tourne pas le dessin
+            lr.transformationZ(30);
+            Vector3 avant = lr.points[0];
+            pm.SetLongFaisceauLaser(TextureManager.coefGlobalLongLaser);
+            Assert.Equal(avant, lr.points[0]);
+            Host.Frames(2);
+
             // une frame ILDA au format 4 : le faisceau part de ses points, a ses couleurs
             lr.chargerIlda(EcrireIlda(4, 1));
             Assert.True(lr.chargement);
@@ -112,6 +128,11 @@ public class J16_LaserTests
             Assert.Equal(new Vector3(1000 / 32768f * 2, -2000 / 32768f * 2, 300 / 32768f * 2 - lr.distance), m.vertices[0]);
             Assert.Equal(new Color(1f, 128 / 255f, 0f, 0f), m.colors[0]);
             Assert.Equal(Color.clear, m.colors[1]);
+            // puis une couleur : 3 points au lieu des 49 du pattern
+            controleur.ModifierNiveau(0, 103, 0);
+            Assert.True(Scene.Attendre(() => lr.currentColor1 == Color.red));
+            Host.Frames(2);
+            Assert.Equal(Color.red, lr.proj.listeMatVolumetric[0].GetColor("_Color"));
         }
         finally
         {
@@ -120,13 +141,14 @@ public class J16_LaserTests
     }
 
     [Theory]
-    [InlineData(0)]
-    [InlineData(1)]
-    [InlineData(4)]
-    [InlineData(5)]
-    public void ChaqueFormatDonneSesFramesPointsCouleursEtExtinctions(int format)
+    [InlineData(0, 0)]
+    [InlineData(1, 0)]
+    [InlineData(4, 0)]
+    [InlineData(5, 0)]
+    [InlineData(4, 3)]
+    public void ChaqueFormatDonneSesFramesPointsCouleursEtExtinctions(int format, int nbCouleurs)
     {
-        IldaFile ilda = IldaFileManager.ChargerFichierIlda(EcrireIlda(format, 2));
+        IldaFile ilda = IldaFileManager.ChargerFichierIlda(EcrireIlda(format, 2, nbCouleurs));
         Assert.Equal(2, ilda.GetFrameCount());
         IldaFrame frame = ilda.GetFrame(1);
         Assert.Equal(3, frame.GetPointCount());
@@ -142,6 +164,46 @@ public class J16_LaserTests
         Assert.Equal(new Color(1f, 128 / 255f, 0f), frame.GetPoint(0).GetColor());
         Assert.Equal(new Color(1f, 0f, 0f), frame.GetPoint(2).GetColor());
         Assert.Equal(0, frame.GetPoint(1).GetB());
+        Assert.Equal(Color.black, frame.GetPoint(1).GetColor());
+    }
+
+    // pattern 1 introuvable : le laser reste sans dessin, ses remises a zero et son ouverture passent ;
+    // pattern 2 d'un fichier de l'utilisateur qui deborde de la texture, en rendu points
+    [Fact]
+    public void UnLaserSansPatternPuisAvecUnPatternQuiDeborde()
+    {
+        string patch = Path.Combine(Path.GetTempPath(), "j16-patch-patterns.xml");
+        File.WriteAllText(patch, File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "patch-exemple.xml"))
+            .Replace("Pattern0003.png", "Inconnu.png").Replace("Pattern00033.png", "J16Grand.png"));
+        string grand = Path.Combine(Application.dataPath, "../data/Patterns/J16Grand.txt");
+        File.WriteAllText(grand, "-200 0 0 1 1 1\n0 150 0 1 1 1\n200 0 0 1 1 1\n");
+        DmxServer.Serveur controleur = Scene.Controleur(patch);
+        try
+        {
+            Scene.Construire("--dmx", "127.0.0.1:" + controleur.Port);
+            PatchManager pm = Scene.Manager<PatchManager>();
+            Projecteur p = null;
+            Assert.True(Scene.Attendre(() => (p = pm.listeProjecteur.Find(x => x.laserRenderer != null)) != null
+                && p.laserRenderer.chargerOk, 10000));
+            Host.Frames(2);
+            Assert.Null(p.laserRenderer.mLogos);
+            p.laserRenderer.reinitX();
+            p.laserRenderer.reinitY();
+            p.laserRenderer.reinitZ();
+            p.ModifierOpenBeam(20);
+            Assert.Equal(20f, p.laserRenderer.projection.fieldOfView);
+
+            controleur.ModifierNiveau(0, 102, 200);
+            Assert.True(Scene.Attendre(() => p.laserRenderer.mLogos != null));
+            Host.Frames(2);
+            Assert.Equal(6, p.laserRenderer.GetComponent<MeshFilter>().mesh.vertices.Length);
+            Assert.Equal(3, Pixels(p.laserRenderer.impactLaser, Color.red));
+        }
+        finally
+        {
+            controleur.Arreter();
+            File.Delete(grand);
+        }
     }
 
     [Fact]
