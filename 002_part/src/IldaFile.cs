@@ -44,99 +44,98 @@ public class IldaFile {
             par = new BinaryReader(stream);
             try {
 
-                int e = 0;
-                ushort total_frame = 35000;
-                byte format = 0;
+            int e = 0;
+            ushort total_frame = 35000;
+            byte format = 0;
 
-                while (e < total_frame) {
-                    ++e;
-                    IldaFrame bf = new IldaFrame();
-                    char nom1 = par.ReadChar();
-                    char nom2 = par.ReadChar();
-                    char nom3 = par.ReadChar();
-                    char nom4 = par.ReadChar();
-                    char nom5 = par.ReadChar();
-                    char nom6 = par.ReadChar();
-                    char nom7 = par.ReadChar();
-                    format = par.ReadByte();
-                    string hg = par.ReadChar().ToString() + par.ReadChar() + par.ReadChar() + par.ReadChar() + par.ReadChar() +
-                                par.ReadChar() + par.ReadChar() + par.ReadChar();
-                    hg = " Frame" + hg;
-                    char espace1 = par.ReadChar();
-                    char espace2 = par.ReadChar();
-                    char espace3 = par.ReadChar();
-                    char espace4 = par.ReadChar();
-                    char espace5 = par.ReadChar();
-                    char espace6 = par.ReadChar();
-                    char espace7 = par.ReadChar();
-                    char espace8 = par.ReadChar();
-                    UInt16 points_in_frame = IldaPalette.SwapUInt16(par.ReadUInt16());
-                    UInt16 frame_number = IldaPalette.SwapUInt16(par.ReadUInt16());
-                    total_frame = IldaPalette.SwapUInt16(par.ReadUInt16());
-                    byte scanner_head = par.ReadByte();
-                    byte future = par.ReadByte();
-                    switch (format) {
-                    case 0:
-                        for (int i = 0; i < points_in_frame; i++) {
-                            IldaPoint vf = new IldaPoint();
-                            ILDA_V0_POINT point = new ILDA_V0_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadInt16(), par.ReadByte(),
-                                par.ReadByte());
-                            point.x = IldaPalette.SwapInt16(point.x);
-                            point.y = IldaPalette.SwapInt16(point.y);
-                            point.z = IldaPalette.SwapInt16(point.z);
-                            vf.SetPoint(point);
-                            bf.AddPoint(vf);
-                        }
-                        break;
-                    case 1:
-                        for (int i = 0; i < points_in_frame; i++) {
-                            IldaPoint vf = new IldaPoint();
-                            ILDA_V1_POINT point = new ILDA_V1_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadByte(), par.ReadByte());
-                            point.x = IldaPalette.SwapInt16(point.x);
-                            point.y = IldaPalette.SwapInt16(point.y);
-                            vf.SetPoint(point);
-                            bf.AddPoint(vf);
-                        }
-                        break;
-                    case 4:
-                        for (int i = 0; i < points_in_frame; i++) {
-                            IldaPoint vf = new IldaPoint();
-                            ILDA_V4_POINT point = new ILDA_V4_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadInt16(), par.ReadByte(),
-                                par.ReadByte(), par.ReadByte(), par.ReadByte());
-                            point.x = IldaPalette.SwapInt16(point.x);
-                            point.y = IldaPalette.SwapInt16(point.y);
-                            point.z = IldaPalette.SwapInt16(point.z);
-                            vf.SetPoint(point);
-                            bf.AddPoint(vf);
-                        }
-                        break;
-                    case 5:
-                        for (int i = 0; i < points_in_frame; i++) {
-                            IldaPoint vf = new IldaPoint();
-                            ILDA_V5_POINT point = new ILDA_V5_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadByte(), par.ReadByte(),
-                                par.ReadByte(), par.ReadByte());
-                            point.x = IldaPalette.SwapInt16(point.x);
-                            point.y = IldaPalette.SwapInt16(point.y);
-                            vf.SetPoint(point);
-                            bf.AddPoint(vf);
-                        }
-                        break;
-                    case 2:
-                        // palette (r, g, b par couleur) : ni une frame, ni le nombre de frames (reserve)
-                        par.ReadBytes(points_in_frame * 3);
-                        --e;
-                        total_frame = 35000;
-                        continue;
-                    default:
-                        Debug.Log("ce format de la frame n'est pas géré : " + format);
-                        // taille de ses enregistrements inconnue : la suite du fichier ne se lit plus
-                        total_frame = 0;
-                        continue;
+            while (e < total_frame) {
+                ++e;
+                IldaFrame bf = new IldaFrame();
+                char nom1 = par.ReadChar();
+                char nom2 = par.ReadChar();
+                char nom3 = par.ReadChar();
+                char nom4 = par.ReadChar();
+                char nom5 = par.ReadChar();
+                char nom6 = par.ReadChar();
+                char nom7 = par.ReadChar();
+                format = par.ReadByte();
+                string hg = par.ReadChar().ToString() + par.ReadChar() + par.ReadChar() + par.ReadChar() + par.ReadChar() +
+                            par.ReadChar() + par.ReadChar() + par.ReadChar();
+                hg = " Frame" + hg;
+                char espace1 = par.ReadChar();
+                char espace2 = par.ReadChar();
+                char espace3 = par.ReadChar();
+                char espace4 = par.ReadChar();
+                char espace5 = par.ReadChar();
+                char espace6 = par.ReadChar();
+                char espace7 = par.ReadChar();
+                char espace8 = par.ReadChar();
+                UInt16 points_in_frame = IldaPalette.SwapUInt16(par.ReadUInt16());
+                UInt16 frame_number = IldaPalette.SwapUInt16(par.ReadUInt16());
+                total_frame = IldaPalette.SwapUInt16(par.ReadUInt16());
+                byte scanner_head = par.ReadByte();
+                byte future = par.ReadByte();
+                switch (format) {
+                case 0:
+                    for (int i = 0; i < points_in_frame; i++) {
+                        IldaPoint vf = new IldaPoint();
+                        ILDA_V0_POINT point = new ILDA_V0_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadInt16(), par.ReadByte(),
+                            par.ReadByte());
+                        point.x = IldaPalette.SwapInt16(point.x);
+                        point.y = IldaPalette.SwapInt16(point.y);
+                        point.z = IldaPalette.SwapInt16(point.z);
+                        vf.SetPoint(point);
+                        bf.AddPoint(vf);
                     }
-                    frames.Add(bf);
+                    break;
+                case 1:
+                    for (int i = 0; i < points_in_frame; i++) {
+                        IldaPoint vf = new IldaPoint();
+                        ILDA_V1_POINT point = new ILDA_V1_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadByte(), par.ReadByte());
+                        point.x = IldaPalette.SwapInt16(point.x);
+                        point.y = IldaPalette.SwapInt16(point.y);
+                        vf.SetPoint(point);
+                        bf.AddPoint(vf);
+                    }
+                    break;
+                case 4:
+                    for (int i = 0; i < points_in_frame; i++) {
+                        IldaPoint vf = new IldaPoint();
+                        ILDA_V4_POINT point = new ILDA_V4_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadInt16(), par.ReadByte(),
+                            par.ReadByte(), par.ReadByte(), par.ReadByte());
+                        point.x = IldaPalette.SwapInt16(point.x);
+                        point.y = IldaPalette.SwapInt16(point.y);
+                        point.z = IldaPalette.SwapInt16(point.z);
+                        vf.SetPoint(point);
+                        bf.AddPoint(vf);
+                    }
+                    break;
+                case 5:
+                    for (int i = 0; i < points_in_frame; i++) {
+                        IldaPoint vf = new IldaPoint();
+                        ILDA_V5_POINT point = new ILDA_V5_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadByte(), par.ReadByte(),
+                            par.ReadByte(), par.ReadByte());
+                        point.x = IldaPalette.SwapInt16(point.x);
+                        point.y = IldaPalette.SwapInt16(point.y);
+                        vf.SetPoint(point);
+                        bf.AddPoint(vf);
+                    }
+                    break;
+                case 2:
+                    // palette (r, g, b par couleur) : ni une frame, ni le nombre de frames (reserve)
+                    par.ReadBytes(points_in_frame * 3);
+                    --e;
+                    total_frame = 35000;
+                    continue;
+                default:
+                    Debug.Log("ce format de la frame n'est pas géré : " + format);
+                    // taille de ses enregistrements inconnue : la suite du fichier ne se lit plus
+                    total_frame = 0;
+                    continue;
                 }
+                frames.Add(bf);
             }
-            finally {
+            } finally {
                 par.Close();
             }
         }
