@@ -61,12 +61,18 @@ public class PreviewManager : MonoBehaviour {
 		float maxY = -100000;
 		float maxZ = -100000;
 		foreach(MeshFilter m in filters) {
-			float localminX = m.sharedMesh.bounds.min.x * objet.transform.localScale.x;
-			float localminY = m.sharedMesh.bounds.min.y * objet.transform.localScale.y;
-			float localminZ = m.sharedMesh.bounds.min.z * objet.transform.localScale.z;
-			float localmaxX = m.sharedMesh.bounds.max.x * objet.transform.localScale.x;
-			float localmaxY = m.sharedMesh.bounds.max.y * objet.transform.localScale.y;
-			float localmaxZ = m.sharedMesh.bounds.max.z * objet.transform.localScale.z;
+			// boite du mesh ramenee dans le repere de l'objet, avec la place et l'echelle de son enfant
+			Bounds b = m.sharedMesh.bounds;
+			Bounds local = new Bounds(objet.transform.InverseTransformPoint(m.transform.TransformPoint(b.center)), Vector3.zero);
+			for (int i = 0; i < 8; i++) {
+				local.Encapsulate(objet.transform.InverseTransformPoint(m.transform.TransformPoint(new Vector3((i & 1) == 0 ? b.min.x : b.max.x, (i & 2) == 0 ? b.min.y : b.max.y, (i & 4) == 0 ? b.min.z : b.max.z))));
+			}
+			float localminX = local.min.x;
+			float localminY = local.min.y;
+			float localminZ = local.min.z;
+			float localmaxX = local.max.x;
+			float localmaxY = local.max.y;
+			float localmaxZ = local.max.z;
 			if (minX > localminX) {
 				minX = localminX;
 			}
@@ -91,7 +97,7 @@ public class PreviewManager : MonoBehaviour {
 		BoxCollider col = objet.AddComponent<BoxCollider>();
 		col.center = new Vector3((minX + maxX) * 0.5f, (minY + maxY) * 0.5f, (minZ + maxZ) * 0.5f);
 		col.size = new Vector3(maxX - minX, maxY - minY, maxZ - minZ);
-		objet.transform.position -= col.center;
+		objet.transform.position -= objet.transform.TransformVector(col.center);
 	}
 
 	public void importer(){
