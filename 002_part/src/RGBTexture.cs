@@ -78,6 +78,8 @@ public class RGBTexture : Effets
 			 texColor.SetPixel(i,0,RGB);
 		}
 		
+		// la couleur reste sur le materiau, pour que le canal suivant s'y ajoute
+		projecteur.ListeProj[0].material.SetColor("_Color", RGB);
 		 texColor.Apply();
     }
    
