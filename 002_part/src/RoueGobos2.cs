@@ -188,7 +188,7 @@ public class RoueGobos2 : Effets
 
     public void indexation()
     {
-        float angle = (360.0f / (mPreset.valeurMax - mPreset.valeurMin)) * valeurDmx;
+        float angle = (360.0f / (mPreset.valeurMax - mPreset.valeurMin)) * (valeurDmx - mPreset.valeurMin);
         RotationGobo2Speed = (angle) * Mathf.PI / 180;
         effetForLight.RotationRoue2(RotationGobo2Speed);
     }
