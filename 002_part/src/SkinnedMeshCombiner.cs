@@ -38,11 +38,15 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 			}
 			if (smr.material.mainTexture != null) {
 				textures.Add(smr.GetComponent<Renderer>().material.mainTexture as Texture2D);
+			} else {
+				// une place blanche dans l'atlas, pour que les rects suivent les renderers
+				textures.Add(Texture2D.whiteTexture);
 			}
 			CombineInstance combineInstance = new CombineInstance();
 			combineInstance.mesh = smr.sharedMesh;
 			vertexCount[i] = combineInstance.mesh.vertexCount;
-			combineInstance.transform = smr.transform.localToWorldMatrix;
+			// le maillage fusionne est dans le repere de ce renderer, comme ses poses de liaison
+			combineInstance.transform = transform.worldToLocalMatrix * smr.transform.localToWorldMatrix;
 			combineInstances.Add(combineInstance);
 			Destroy(smr.gameObject);
 		}
@@ -50,7 +54,7 @@ public class SkinnedMeshCombiner : MonoBehaviour {
 		// set up bind poses
 		List<Matrix4x4> bindPoses = new List<Matrix4x4>();
 		for (int i = 0; i < bones.Count; i++) {
-			bindPoses.Add(bones[i].worldToLocalMatrix * transform.worldToLocalMatrix);
+			bindPoses.Add(bones[i].worldToLocalMatrix * transform.localToWorldMatrix);
 		}
 
 		// create combined skinned mesh renderer
