@@ -65,7 +65,7 @@ public class textureRGB : MonoBehaviour
 
     private void melangeTexture()
     {
-        if (gobos2Tex != null)
+        if (gobos1Tex != null)
         {
 
             for (int x = 0; x < tailleImage; x++)
@@ -75,7 +75,8 @@ public class textureRGB : MonoBehaviour
 
 
 
-                    original.SetPixel(x, y, gobos1Tex.GetPixel(x, y) * gobos2Tex.GetPixel(x, y));
+                    // sans second gobo, le premier seul
+                    original.SetPixel(x, y, gobos1Tex.GetPixel(x, y) * (gobos2Tex != null ? gobos2Tex.GetPixel(x, y) : Color.white));
 
                 }
 
