@@ -95,6 +95,14 @@ public class J30_PetitsScriptsTests
         Assert.Same(canvas.transform, icone.transform.parent);
         Assert.Equal(new Vector2(24, 24), source.mRectTransform.sizeDelta);
         ExecuteEvents.Execute(source.gameObject, data, ExecuteEvents.dragHandler);
+        // la souris passe sur une zone sans interface : l'icone suit toujours, sur le plan du canvas
+        Vector3 posCanvas = source.mRectTransform.position;
+        List<string> journal = Journal();
+        data.pointerEnter = null;
+        ExecuteEvents.Execute(source.gameObject, data, ExecuteEvents.dragHandler);
+        Assert.Empty(journal);
+        Assert.Equal(posCanvas, source.mRectTransform.position);
+        data.pointerEnter = canvas.gameObject;
         ExecuteEvents.Execute(cible.gameObject, data, ExecuteEvents.pointerEnterHandler);
         Assert.Equal(Color.yellow, cible.containerImage.color);
         ExecuteEvents.Execute(cible.gameObject, data, ExecuteEvents.dropHandler);
@@ -121,28 +129,41 @@ public class J30_PetitsScriptsTests
     {
         Scene.Construire();
         SkinnedMeshCombiner racine = Ajouter<SkinnedMeshCombiner>("personnage");
-        for (int i = 0; i < 2; i++)
+        racine.transform.position = new Vector3(5, 1, 0);
+        racine.transform.rotation = Quaternion.Euler(0, 90, 0);
+        // la partie du milieu n'a pas de texture
+        Color?[] couleurs = { Color.red, null, Color.blue };
+        for (int i = 0; i < 3; i++)
         {
             GameObject partie = new GameObject("partie" + i);
-            partie.transform.SetParent(racine.transform);
+            partie.transform.SetParent(racine.transform, false);
             SkinnedMeshRenderer smr = partie.AddComponent<SkinnedMeshRenderer>();
             smr.sharedMesh = Mesh.Primitive(PrimitiveType.Quad);
             smr.sharedMesh.boneWeights = Enumerable.Repeat(new BoneWeight { boneIndex0 = 0, weight0 = 1 }, 4).ToArray();
             smr.bones = new[] { new GameObject("os" + i).transform };
-            smr.material = new Material(Shader.Find("Diffuse")) { mainTexture = Unie(i == 0 ? Color.red : Color.blue) };
+            smr.bones[0].position = new Vector3(i, 2, 0);
+            smr.material = new Material(Shader.Find("Diffuse")) { mainTexture = couleurs[i].HasValue ? Unie(couleurs[i].Value) : null };
         }
+        Vector3 coin = racine.transform.TransformPoint(Mesh.Primitive(PrimitiveType.Quad).vertices[0]);
         Host.Frame();
         SkinnedMeshRenderer fusion = racine.GetComponent<SkinnedMeshRenderer>();
         Assert.Equal(0, racine.GetComponentsInChildren<SkinnedMeshRenderer>().Count(s => s != fusion));
-        Assert.Equal(8, fusion.sharedMesh.vertexCount);
-        Assert.Equal(new[] { "os0", "os1" }, fusion.bones.Select(t => t.name));
-        Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 1, 1 }, fusion.sharedMesh.boneWeights.Select(b => b.boneIndex0));
-        Assert.Equal(2, fusion.sharedMesh.bindposes.Length);
-        // les uv des deux parties tombent dans deux zones distinctes de l'atlas
+        Assert.Equal(12, fusion.sharedMesh.vertexCount);
+        Assert.Equal(new[] { "os0", "os1", "os2" }, fusion.bones.Select(t => t.name));
+        Assert.Equal(new[] { 0, 0, 0, 0, 1, 1, 1, 1, 2, 2, 2, 2 }, fusion.sharedMesh.boneWeights.Select(b => b.boneIndex0));
+        // chaque os, a sa pose de liaison, retrouve le coin de sa partie la ou il etait
+        for (int i = 0; i < 3; i++)
+        {
+            Vector3 lie = fusion.bones[i].localToWorldMatrix.MultiplyPoint(fusion.sharedMesh.bindposes[i].MultiplyPoint(fusion.sharedMesh.vertices[4 * i]));
+            Assert.True((lie - coin).magnitude < 1e-4f);
+        }
+        // les uv des parties tombent dans des zones distinctes de l'atlas, blanche pour celle sans texture
         Texture2D atlas = (Texture2D)fusion.sharedMaterial.mainTexture;
         Vector2[] uv = fusion.sharedMesh.uv;
-        Assert.Equal(Color.red, atlas.GetPixelBilinear(uv.Take(4).Average(u => u.x), uv.Take(4).Average(u => u.y)));
-        Assert.Equal(Color.blue, atlas.GetPixelBilinear(uv.Skip(4).Average(u => u.x), uv.Skip(4).Average(u => u.y)));
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal(couleurs[i] ?? Color.white, atlas.GetPixelBilinear(uv.Skip(4 * i).Take(4).Average(u => u.x), uv.Skip(4 * i).Take(4).Average(u => u.y)));
+        }
     }
 
     [Fact]
@@ -183,6 +204,19 @@ public class J30_PetitsScriptsTests
             Assert.Equal(alphas[i], ((Texture2D)lumieres[i].cookie).GetPixel(3, 3).a, 0.01f);
         }
         Assert.Equal(new Color(1, 0.5f, 1, 1), lumieres[1].color);
+        // un seul gobo : les lumieres prennent ses canaux
+        rgb = Ajouter<textureRGB>("rgb1");
+        rgb.lightRouge = lumieres[0];
+        rgb.lightVert = lumieres[1];
+        rgb.lightBleu = lumieres[2];
+        rgb.tailleImage = 8;
+        rgb.gobos1Tex = Unie(new Color(1, 0.5f, 0.25f, 1));
+        Host.Frame();
+        alphas = new[] { 1f, 0.5f, 0.25f };
+        for (int i = 0; i < 3; i++)
+        {
+            Assert.Equal(alphas[i], ((Texture2D)lumieres[i].cookie).GetPixel(3, 3).a, 0.01f);
+        }
     }
 
     static Projecteur Appareil()
@@ -213,6 +247,14 @@ public class J30_PetitsScriptsTests
         Assert.Equal(6, rgb.texColor.width);
         rgb.Modifier(Preset(lpPresetType.LP_PR_RED, 0, 255), 255);
         Assert.All(rgb.texColor.GetPixels(), c => Assert.Equal(1f, c.r));
+        // le vert s'ajoute au rouge deja pose, sur la texture et sur la couleur du materiau
+        rgb.Modifier(Preset(lpPresetType.LP_PR_GREEN, 0, 255), 51);
+        Color matiere = proj.ListeProj[0].material.GetColor("_Color");
+        foreach (Color c in rgb.texColor.GetPixels().Concat(new[] { matiere }))
+        {
+            Assert.Equal(1f, c.r);
+            Assert.Equal(0.2f, c.g, 3);
+        }
         rgb.Modifier(Preset(lpPresetType.LP_PR_BLUE, 0, 255), 51, new List<int> { 2 });
         Assert.Equal(0.2f, rgb.texColor.GetPixel(2, 0).b, 3);
         Assert.Equal(1f, rgb.texColor.GetPixel(2, 0).r);
@@ -251,6 +293,12 @@ public class J30_PetitsScriptsTests
         Assert.Same(roue.listeGobos[2], roue.effetForLight.gobo2);
         Host.Frames(31);
         Assert.Same(roue.listeGobos[0], roue.effetForLight.gobo2);
+
+        // indexation : le demi-tour au milieu de la plage, et non compte depuis zero
+        PresetData index = Preset(lpPresetType.LP_PR_GOBO, 55, 255);
+        index.nFunction = 2;
+        roue.Modifier(index, 155);
+        Assert.Equal(Mathf.PI, roue.effetForLight.angle2, 3);
     }
 
     [Fact]
@@ -302,10 +350,17 @@ public class J30_PetitsScriptsTests
         cube.transform.localScale = new Vector3(2, 1, 1);
         cube.GetComponent<MeshFilter>().sharedMesh.vertices = cube.GetComponent<MeshFilter>().sharedMesh.vertices.Select(v => v + Vector3.up).ToArray();
         cube.GetComponent<MeshFilter>().sharedMesh.RecalculateBounds();
+        // un enfant decale, tourne et allonge : de x = 1,5 a 4,5 dans le repere du cube
+        Transform enfant = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
+        enfant.SetParent(cube.transform, false);
+        enfant.localPosition = new Vector3(3, 0, 0);
+        enfant.localRotation = Quaternion.Euler(0, 90, 0);
+        enfant.localScale = new Vector3(1, 1, 3);
         apercu.chargerObjet(cube);
         BoxCollider boite = cube.GetComponents<BoxCollider>().Last();
-        Assert.Equal(new Vector3(2, 1, 1), boite.size);
-        Assert.Equal(new Vector3(0, -1, 0), cube.transform.position);
+        Assert.True((boite.size - new Vector3(5, 2, 1)).magnitude < 1e-4f);
+        Assert.True((boite.center - new Vector3(2, 0.5f, 0)).magnitude < 1e-4f);
+        Assert.True((cube.transform.position - new Vector3(-4, -0.5f, 0)).magnitude < 1e-4f);
         Host.Frames(10);
         Assert.Equal(10 * apercu.vitesse / 60f, cube.transform.eulerAngles.y, 3);
         apercu.importer();
