@@ -109,7 +109,7 @@ public static partial class Prefabs
             s.transform.SetParent(a.transform, false);
             s.transform.localPosition = new Vector3(0, 0, demiLongueur);
             s.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);
-            s.GetComponent<MeshRenderer>().sharedMaterial.color = new Color(0f, 0.131f, 1f, 0.337f);
+            s.GetComponent<MeshRenderer>().material.color = new Color(0f, 0.131f, 1f, 0.337f);
             s.SetActive(false);
             trussSelected ts = s.AddComponent<trussSelected>();
             ts.parent = g.transform;
