@@ -31,6 +31,12 @@ public class SelectiveBlurEffect : MonoBehaviour
         postProcessMaterial.SetFloat("_ScreenHeight", Screen.height);
     }
 
+    void OnDestroy()
+    {
+        if (backBuffer != null)
+            backBuffer.Release();
+    }
+
     void Update()
     {
         cam.RenderWithShader(blurReplacementShader, "RenderType");
