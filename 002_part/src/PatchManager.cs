@@ -545,6 +545,7 @@ public class PatchManager : MonoBehaviour {
                         }
 
                         liste2.Clear();
+                        listeCol.Clear();
                         tabParam = new int[6];
                         for (int j = 0; j < 6; j++)
                         {

@@ -113,6 +113,26 @@ public class J02_PatchTests
     }
 
     [Fact]
+    public void PatcherDeNouveauRendAChaqueAppareilSesCouleurs()
+    {
+        DmxServer.Serveur controleur = Scene.Controleur();
+        try
+        {
+            PatchManager pm = Patch.Construire(controleur);
+            GizmoSelect gs = Patch.Appareil("Spot.1").GetComponent<GizmoSelect>();
+            for (int k = 0; k < gs.couleurParDefaut.Count; k++) gs.couleurParDefaut[k] = Color.red;
+            Color[] couleursPar = Patch.Appareil("ParLED.2").GetComponent<GizmoSelect>().couleurParDefaut.ToArray();
+            pm.Patcher();
+            Assert.All(Patch.Appareil("Spot.1").GetComponent<GizmoSelect>().couleurParDefaut, c => Assert.Equal(Color.red, c));
+            Assert.Equal(couleursPar, Patch.Appareil("ParLED.2").GetComponent<GizmoSelect>().couleurParDefaut.ToArray());
+        }
+        finally
+        {
+            controleur.Arreter();
+        }
+    }
+
+    [Fact]
     public void UnAppareilSansObjet3DConnuEstSaute()
     {
         DmxServer.Serveur controleur = Scene.Controleur(Patch.Ecrire("Inconnu.png", Patch.Gradateur, 1, 1, 1));
