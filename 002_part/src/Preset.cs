@@ -149,6 +149,9 @@ class PresetCouleur : Preset
     public PresetCouleur() { }
     public PresetCouleur(PresetCouleur p)
     {
+        valeurMin = p.valeurMin; valeurMax = p.valeurMax;
+        type = p.type;
+        LevelMin = p.LevelMin; LevelMax = p.LevelMax;
         demiCouleur = p.demiCouleur;
         couleur1 = p.couleur1;
         couleur2 = p.couleur2;
