@@ -135,6 +135,9 @@ public class Projecteur : MonoBehaviour
 				mLight.renderMode = LightRenderMode.ForcePixel;
 				mLight.bounceIntensity = 0f;
 				mLight.shadowStrength = 1f;
+				if (mLightVolum == null) {
+					mLightVolum = parentForLight.GetComponent<LightShafts> ();
+				}
 				modifierShadow (ConfigManager.shadows);
 				if (profile != null) {
 
@@ -146,9 +149,6 @@ public class Projecteur : MonoBehaviour
 					mLight.cookie = TextureManager.washTex;
 				}
 					
-				if (mLightVolum == null) {
-					mLightVolum = parentForLight.GetComponent<LightShafts> ();
-				}
 				mLightVolum.m_Cameras = new Camera[1];
 				mLightVolum.m_Cameras [0] = Camera.main;
 
@@ -268,7 +268,7 @@ public class Projecteur : MonoBehaviour
 			Debug.Log (" le profile du projecteur est null");
 		}
 
-		if (prf == null) {
+		if (prf == null && profile != null) {
 			prof3D.BeamOpening = profile.BeamOpening;
 			prof3D.SetAmpliPan (profile.AmpliPan);
 			prof3D.SetAmpliTilt (profile.AmpliTilt);
