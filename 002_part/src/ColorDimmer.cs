@@ -156,7 +156,15 @@ public class ColorDimmer : Effets
         mPreset = preset;
         if (adresse == -1)
         {
-            Color coulorig = projecteur.ListeProj[indexCurrent].material.GetColor("_Color");
+            Color coulorig;
+            if (projecteur.ListeProj.Count > 0)
+            {
+                coulorig = projecteur.ListeProj[indexCurrent].material.GetColor("_Color");
+            }
+            else
+            {
+                coulorig = projecteur.GetLightActif(indexLight).color;
+            }
             ModifierLentille(coulorig);
             return;
         }
