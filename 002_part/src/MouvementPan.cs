@@ -162,7 +162,7 @@ public class MouvementPan : Effets
 
     public void centrer()
     {
-        Vector3 tmp = projecteur.pivotPan.transform.localRotation.eulerAngles;
+        Vector3 tmp = projecteur.pivotPan ? projecteur.pivotPan.transform.localRotation.eulerAngles : Vector3.zero;
         tmp.y = 0;
         Quaternion mRotation = Quaternion.Euler(tmp);
         if (projecteur.pivotPan)
