@@ -505,6 +505,7 @@ public class Prisme : Effets
                 go.transform.localPosition=new Vector3(0,0,0);
                 go.transform.localRotation=Quaternion.Euler(0,0,0);
                 nbLight++;
+                LastNbLight=nbLight;
                 
             }
 
@@ -513,7 +514,7 @@ public class Prisme : Effets
             {
                 gaoModele.transform.localRotation = Quaternion.Euler(0,0,0);
                 gaoModele.transform.Rotate( 0, 0, a);
-                gaoModele.transform.Rotate( c, 0, 0);
+                gaoModele.transform.Rotate( offset, 0, 0);
 
                 LastRotation=gaoModele.transform.localRotation;
 
