@@ -28,15 +28,16 @@ public class Vitesse : Effets
 			}else{
 				target = projecteur.listeChannel[mPreset.Target].listePreset[0].effets;
 			}
+			target2 = null;
 			if(target.nameEffets == "MouvementPan"){
 				int concatChannel = getAutreChannel("Tilt");
-				if(concatChannel != -1){
+				if(concatChannel != -1 && projecteur.listeChannel[concatChannel].listePreset.Count > 0){
 					target2 = projecteur.listeChannel[concatChannel].listePreset[0].effets;
 				}
 			}
 			if(target.nameEffets == "MouvementTilt"){
 				int concatChannel = getAutreChannel("Pan");
-				if(concatChannel != -1){
+				if(concatChannel != -1 && projecteur.listeChannel[concatChannel].listePreset.Count > 0){
 					target2 = projecteur.listeChannel[concatChannel].listePreset[0].effets;
 				}
 			}
