@@ -240,10 +240,10 @@ public class Dimmer : Effets
                     {
                         projecteur.mLight.intensity = intensityCurrent;
                         LightColor = projecteur.mLight.color;
-                        if (projecteur.light2)
-                        {
-                            projecteur.light2.SetIntensity(intensityCurrent);
-                        }
+                    }
+                    if (projecteur.light2)
+                    {
+                        projecteur.light2.SetIntensity(intensityCurrent);
                     }
                     
                 }
