@@ -999,7 +999,7 @@ public class PatchManager : MonoBehaviour {
                 }
                 if (canal.bMSB || (!canal.bLSB && !canal.bMSB))
                 {
-                    preset = new Preset(0, frostMax, lpPresetType.LP_PR_FOCUS, 0, 1);
+                    preset = new Preset(0, frostMax, lpPresetType.LP_PR_FROST, 0, 100);
                     canal.AjouterPreset(preset);
                 }
                 break;
