@@ -375,6 +375,7 @@ public class Trichromie : Effets
 					HSVColor.x = (valeurCourante/limiteMax)*360f;
 					coul = ColorFromHSV(HSVColor.x, HSVColor.y, HSVColor.z);
 					projecteur.coulHSV[i] = HSVColor;
+					projecteur.coulRGBW[i] = new Vector4(coul.r, coul.g, coul.b, 0);
 				}
 				
 				if (mPreset.type == lpPresetType.LP_PR_SATURATION)
@@ -383,6 +384,7 @@ public class Trichromie : Effets
 					HSVColor.y = valeurCourante/limiteMax;
 					coul = ColorFromHSV(HSVColor.x, HSVColor.y, HSVColor.z);
 					projecteur.coulHSV[i] = HSVColor;
+					projecteur.coulRGBW[i] = new Vector4(coul.r, coul.g, coul.b, 0);
 				}
 				
 				if (mPreset.type == lpPresetType.LP_PR_VALUE)
@@ -391,6 +393,7 @@ public class Trichromie : Effets
 					HSVColor.z = valeurCourante/limiteMax;
 					coul = ColorFromHSV(HSVColor.x, HSVColor.y, HSVColor.z);
 					projecteur.coulHSV[i] = HSVColor;
+					projecteur.coulRGBW[i] = new Vector4(coul.r, coul.g, coul.b, 0);
 				}
 				if(dimmerColorMel != null){
 					dimmerColorMel.melangerAll();
