@@ -218,9 +218,9 @@ public class ColorDimmer : Effets
 
             if (projecteur.autreIndiceMat.Count > 0)
             {
-                foreach (Material mm in projecteur.lentilleMesh.materials)
+                foreach (int indiceMateriel in projecteur.autreIndiceMat)
                 {
-                    mm.color = new Color(c.r, c.g, c.b, 0);
+                    projecteur.lentilleMesh.materials[indiceMateriel].color = new Color(c.r, c.g, c.b, 0);
                 }
             }
 

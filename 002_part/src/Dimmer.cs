@@ -386,9 +386,9 @@ public class Dimmer : Effets
             projecteur.lentilleMesh.materials[projecteur.indiceMat].color = new Color(c.r * dimmer, c.g * dimmer, c.b * dimmer, 0);
             if (projecteur.autreIndiceMat.Count > 0)
             {
-                foreach (Material a in projecteur.lentilleMesh.materials)
+                foreach (int indiceMateriel in projecteur.autreIndiceMat)
                 {
-                    a.color = new Color(c.r * dimmer, c.g * dimmer, c.b * dimmer, 0);
+                    projecteur.lentilleMesh.materials[indiceMateriel].color = new Color(c.r * dimmer, c.g * dimmer, c.b * dimmer, 0);
                 }
             }
         }
