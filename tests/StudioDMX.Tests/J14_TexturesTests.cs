@@ -65,6 +65,7 @@ public class J14_TexturesTests
         Assert.InRange(flou.GetPixel(4, 4).r, 0.1f, 0.9f);
         Assert.Same(flou, TextureManager.ajouterTextureFlou("System/Gobos/rond"));
     }
+
     [Fact]
     public void SurUnModeleADeuxPiecesSeulLeMateriauChoisiChange()
     {
