@@ -67,8 +67,7 @@ public class FileIO:MonoBehaviour
 	static void ProjectsRead()
 	{
 		currentprojects=new List<Projects>();
-		char p=Path.DirectorySeparatorChar;
-		string prefix=p.ToString();
+		string prefix=Path.DirectorySeparatorChar.ToString();
 		try
 		{
 			using(StreamReader sr=new StreamReader(AppDataFolder + prefix + projectlistfile))
@@ -132,8 +131,7 @@ public class FileIO:MonoBehaviour
 		{
 			ProjectsRead();
 		}
-		char p=Path.DirectorySeparatorChar;
-		string prefix=p.ToString();
+		string prefix=Path.DirectorySeparatorChar.ToString();
 		Projects addproj=new Projects();
 		addproj.name=CurProjectName;
 		addproj.projectfolder=CurProjectFolder;
@@ -174,9 +172,8 @@ public class FileIO:MonoBehaviour
 			try
 			{
 				Directory.CreateDirectory(path);
-				string f=path;
 				char p=Path.DirectorySeparatorChar;
-				using(StreamWriter sw=new StreamWriter(f + p.ToString() + projectdatafile))
+				using(StreamWriter sw=new StreamWriter(path + p + projectdatafile))
 				{
 					sw.WriteLine("<UnityProject>");
 					sw.WriteLine("<Project_Name>" + name + "</Project_Name>");
@@ -184,9 +181,7 @@ public class FileIO:MonoBehaviour
 					sw.WriteLine("</UnityProject>");
 					sw.Close();
 				}
-				string g=AppDataFolder;
-				char m=Path.DirectorySeparatorChar;
-				using(StreamWriter sw=new StreamWriter(g + m.ToString() + projectlistfile,true))
+				using(StreamWriter sw=new StreamWriter(AppDataFolder + p + projectlistfile,true))
 				{
 					sw.WriteLine(name + "::" + path);
 					sw.Close();
@@ -213,9 +208,7 @@ public class FileIO:MonoBehaviour
 			string replacement = " ";
 			Regex rgx = new Regex(pattern);
 			newName=Regex.Replace(rgx.Replace(newName, replacement), @"\s+", " ");
-			string m;
-			char p=Path.DirectorySeparatorChar;
-			m=p.ToString();
+			string m=Path.DirectorySeparatorChar.ToString();
 			if(!replace)
 			{
 				newName=GenerateFolderName(path + m, newName, projectfolderamend);
@@ -245,9 +238,7 @@ public class FileIO:MonoBehaviour
 			string replacement = " ";
 			Regex rgx = new Regex(pattern);
 			newName=Regex.Replace(rgx.Replace(newName, replacement), @"\s+", " ");
-			string m;
-			char p=Path.DirectorySeparatorChar;
-			m=p.ToString();
+			string m=Path.DirectorySeparatorChar.ToString();
 			if(currentprojects==null)
 			{
 				ProjectsRead();
@@ -275,9 +266,7 @@ public class FileIO:MonoBehaviour
 	}
 	public static void SaveMeshesToProject(GameObject[] gos, bool replace)
 	{
-		string m;
-		char p=Path.DirectorySeparatorChar;
-		m=p.ToString();
+		string m=Path.DirectorySeparatorChar.ToString();
 		if(!Directory.Exists(CurProjectFolder + m + projectmeshfolder))
 		{
 			Directory.CreateDirectory(CurProjectFolder + m + projectmeshfolder);
@@ -328,9 +317,7 @@ public class FileIO:MonoBehaviour
 	}
 	public static void SaveTexturesToProject(Texture2D[] textures, bool replace)
 	{
-		string m;
-		char p=Path.DirectorySeparatorChar;
-		m=p.ToString();
+		string m=Path.DirectorySeparatorChar.ToString();
 		if(!Directory.Exists(CurProjectFolder + m + projecttexturefolder))
 		{
 			Directory.CreateDirectory(CurProjectFolder + m + projecttexturefolder);
@@ -557,9 +544,7 @@ public class FileIO:MonoBehaviour
 			filepath=filepath.Replace("file:\\",string.Empty);
 			basepath=basepath.Replace("file://",string.Empty);
 			basepath=basepath.Replace("file:\\",string.Empty);
-			string p;
-			char c=Path.DirectorySeparatorChar;
-			p=c.ToString();
+			string p=Path.DirectorySeparatorChar.ToString();
 			string p2;
 			if(p=="\\")
 			{
@@ -577,13 +562,9 @@ public class FileIO:MonoBehaviour
 			}
 			else
 			{
-				string z=basepath;
-				char y=Path.DirectorySeparatorChar;
-				if(File.Exists(z + y.ToString() + filepath))
+				if(File.Exists(basepath + p + filepath))
 				{
-					string zz=basepath;
-					char yy=Path.DirectorySeparatorChar;
-					pathout=zz + yy.ToString() + filepath;
+					pathout=basepath + p + filepath;
 				}
 				else if(File.Exists(filepath))
 				{
