@@ -3,10 +3,6 @@ using UnityEngine;
 public class ShowFps : MonoBehaviour
 {
 
-    public ShowFps()
-    {
-
-    }
     // Use this for initialization
     private void Start()
     {
