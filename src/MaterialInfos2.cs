@@ -422,7 +422,7 @@ public class MaterialInfos2 : MonoBehaviour {
 	}
 	public void ReinitTexture ()
 	{
-		textur.texture = (Texture)gizmoSelect.ReInitTexture(indexMaterial);
+		textur.texture = gizmoSelect.ReInitTexture(indexMaterial);
 	}
 	public void AjouterAction(Actions.TypeAction typ, GameObject gg, Texture t, Material m)
 	{
