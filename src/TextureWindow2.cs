@@ -38,7 +38,7 @@ public class TextureWindow2 : MonoBehaviour {
     }
 
     public void ImporterTexture() {
-       gaoOpenFileDialog.initExtension(new string[13] { ".png", ".jpg", ".3gp", ".avi", ".flv", ".swf", ".m4v", ".mkv", ".ogg", ".mov", ".qt", ".webm", ".wmv" });
+       gaoOpenFileDialog.initExtension(new string[] { ".png", ".jpg", ".3gp", ".avi", ".flv", ".swf", ".m4v", ".mkv", ".ogg", ".mov", ".qt", ".webm", ".wmv" });
 
         gaoOpenFileDialog.gameObject.SetActive(true);
 
