@@ -244,10 +244,10 @@ public class CameraAnimator : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         listeKey[index].visu = capture.screenShot2;
         listeKey[index].textureOk = true;
-        InfosCamera caa = listeUIkey[index].GetComponent<InfosCamera>();
-        if (caa)
+        InfosCamera infos = listeUIkey[index].GetComponent<InfosCamera>();
+        if (infos)
         {
-            caa.image.texture = listeKey[index].visu;
+            infos.image.texture = listeKey[index].visu;
         }
         yield return null;
     }
