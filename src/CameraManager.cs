@@ -95,7 +95,7 @@ public class CameraManager : MonoBehaviour
         RenderTexture.active = rt;
 
 
-        int x = indice * 128;
+        int x = indice * resWidth;
         screenShotForCapture.ReadPixels(new Rect(0, 0, resWidth, resHeight), x, 0);
 
         cam.targetTexture = null;
