@@ -25,8 +25,8 @@ public class ILDA_V0_POINT {
 	public byte color;
 	public ILDA_V0_POINT(){
 		color = 0;
-		status = (byte)0;
-		y = z = x = (byte)0;
+		status = 0;
+		y = z = x = 0;
 	}
 	public ILDA_V0_POINT( Int16 X, Int16 Y, Int16 Z ){
 		x= X;
