@@ -50,7 +50,7 @@ public class IldaFile {
 
             while (e < total_frame) {
                 ++e;
-                IldaFrame bf = new IldaFrame();
+                IldaFrame frame = new IldaFrame();
                 char nom1 = par.ReadChar();
                 char nom2 = par.ReadChar();
                 char nom3 = par.ReadChar();
@@ -59,9 +59,9 @@ public class IldaFile {
                 char nom6 = par.ReadChar();
                 char nom7 = par.ReadChar();
                 format = par.ReadByte();
-                string hg = par.ReadChar().ToString() + par.ReadChar() + par.ReadChar() + par.ReadChar() + par.ReadChar() +
+                string frame_name = par.ReadChar().ToString() + par.ReadChar() + par.ReadChar() + par.ReadChar() + par.ReadChar() +
                             par.ReadChar() + par.ReadChar() + par.ReadChar();
-                hg = " Frame" + hg;
+                frame_name = " Frame" + frame_name;
                 char espace1 = par.ReadChar();
                 char espace2 = par.ReadChar();
                 char espace3 = par.ReadChar();
@@ -78,47 +78,47 @@ public class IldaFile {
                 switch (format) {
                 case 0:
                     for (int i = 0; i < points_in_frame; i++) {
-                        IldaPoint vf = new IldaPoint();
+                        IldaPoint ildaPoint = new IldaPoint();
                         ILDA_V0_POINT point = new ILDA_V0_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadInt16(), par.ReadByte(),
                             par.ReadByte());
                         point.x = IldaPalette.SwapInt16(point.x);
                         point.y = IldaPalette.SwapInt16(point.y);
                         point.z = IldaPalette.SwapInt16(point.z);
-                        vf.SetPoint(point);
-                        bf.AddPoint(vf);
+                        ildaPoint.SetPoint(point);
+                        frame.AddPoint(ildaPoint);
                     }
                     break;
                 case 1:
                     for (int i = 0; i < points_in_frame; i++) {
-                        IldaPoint vf = new IldaPoint();
+                        IldaPoint ildaPoint = new IldaPoint();
                         ILDA_V1_POINT point = new ILDA_V1_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadByte(), par.ReadByte());
                         point.x = IldaPalette.SwapInt16(point.x);
                         point.y = IldaPalette.SwapInt16(point.y);
-                        vf.SetPoint(point);
-                        bf.AddPoint(vf);
+                        ildaPoint.SetPoint(point);
+                        frame.AddPoint(ildaPoint);
                     }
                     break;
                 case 4:
                     for (int i = 0; i < points_in_frame; i++) {
-                        IldaPoint vf = new IldaPoint();
+                        IldaPoint ildaPoint = new IldaPoint();
                         ILDA_V4_POINT point = new ILDA_V4_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadInt16(), par.ReadByte(),
                             par.ReadByte(), par.ReadByte(), par.ReadByte());
                         point.x = IldaPalette.SwapInt16(point.x);
                         point.y = IldaPalette.SwapInt16(point.y);
                         point.z = IldaPalette.SwapInt16(point.z);
-                        vf.SetPoint(point);
-                        bf.AddPoint(vf);
+                        ildaPoint.SetPoint(point);
+                        frame.AddPoint(ildaPoint);
                     }
                     break;
                 case 5:
                     for (int i = 0; i < points_in_frame; i++) {
-                        IldaPoint vf = new IldaPoint();
+                        IldaPoint ildaPoint = new IldaPoint();
                         ILDA_V5_POINT point = new ILDA_V5_POINT(par.ReadInt16(), par.ReadInt16(), par.ReadByte(), par.ReadByte(),
                             par.ReadByte(), par.ReadByte());
                         point.x = IldaPalette.SwapInt16(point.x);
                         point.y = IldaPalette.SwapInt16(point.y);
-                        vf.SetPoint(point);
-                        bf.AddPoint(vf);
+                        ildaPoint.SetPoint(point);
+                        frame.AddPoint(ildaPoint);
                     }
                     break;
                 case 2:
@@ -133,7 +133,7 @@ public class IldaFile {
                     total_frame = 0;
                     continue;
                 }
-                frames.Add(bf);
+                frames.Add(frame);
             }
             } finally {
                 par.Close();
@@ -149,7 +149,7 @@ public class IldaFile {
 
     //save the ILDA-frame in a file
     bool Save(String fileName) {
-        bool wW = false;
+        bool reussi = false;
         //Creer un fichier avec le nom du fichier (si il n'existe pas)et l'extension .ild
         if (!File.Exists(fileName)) {
             FileStream resultat = null;
@@ -253,7 +253,7 @@ public class IldaFile {
             ecrire.Close();
         }
 
-        return wW;
+        return reussi;
     }
 
     /******************************************************************************/
