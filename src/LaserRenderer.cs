@@ -463,14 +463,14 @@ public class LaserRenderer : MonoBehaviour {
  			tabCouleurTex[i] = Color.black;
  		}
  		
- 		Quaternion qq = Quaternion.Euler(eulerAngles);
+ 		Quaternion rotation = Quaternion.Euler(eulerAngles);
  		totalAngles += eulerAngles;
 			
-		Matrix4x4 m = Matrix4x4.TRS(Vector3.zero,qq,Vector3.one);
+		Matrix4x4 matrice = Matrix4x4.TRS(Vector3.zero,rotation,Vector3.one);
 		float scaleDistance = distance/100.0f;
  		for(int i = 0; i < points.Length/2;i++)
  		{
- 			points[i] = m.MultiplyPoint3x4(points[i]); // <====== transformations ici
+ 			points[i] = matrice.MultiplyPoint3x4(points[i]); // <====== transformations ici
 			pointsProf[i] = points[i]*coefopenBeam*scaleDistance;
 
  			int indX = (int)(scalelaser * points[i].x)+128;
