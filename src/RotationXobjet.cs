@@ -207,10 +207,10 @@ public class RotationXobjet : MonoBehaviour {
         //TRIANGLES/
 
         //vertex count
-        int t1 = vertices.Length;
-        int t2 = t1 * 2;
-        int t3 = t2 * 3;
-        int[] triangles = new int[t3];
+        int vertexCount = vertices.Length;
+        int triangleCount = vertexCount * 2;
+        int indexCount = triangleCount * 3;
+        int[] triangles = new int[indexCount];
 
         int c = 0;
         for (int seg1 = 0; seg1 <= seg1Count; seg1++)
