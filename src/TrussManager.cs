@@ -179,13 +179,13 @@ public class TrussManager : MonoBehaviour {
 
 			Vector3 posAttach = autoTruss.ListeAttach[0].ListeOrientation[0].transform.position;
 
-			TrussAuto aa = target.GetComponent<trussSelected>().parent.GetComponent<TrussAuto>();
+			TrussAuto autoCible = target.GetComponent<trussSelected>().parent.GetComponent<TrussAuto>();
 
 			float longueur2 = Vector3.Distance(newTruss.transform.position, posAttach);
 
 			newTruss.transform.position += newTruss.transform.forward * (longueur2 + longueur1);
 
-			if(aa.typeTruss == TrussAuto.TypeTruss._Cerce)
+			if(autoCible.typeTruss == TrussAuto.TypeTruss._Cerce)
 			{
 				Vector3 posAttach2 = autoTruss.ListeAttach[0].ListeOrientation[1].transform.position;
 				decalage = posAttach2 - positionAnchor;

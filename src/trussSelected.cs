@@ -43,9 +43,9 @@ public class trussSelected: MonoBehaviour {
 	public void OnMouseEnter()
 	{
 		Vector3 posAttach = parent.transform.position;
-		Quaternion rotationFatcher = transform.parent.rotation;
+		Quaternion rotationParent = transform.parent.rotation;
 		 
-		trussManager.placerTruss(posAttach,rotationFatcher,decalage, this.transform.position, this.gameObject);
+		trussManager.placerTruss(posAttach,rotationParent,decalage, this.transform.position, this.gameObject);
 	}
 
 	public void OnMouseExit()
@@ -67,11 +67,11 @@ public class trussSelected: MonoBehaviour {
 			this.gameObject.SetActive(false);
 		}
 
-		TrussAuto aa = parent.gameObject.GetComponent<TrussAuto>();
-		if(aa != null)
+		TrussAuto autoParent = parent.gameObject.GetComponent<TrussAuto>();
+		if(autoParent != null)
 		{
 
-			foreach(TrussAttach attach in aa.ListeAttach)
+			foreach(TrussAttach attach in autoParent.ListeAttach)
 			{
 				foreach(trussSelected truss in attach.ListeOrientation)
 				{
