@@ -3038,8 +3038,8 @@ public class SceneManager : MonoBehaviour
 
                 float longWash = 20.0f;
                 float longSpot = 20.0f;
-                float longLed = 30.0f;
-                float longLaz = 0.0f;
+                float longLaz = 30.0f;
+                float longLed = 0.0f;
                 if (node.Attributes["WashIntensity"] != null)
                 {
                     amb = node.Attributes["WashIntensity"].InnerText;
@@ -3105,23 +3105,23 @@ public class SceneManager : MonoBehaviour
                 if (node.Attributes["LedLong"] != null)
                 {
                     amb = node.Attributes["LedLong"].InnerText;
-                    bfloat = float.TryParse(amb, out longLaz);
-                    if (!bfloat)
-                    {
-                        Debug.Log("ce n'est pas un float : " + longLaz);
-                    }
-                }
-
-                if (node.Attributes["LaserLong"] != null)
-                {
-                    amb = node.Attributes["LaserLong"].InnerText;
                     bfloat = float.TryParse(amb, out longLed);
                     if (!bfloat)
                     {
                         Debug.Log("ce n'est pas un float : " + longLed);
                     }
                 }
-                patchManager.InitLongGlobal(longWash,longSpot,longLaz,longLed);
+
+                if (node.Attributes["LaserLong"] != null)
+                {
+                    amb = node.Attributes["LaserLong"].InnerText;
+                    bfloat = float.TryParse(amb, out longLaz);
+                    if (!bfloat)
+                    {
+                        Debug.Log("ce n'est pas un float : " + longLaz);
+                    }
+                }
+                patchManager.InitLongGlobal(longWash,longSpot,longLed,longLaz);
 
 
                 if (node.Attributes["uniteeMetrique"] != null)
