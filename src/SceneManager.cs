@@ -3303,11 +3303,11 @@ public class SceneManager : MonoBehaviour
             case "modele":
                 string path = node.Attributes["Path"].InnerText;
                 string nameobj = node.Attributes["nameobj"].InnerText;
-                string andOne = Application.dataPath  + "/../";
+                string racine = Application.dataPath  + "/../";
 
-                path = path.Replace("#PATH", andOne);
+                path = path.Replace("#PATH", racine);
 
-                string neoPath = string.Empty;
+                string dossier = string.Empty;
 
                 string relatifPath = string.Empty;
                 if (node.Attributes["relatifPath"] != null)
@@ -3317,7 +3317,7 @@ public class SceneManager : MonoBehaviour
 
                 if (!path.Equals("Resources"))
                 {
-                    neoPath = path ;
+                    dossier = path ;
                 }
                 string attach = string.Empty;
                 string target = string.Empty;
@@ -3337,19 +3337,18 @@ public class SceneManager : MonoBehaviour
                 
                 if (relatifPath.Equals(string.Empty))
                 {
-                    panelImporter.chargementGeneric(neoPath  + nameobj, false);
+                    panelImporter.chargementGeneric(dossier  + nameobj, false);
                 }
                 else
                 {
-                    string neoNeoPath = relatifPath;
+                    string chemin = relatifPath;
 
                     if (Application.platform == RuntimePlatform.OSXPlayer)
                     {
-                        neoNeoPath = Application.dataPath + "/../.." +  relatifPath.Substring(1);
+                        chemin = Application.dataPath + "/../.." +  relatifPath.Substring(1);
                     }
-                    string neoneoneoPath = neoNeoPath ;
-                    Debug.Log(" chemin complet : " + neoPath + neoneoneoPath);
-                    panelImporter.chargementGeneric(neoPath +  neoneoneoPath, false);
+                    Debug.Log(" chemin complet : " + dossier + chemin);
+                    panelImporter.chargementGeneric(dossier +  chemin, false);
                 }
                 GaoForCharger = Instantiate(panelImporter.theGameObject);
 
@@ -3360,12 +3359,12 @@ public class SceneManager : MonoBehaviour
                 objetManager.ImporterNewObjet(GaoForCharger,false,true);
                 
                 objetManager.ajoutTruss(GaoForCharger, attach, target, attacher);
-                GizmoSelect ggg = GaoForCharger.GetComponent<GizmoSelect>();
-				if(ggg)
+                GizmoSelect giz = GaoForCharger.GetComponent<GizmoSelect>();
+				if(giz)
 				{
-                    ggg.path = path;
-                    ggg.nomObjet = nameobj;
-                    ggg.cheminRelatif = relatifPath;
+                    giz.path = path;
+                    giz.nomObjet = nameobj;
+                    giz.cheminRelatif = relatifPath;
 				}
                 panelImporter.detruire();
                 break;
