@@ -1372,11 +1372,8 @@ public class SceneManager : MonoBehaviour
                             }
                         }
 
-                        string chemin = Application.dataPath;
-                        string s11 = chemin + "/../";
-                        string s1 = Path.GetFullPath(s11);
-                        string s2 = cheminSauvegarde.Replace(s1, "#PATH");
-                        giz.path = s2 +"/";
+                        string racine = Path.GetFullPath(Application.dataPath + "/../");
+                        giz.path = cheminSauvegarde.Replace(racine, "#PATH") +"/";
                     }
 
                     TrussAuto  ta = gao.GetComponent<TrussAuto>();
