@@ -821,12 +821,12 @@ public class SceneManager : MonoBehaviour
                             panelImporter.initTexture(giz.gameObject);
                         }
                     }
-                    TmpTexture ttt = giz.gameObject.GetComponent<TmpTexture>();
-                    if (ttt != null)
+                    TmpTexture tmpTex = giz.gameObject.GetComponent<TmpTexture>();
+                    if (tmpTex != null)
                     {
-                        giz.nametexture = new string[ttt.texName.Count];
+                        giz.nametexture = new string[tmpTex.texName.Count];
                         int ind = 0;
-                        foreach (string n in ttt.texName)
+                        foreach (string n in tmpTex.texName)
                         {
                             giz.nametexture[ind] = n;
                             ind++;
@@ -1119,9 +1119,9 @@ public class SceneManager : MonoBehaviour
 				Vector3 position = new Vector3(float.Parse(tabPos[0]), float.Parse(tabPos[1]), float.Parse(tabPos[2]));
 				string[] tabRot = node.Attributes["rotation"].InnerText.Split('|');
 				Vector3 rot = new Vector3(float.Parse(tabRot[0]), float.Parse(tabRot[1]), float.Parse(tabRot[2]));
-				int sixe = int.Parse(node.Attributes["size"].InnerText);
+				int taille = int.Parse(node.Attributes["size"].InnerText);
 				int indexColor = int.Parse(node.Attributes["indexColor"].InnerText);
-				managerOutils.ajouterCotation(position,rot,indexColor,sixe);
+				managerOutils.ajouterCotation(position,rot,indexColor,taille);
 				break;
 			case "Commentaire":
 				string[] tab1 = node.Attributes["position"].InnerText.Split('|');
@@ -3573,16 +3573,16 @@ public class SceneManager : MonoBehaviour
 
     private IEnumerator chargerDyn(string path,int indice)
     {
-        Texture2D tt = null;
+        Texture2D tex = null;
         string ext = Path.GetExtension(path);
         bool bVideo = windowTexture.extensionVideo(ext);
         if(bVideo){
         }
         else
         {
-           tt = windowTexture.getTexture(path);
+           tex = windowTexture.getTexture(path);
             yield return null;
-            if (tt == null)
+            if (tex == null)
             {
                 indice = 6;// default parameters
             }
@@ -3592,7 +3592,7 @@ public class SceneManager : MonoBehaviour
             case 0:
                 if (!bVideo)
                 {
-                    sceneReg.sol.mainTexture = tt;
+                    sceneReg.sol.mainTexture = tex;
                     sceneReg.sol.mainTexture.name = path;
                 }
                 else
@@ -3603,7 +3603,7 @@ public class SceneManager : MonoBehaviour
             case 1:
                 if (!bVideo)
                 {
-                    sceneReg.plafond.mainTexture = tt;
+                    sceneReg.plafond.mainTexture = tex;
                     sceneReg.plafond.mainTexture.name = path;
                 }
                 else
@@ -3614,7 +3614,7 @@ public class SceneManager : MonoBehaviour
             case 2:
                 if (!bVideo)
                 {
-                    sceneReg.murGauche.mainTexture = tt;
+                    sceneReg.murGauche.mainTexture = tex;
                     sceneReg.murGauche.mainTexture.name = path;
                 }
                 else
@@ -3625,7 +3625,7 @@ public class SceneManager : MonoBehaviour
             case 3:
                 if (!bVideo)
                 {
-                    sceneReg.murDroit.mainTexture = tt;
+                    sceneReg.murDroit.mainTexture = tex;
                     sceneReg.murDroit.mainTexture.name = path;
                 }
                 else
@@ -3636,7 +3636,7 @@ public class SceneManager : MonoBehaviour
             case 4:
                 if (!bVideo)
                 {
-                    sceneReg.fond.mainTexture = tt;
+                    sceneReg.fond.mainTexture = tex;
                     sceneReg.fond.mainTexture.name = path;
                 }
                 else
@@ -3647,7 +3647,7 @@ public class SceneManager : MonoBehaviour
             case 5:
                 if (!bVideo)
                 {
-                    sceneReg.face.mainTexture = tt;
+                    sceneReg.face.mainTexture = tex;
                     sceneReg.face.mainTexture.name = path;
                 }
                 else
