@@ -300,7 +300,7 @@ public class SceneManager : MonoBehaviour
         TypeConfirmation tc = panelChoixSave.GetComponent<TypeConfirmation>();
         if (tc != null)
         {
-            tc.init(0);
+            tc.init(TypeConfirmation.TypeFenetre.SAUVEGARDE);
             tc.cible = gao;
             tc.nomFonction = name;
         }
