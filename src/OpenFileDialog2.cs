@@ -168,9 +168,9 @@ public class OpenFileDialog2 : MonoBehaviour
     public void initExtension(string[] listeExt)
     {
         listeExtension.Clear();
-        foreach (string listeExt1 in listeExt)
+        foreach (string ext in listeExt)
         {
-            listeExtension.Add(listeExt1);
+            listeExtension.Add(ext);
         }
 
         if (listeExtension.Contains(".jpg")) typeWindow = TypeFenetre._Texture;
@@ -289,9 +289,9 @@ public class OpenFileDialog2 : MonoBehaviour
     public void createDisqueDur()
     {
         float height = -5;
-        string[] strings = Directory.GetLogicalDrives();
+        string[] disques = Directory.GetLogicalDrives();
 
-        foreach (string s in strings)
+        foreach (string s in disques)
         {
             GameObject go = Instantiate(prefabDisqueDur) as GameObject;
             go.transform.SetParent(parentForDisqueDur.transform, false);
@@ -445,17 +445,17 @@ public class OpenFileDialog2 : MonoBehaviour
     /// </summary>
     public void sauvegarder()
     {
-        bool flag = true;
+        bool valide = true;
 
         //pas de chemin defini
-        if (input.text.Length == 0 || inputNameFichier.text.Length == 0) flag = false;
+        if (input.text.Length == 0 || inputNameFichier.text.Length == 0) valide = false;
         //pas de nom de fichier hors extension
         if (inputNameFichier.text.Contains(listeExtension[0]))
         {
-            string str = inputNameFichier.text.Replace(listeExtension[0], string.Empty);
-            if (str.Length == 0) flag = false;
+            string nomSansExtension = inputNameFichier.text.Replace(listeExtension[0], string.Empty);
+            if (nomSansExtension.Length == 0) valide = false;
         }
-        if (!Directory.Exists(input.text)) flag = false;
+        if (!Directory.Exists(input.text)) valide = false;
         if (inputNameFichier.text.Length != 0 && !inputNameFichier.text.Contains(listeExtension[0]))
             inputNameFichier.text += listeExtension[0];
 
@@ -467,11 +467,11 @@ public class OpenFileDialog2 : MonoBehaviour
         {
             if (!input.text.EndsWith("\\")) input.text += "\\";
         }
-        string str2 = input.text + inputNameFichier.text;
+        string chemin = input.text + inputNameFichier.text;
 
-        if (flag)
+        if (valide)
         {
-            sceneManager.sauvegarder(str2);
+            sceneManager.sauvegarder(chemin);
             FenetreCurrent.SetActive(false);
             sceneManager.reactiveClavier();
             sceneManager.ExecuterAction();
