@@ -58,10 +58,10 @@ public class LayerManager : MonoBehaviour {
         }
     }
 
-    public void nettoyer(bool alll)
+    public void nettoyer(bool tout)
     {
         int index = 3;
-        if (alll)
+        if (tout)
             index = 0;
         indexCurrent = index;
         while(listeLayer.Count > index)
