@@ -14,7 +14,7 @@ pick.tmpColor=tmpColor;couleur.onClick.RemoveAllListeners();  couleur.onClick.Ad
 ()=>{pick.matt=mat;if(mat.name.Contains("Transparent")){pick.bshaderAlpha=true;}else{pick.bshaderAlpha=false;}pick.AssignColor(tmpColor);pick.tmpShader=mat.shader.name;});
 boutonValiderColor=pick.boutonValider;boutonValiderColor.onClick.RemoveAllListeners();  boutonValiderColor.onClick.AddListener(
 ()=>{ValiderCouleur();});
-}public void changerCouleur(){}public void ValiderCouleur(){Color tmpCoul=new Color(pick.currentColor.r,pick.currentColor.g,pick.currentColor.b,pick.alpha);pick.matt.color=tmpCoul;Color cCoLoR=pick.currentColor;cCoLoR.a=1.0f;imageColor.color=cCoLoR;pick.gameObject.SetActive(false);// added to avoid artefacts appearing in material info
+}public void changerCouleur(){}public void ValiderCouleur(){Color tmpCoul=new Color(pick.currentColor.r,pick.currentColor.g,pick.currentColor.b,pick.alpha);pick.matt.color=tmpCoul;Color couleurOpaque=pick.currentColor;couleurOpaque.a=1.0f;imageColor.color=couleurOpaque;pick.gameObject.SetActive(false);// added to avoid artefacts appearing in material info
 pick.matt=null;pick.boutonValider.onClick.RemoveAllListeners();// added to avoid artefacts appearing in material info
 couleur.onClick.RemoveAllListeners();}public void modifierUV(){
 if(texDrop!=null&&texDrop.mat!=null){      texDrop.mat.mainTextureScale=new Vector2(sliderUV.value,sliderUV.value);
