@@ -1747,7 +1747,7 @@ public class PatchManager : MonoBehaviour {
                                 rotPanTilt = -1;
                             }
                             nbspotY = Math.Max(1, nbspotY);
-                            this.profile.size = new Vector3((float)SizeX, (float)SizeY, (float)SizeZ);
+                            this.profile.size = new Vector3(SizeX, SizeY, SizeZ);
                             this.profile.dim = Dim;
 
                             this.profile.nbBeam3D = nbspotX;
@@ -1757,32 +1757,32 @@ public class PatchManager : MonoBehaviour {
 
                             break;
                         case "LPBeams":
-                            int ttz = 0;
-                            GetParam("LPNbBeam", out ttz);
-                            this.profile.nbBeam = ttz;
+                            int nbBeam = 0;
+                            GetParam("LPNbBeam", out nbBeam);
+                            this.profile.nbBeam = nbBeam;
                             break;
                         case "LPBeam":
                             int posx, posy;
                             if (GetParam("LPBeamPosX", out posx) && GetParam("LPBeamPosY", out posy))
                             {
                                 Vector2 temp;
-                                temp.x = ((float)posx) / 100f;//LPW = Units of %
-                                temp.y = ((float)posy) / 100f;//LPW = Units of %
+                                temp.x = posx / 100f;//LPW = Units of %
+                                temp.y = posy / 100f;//LPW = Units of %
                                 this.profile.beamPosArray.Add(temp);
                             }
 
-                            int iii;
-                            if (GetParam("LPBeamIndex", out iii))
+                            int indiceBeam;
+                            if (GetParam("LPBeamIndex", out indiceBeam))
                             {
-                                channel.listeIndexBeam.Add(iii);
+                                channel.listeIndexBeam.Add(indiceBeam);
                             }
                             break;
                         case "LPModes":
                             break;
                         case "LPMode":
-                            int nb2 = 0;
-                            GetParam("LPNbChannel", out nb2);
-                            profile.nbCanaux = nb2;
+                            int nbCanaux = 0;
+                            GetParam("LPNbChannel", out nbCanaux);
+                            profile.nbCanaux = nbCanaux;
                             break;
                         case "LPChannel":
                             this.channel = new Channel();
@@ -1941,8 +1941,8 @@ public class PatchManager : MonoBehaviour {
                                 trouver = true;
 
                             }
-                            int compteur2 = 0;
-                            while (compteur2 != count)
+                            int compteur = 0;
+                            while (compteur != count)
                             {
                                 reader.Read();
                                 int indiceBeam;
@@ -1952,17 +1952,17 @@ public class PatchManager : MonoBehaviour {
                                     if (GetParam("LPBeamIndex", out indiceBeam))
                                     {
                                         c.listeIndexBeam.Add(indiceBeam);
-                                        compteur2++;
+                                        compteur++;
                                     }
                                 }
                             }
                             trouver = true;
                             break;
                         case "LPBeam":
-                            int iii;
-                            if (GetParam("LPBeamIndex", out iii))
+                            int indice;
+                            if (GetParam("LPBeamIndex", out indice))
                             {
-                                c.listeIndexBeam.Add(iii);
+                                c.listeIndexBeam.Add(indice);
                             }
                             break;
                         default:
