@@ -2477,8 +2477,8 @@ public class PatchManager : MonoBehaviour {
                 numRoueRot = 0;
 
                 GameObject gao = Instantiate(prefab) as GameObject;
-                string[] tt = p.nomProfile.Split(new char[] {'/'});
-                gao.name = tt[tt.Length-1];
+                string[] morceaux = p.nomProfile.Split(new char[] {'/'});
+                gao.name = morceaux[morceaux.Length-1];
                 gao.transform.localPosition = pos;
                 gao.transform.rotation = q;
                 Projecteur projecteur = gao.GetComponent<Projecteur>();
@@ -2602,24 +2602,22 @@ public class PatchManager : MonoBehaviour {
                 projecteur.univers = univers;
                 projecteur.worldUi.ModifierUnivers(projecteur.univers);
 
-                string f = gao.name.Substring(0, gao.name.IndexOf("."));
-
-                projecteur.nomProj = f;
+                projecteur.nomProj = gao.name.Substring(0, gao.name.IndexOf("."));
                 projecteur.indicePrefab = (int)p.fixtType;
 
-                int xx = 1;
-                int ii = 1;
+                int sensPan = 1;
+                int sensTilt = 1;
                 if (iPan)
                 {
-                    xx = -1;
+                    sensPan = -1;
                 }
                 if (iTilt)
                 {
-                    ii = -1;
+                    sensTilt = -1;
                 }
 
-                projecteur.invPan = xx;
-                projecteur.invTilt = ii;
+                projecteur.invPan = sensPan;
+                projecteur.invTilt = sensTilt;
 
                 //multibeam
                 MultibeamLyre ml = projecteur.GetComponent<MultibeamLyre>();
@@ -2938,19 +2936,19 @@ public class PatchManager : MonoBehaviour {
                 projecteur.worldUi.ModifierUnivers(projecteur.univers);
                 projecteur.indicePrefab = (int)p.fixtType;
 
-                int xx = 1;
-                int ii = 1;
+                int sensPan = 1;
+                int sensTilt = 1;
                 if (f.invPan)
                 {
-                    xx = -1;
+                    sensPan = -1;
                 }
                 if (f.invTilt)
                 {
-                    ii = -1;
+                    sensTilt = -1;
                 }
 
-                projecteur.invPan = xx;
-                projecteur.invTilt = ii;
+                projecteur.invPan = sensPan;
+                projecteur.invTilt = sensTilt;
 
                 if (ConfigManager.showAdresse)
                 {
