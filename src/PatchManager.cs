@@ -3369,9 +3369,9 @@ public class PatchManager : MonoBehaviour {
 
     public void BlackToPng(Texture2D tex)
     {
-        Color white;
-        white.r = white.g = white.b = 0f;
-        white.a = 0f;
+        Color transparent;
+        transparent.r = transparent.g = transparent.b = 0f;
+        transparent.a = 0f;
 
         for (int i = 0; i < tex.width; i++)
         {
@@ -3382,7 +3382,7 @@ public class PatchManager : MonoBehaviour {
                     Color couleur = tex.GetPixel(i, j);
                     if ((couleur.r + couleur.g + couleur.b) < 0.1f)
                     {
-                        tex.SetPixel(i, j, white);
+                        tex.SetPixel(i, j, transparent);
                     }
                 }
             }
