@@ -4126,8 +4126,7 @@ public class PatchManager : MonoBehaviour {
 
     public void ModifierIntensiteGlobal(float val)
     {
-        float f = val / 100.0f;
-        TextureManager.coefGlobalIntensity = f;
+        TextureManager.coefGlobalIntensity = val / 100.0f;
         foreach (Projecteur proj in listeProjecteur)
         {
             proj.modifierIntensite();
@@ -4136,8 +4135,7 @@ public class PatchManager : MonoBehaviour {
 
     public void ModifierIntensiteSpot(float val)
     {
-        float f = val / 100.0f;
-        TextureManager.coefGlobalIntensitySpot = f;
+        TextureManager.coefGlobalIntensitySpot = val / 100.0f;
         foreach (Projecteur proj in listeProjecteur)
         {
             proj.ModifierIntensite(1);
@@ -4145,8 +4143,7 @@ public class PatchManager : MonoBehaviour {
     }
     public void ModifierIntensiteWash(float val)
     {
-        float f = val / 100.0f;
-        TextureManager.coefGlobalIntensityWash = f;
+        TextureManager.coefGlobalIntensityWash = val / 100.0f;
         foreach (Projecteur proj in listeProjecteur)
         {
             proj.ModifierIntensite(2);
@@ -4154,8 +4151,7 @@ public class PatchManager : MonoBehaviour {
     }
     public void ModifierIntensiteLed(float val)
     {
-        float f = val / 100.0f;
-        TextureManager.coefGlobalIntensityLed = f;
+        TextureManager.coefGlobalIntensityLed = val / 100.0f;
         foreach (Projecteur proj in listeProjecteur)
         {
             proj.ModifierIntensite(3);
@@ -4164,8 +4160,7 @@ public class PatchManager : MonoBehaviour {
 
     public void ModifierIntensiteLaser(float val)
     {
-        float f = val / 100.0f;
-        TextureManager.coefGlobalIntensityLaser = f;
+        TextureManager.coefGlobalIntensityLaser = val / 100.0f;
         foreach (Projecteur proj in listeProjecteur)
         {
             proj.ModifierIntensite(4);
