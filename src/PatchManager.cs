@@ -489,7 +489,7 @@ public class PatchManager : MonoBehaviour {
         Vector3 mDepart = new Vector3(-2.5f, 0.8f, -2f);
         Vector3 pos = mDepart;
         Profile3D p3d = null;
-        List<Vector3> liste2 = new List<Vector3>();
+        List<Vector3> listeAlpha = new List<Vector3>();
         int[] tabParam = null;
         List<Color> listeCol = new List<Color>();
         nbCanauxUsed = 0;
@@ -503,17 +503,16 @@ public class PatchManager : MonoBehaviour {
         Vector3 dimActuelle = new Vector3(-1, -1, -1);
         int compteur = 0;
         bool sizeLimit=false;
-        int nb = 0;
+        int idFixture = 0;
         int preIndexMat = -1;
         for (int i = 0; i < listeFixture.Count; i++)
         {
             if (SocketClient.limited >= 1 || (SocketClient.limited <= 0 && (i < SocketClient.Limit.nbProj )))
             {
                 string name = "projector";
-                nb = listeFixture[i].id;
+                idFixture = listeFixture[i].id;
 
-                Transfo t = new Transfo();
-                t = getTransfo(nb);
+                Transfo t = getTransfo(idFixture);
 
                 if (i >= listeTransfo.Count)
                 {
@@ -544,7 +543,7 @@ public class PatchManager : MonoBehaviour {
                             rotGrp = t.rotationGrp;
                         }
 
-                        liste2.Clear();
+                        listeAlpha.Clear();
                         listeCol.Clear();
                         tabParam = new int[6];
                         for (int j = 0; j < 6; j++)
@@ -555,7 +554,7 @@ public class PatchManager : MonoBehaviour {
                         {
                             for (int j = 0; j < t.listeAlpha.Count; j++)
                             {
-                                liste2.Add(t.listeAlpha[j]);
+                                listeAlpha.Add(t.listeAlpha[j]);
                             }
 
                         }
@@ -573,7 +572,7 @@ public class PatchManager : MonoBehaviour {
                         nameP = listeFixture[i].name.Substring(0, listeFixture[i].name.IndexOf("."));
                         q = Quaternion.identity;
                         dimActuelle = new Vector3(-1, -1, -1);
-                        liste2.Clear();
+                        listeAlpha.Clear();
                         listeCol.Clear();
                     }
                 }
@@ -583,14 +582,14 @@ public class PatchManager : MonoBehaviour {
                     nameP = listeFixture[i].name.Substring(0, listeFixture[i].name.IndexOf("."));
                     q = Quaternion.identity;
                     dimActuelle = new Vector3(-1, -1, -1);
-                    liste2.Clear();
+                    listeAlpha.Clear();
                     listeCol.Clear();
 
                 }
 
                 if (!transfoConserve)
                 {
-                    if (nb > 0 && nameP != namePOld)
+                    if (idFixture > 0 && nameP != namePOld)
                     {
                         pos.x = mDepart.x;
                         pos.y += 0.8f;
@@ -625,7 +624,7 @@ public class PatchManager : MonoBehaviour {
 
 
                 int n = listeProjecteur.Count;
-                AjouterProjecteur(listeFixture[i], pos, q, liste2, tabParam, listeCol,dimActuelle, p3d, nameProj, name);
+                AjouterProjecteur(listeFixture[i], pos, q, listeAlpha, tabParam, listeCol,dimActuelle, p3d, nameProj, name);
                 if (listeProjecteur.Count == n) continue;
 
                 //affectation des paramtres de la matrice
@@ -670,7 +669,7 @@ public class PatchManager : MonoBehaviour {
                 sizeLimit = true;
             }
         }
-        liste2.Clear();
+        listeAlpha.Clear();
         listeCol.Clear();
 
         MettreDansOrdre();
@@ -2973,7 +2972,7 @@ public class PatchManager : MonoBehaviour {
     public void DupliquerProjecteur(Projecteur original, bool isGroupe = false)
     {
         Profile3D p3d = null;
-        List<Vector3> liste2 = new List<Vector3>();
+        List<Vector3> listeAlpha = new List<Vector3>();
         int[] tabParam = null;
         List<Color> listeCol = new List<Color>();
         bool iPan = false;
@@ -2996,7 +2995,7 @@ public class PatchManager : MonoBehaviour {
         //clone
         if (original.profile != null)
         {
-            this.AjouterProjecteur(original.profile, position, q, liste2, tabParam, listeCol, original.adresseDmxDepart, original.identif, original.univers, original.nomProj, iPan, iTilt, p3d);
+            this.AjouterProjecteur(original.profile, position, q, listeAlpha, tabParam, listeCol, original.adresseDmxDepart, original.identif, original.univers, original.nomProj, iPan, iTilt, p3d);
         }
         else
         {
