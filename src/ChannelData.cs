@@ -139,8 +139,7 @@ public class ChannelData : MonoBehaviour
 
     public int Get16BitsValue(int nMSBLevel, int nLSBLevel)
     {
-        int i32Level = (int)(nLSBLevel | (nMSBLevel << 8) );
-        return i32Level;
+        return nLSBLevel | (nMSBLevel << 8);
     }
 
 
