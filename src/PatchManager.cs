@@ -3943,12 +3943,12 @@ public class PatchManager : MonoBehaviour {
             return;
         }
         float coef = sliderPourcent.value;
-        int val = (int)(nb * coef);
-        int val2 = (int)(nb * lastCoef);
+        int nbVisibles = (int)(nb * coef);
+        int nbVisiblesAvant = (int)(nb * lastCoef);
 
         if (coef < lastCoef)
         {
-            for (int i = val; i < val2; i++)
+            for (int i = nbVisibles; i < nbVisiblesAvant; i++)
             {
                 listeProjecteur[i].gameObject.SetActive(false);
             }
@@ -3956,7 +3956,7 @@ public class PatchManager : MonoBehaviour {
         }
         if (coef > lastCoef)
         {
-            for (int i = val2; i < val; i++)
+            for (int i = nbVisiblesAvant; i < nbVisibles; i++)
             {
                 listeProjecteur[i].gameObject.SetActive(true);
             }
