@@ -183,14 +183,14 @@ public class Projecteur : MonoBehaviour
 				coulRGBW.Add (Vector4.zero);
 			}
 			if (profile.nbBeam == 2 && profile.typeObjet3D.Contains ("MH") && !profile.typeObjet3D.Equals ("MH7") && light2 == null) {
-				int indexColor = profile.GetIndexChanel (lpChannelType.LP_CH_GOBO_WHEEL);
+				int indexBeamGobo = profile.GetIndexChanel (lpChannelType.LP_CH_GOBO_WHEEL);
 			
 				light2 = gameObject.AddComponent<otherLights> ();
 				light2.Create (mLight);
-				if (indexColor == 0) {
+				if (indexBeamGobo == 0) {
 					mLight.spotAngle = light2.mLight.spotAngle / 2f;
 				}
-				if (indexColor == 1) {
+				if (indexBeamGobo == 1) {
 					light2.mLight.spotAngle = mLight.spotAngle / 2f;
 				}
 			}
@@ -416,7 +416,7 @@ public class Projecteur : MonoBehaviour
 				if (profile != null) {
 					float spz = mml.getSpotSize (profile.dim);
 					int longestSide = Mathf.Max (mml.nbColonne, mml.nbLigne);
-					diametreSortie = longestSide * 1f * spz;
+					diametreSortie = longestSide * spz;
 				}
 			} else if (mml.type == MultibeamLyre.TypeProj._Other) {
 				//diametre de sortie
@@ -463,9 +463,7 @@ public class Projecteur : MonoBehaviour
 			mLight.color = baseColor;
 		}
 		if (light2) {
-			Color colord = light2.mLight.color;
-
-			light2.DeplacerSource (dl, spp, hypothenuse, colord);
+			light2.DeplacerSource (dl, spp, hypothenuse, light2.mLight.color);
 		}
 
 	}
@@ -486,19 +484,19 @@ public class Projecteur : MonoBehaviour
 		if (shadow) {
 			if (mLight != null && ShadowOn == true) {			
 				mLight.shadows = LightShadows.Hard;
-				mLightVolum.m_CullingMask = mLightVolum.m_CullingMask | (1 << (LayerMask.NameToLayer ("Import") & 0x1F));
+				mLightVolum.m_CullingMask = mLightVolum.m_CullingMask | (1 << LayerMask.NameToLayer ("Import"));
 				if (light2) {
 					light2.mLight.shadows = LightShadows.Hard;
-					light2.mLightVolum.m_CullingMask = light2.mLightVolum.m_CullingMask | (1 << (LayerMask.NameToLayer ("Import") & 0x1F));
+					light2.mLightVolum.m_CullingMask = light2.mLightVolum.m_CullingMask | (1 << LayerMask.NameToLayer ("Import"));
 				}
 			}
 		} else {
 			if (mLight != null) {
 				mLight.shadows = LightShadows.None;
-				mLightVolum.m_CullingMask = mLightVolum.m_CullingMask & ~(1 << (LayerMask.NameToLayer ("Import") & 0x1F));
+				mLightVolum.m_CullingMask = mLightVolum.m_CullingMask & ~(1 << LayerMask.NameToLayer ("Import"));
 				if (light2) {
 					light2.mLight.shadows = LightShadows.None;
-					light2.mLightVolum.m_CullingMask = light2.mLightVolum.m_CullingMask & ~(1 << (LayerMask.NameToLayer ("Import") & 0x1F));
+					light2.mLightVolum.m_CullingMask = light2.mLightVolum.m_CullingMask & ~(1 << LayerMask.NameToLayer ("Import"));
 				}
 			}
 		}
@@ -573,8 +571,8 @@ public class Projecteur : MonoBehaviour
 
 	bool isMode3D()
 	{
-		float ss = Camera.main.backgroundColor.r + Camera.main.backgroundColor.g + Camera.main.backgroundColor.b ;
-		if (ss < 0.1) {
+		float sommeFond = Camera.main.backgroundColor.r + Camera.main.backgroundColor.g + Camera.main.backgroundColor.b ;
+		if (sommeFond < 0.1) {
 			return true;
 		} else {
 			return false;
@@ -757,8 +755,7 @@ public class Projecteur : MonoBehaviour
 		{
 			return;
 		}
-		int condition = ConfigManager.qualite;
-		switch(condition)
+		switch(ConfigManager.qualite)
 		{
 		case 0: //laser
 			break;
