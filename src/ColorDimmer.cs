@@ -14,10 +14,6 @@ public class ColorDimmer : Effets
     public int indexLight = -1;
     public DimmerColorMelange melangeur;
 
-    public ColorDimmer()
-    {
-
-    }
     public override void Awake()
     {
         base.Awake();
@@ -72,10 +68,10 @@ public class ColorDimmer : Effets
 
             melangeur.listeDimmerColor.Add(this);
 
-            Trichromie[] conts;
-            conts = GetComponents<Trichromie>();
+            Trichromie[] trichromies;
+            trichromies = GetComponents<Trichromie>();
 
-            foreach (Trichromie trich in conts)
+            foreach (Trichromie trich in trichromies)
             {
                 trich.dimmerColorMel = melangeur;
             }
@@ -266,21 +262,21 @@ public class ColorDimmer : Effets
 
     public Color melangeCouleur(Color src1, Color src2)
     {
-        float fff = 255.0f;
-        int coulR = (int)(0.75f * (Mathf.Max(src1.r * fff, src2.r * fff) + ((src1.r * fff + src2.r * fff) / 2.0f)));
-        int coulV = (int)(0.75f * (Mathf.Max(src1.g * fff, src2.g * fff) + ((src1.g * fff + src2.g * fff) / 2.0f)));
-        int coulU = (int)(0.75f * (Mathf.Max(src1.b * fff, src2.b * fff) + ((src1.b * fff + src2.b * fff) / 2.0f)));
+        float echelle = 255.0f;
+        int coulR = (int)(0.75f * (Mathf.Max(src1.r * echelle, src2.r * echelle) + ((src1.r * echelle + src2.r * echelle) / 2.0f)));
+        int coulV = (int)(0.75f * (Mathf.Max(src1.g * echelle, src2.g * echelle) + ((src1.g * echelle + src2.g * echelle) / 2.0f)));
+        int coulB = (int)(0.75f * (Mathf.Max(src1.b * echelle, src2.b * echelle) + ((src1.b * echelle + src2.b * echelle) / 2.0f)));
 
         int maxlum = Mathf.Max(coulR, coulV);
-        maxlum = Mathf.Max(maxlum, coulU);
+        maxlum = Mathf.Max(maxlum, coulB);
 
         if (maxlum > 255)
         {
             coulR = (coulR * 255) / maxlum;
             coulV = (coulV * 255) / maxlum;
-            coulU = (coulU * 255) / maxlum;
+            coulB = (coulB * 255) / maxlum;
         }
-        return new Color(coulR / 255.0f, coulV / 255.0f, coulU / 255.0f);
+        return new Color(coulR / 255.0f, coulV / 255.0f, coulB / 255.0f);
     }
 
 
