@@ -41,7 +41,7 @@ public class Dimmer : Effets
             bool MSB = projecteur.listeChannel[indexChannel].bMSB;
             if (LSB || MSB)
             {
-                limiteMax = (float)((256 * 256) - 1);
+                limiteMax = 65535f;
             }
         }
         if (projecteur.typeproj == Projecteur.TypeProjecteur._Glow)
@@ -56,14 +56,14 @@ public class Dimmer : Effets
             }
         }
 
-        var sh = GetComponents<Shutter>();
+        var listeShutter = GetComponents<Shutter>();
         if (shutter == null)
         {
-            for (int i = 0; i < sh.Length; i++)
+            for (int i = 0; i < listeShutter.Length; i++)
             {
-                if (sh[i].indexLight == indexLight)
+                if (listeShutter[i].indexLight == indexLight)
                 {
-                    shutter = sh[i];
+                    shutter = listeShutter[i];
                     shutter.dimmer = this;
                 }
             }
