@@ -150,7 +150,7 @@ public class Trichromie : Effets
 					vg = (int)(0.75f * (Mathf.Max(vg,vw) + (vg+vw)/2));
 					vb = (int)(0.75f * (Mathf.Max(vb,vw) + (vb+vw)/2));
 					var temp = Mathf.Max(vr,vg);
-					var maxr = (int)Mathf.Max(temp, vb);
+					var maxr = Mathf.Max(temp, vb);
 					if(maxr > 255)
 					{
 						vr = vr * 255/maxr;
@@ -206,7 +206,7 @@ public class Trichromie : Effets
 					vg = (int)(0.75f * (Mathf.Max(vg,vw) + (vg+vw)/2));
 					vb = (int)(0.75f * (Mathf.Max(vb,vw) + (vb+vw)/2));
 					var temp = Mathf.Max(vr,vg);
-					var maxr = (int)Mathf.Max(temp, vb);
+					var maxr = Mathf.Max(temp, vb);
 					if(maxr > 255)
 					{
 						vr = vr * 255/maxr;
@@ -239,11 +239,11 @@ public class Trichromie : Effets
 				}
 			}
 
-			var ta = coul.r + coul.g + coul.b;
+			var sommeCouleur = coul.r + coul.g + coul.b;
 
             if (projecteur.CCone)
             {
-                if (ta < 0.01f)
+                if (sommeCouleur < 0.01f)
                 {
 
                     projecteur.ActiverCone(false);
@@ -350,7 +350,7 @@ public class Trichromie : Effets
 					tg = (int)(0.75f * (Mathf.Max(tg,tw) + (tg+tw)/2));
 					tb = (int)(0.75f * (Mathf.Max(tb,tw) + (tb+tw)/2));
 					var ta = Mathf.Max(tr,tg);
-					var maxr = (int)Mathf.Max(ta, tb);
+					var maxr = Mathf.Max(ta, tb);
 					if(maxr > 255)
 					{
 						tr = tr * 255/maxr;
@@ -471,7 +471,7 @@ public class Trichromie : Effets
 				tg = (int)(0.75f * (Mathf.Max(tg,tw) + (tg+tw)/2));
 				tb = (int)(0.75f * (Mathf.Max(tb,tw) + (tb+tw)/2));
 				var temp = Mathf.Max(tr,tg);
-				var maxr = (int)Mathf.Max(temp, tb);
+				var maxr = Mathf.Max(temp, tb);
 				if(maxr > 255)
 				{
 					tr = tr * 255/maxr;
@@ -590,36 +590,36 @@ public class Trichromie : Effets
         int q = Convert.ToInt32(value * (1 - f * saturation));
         int t = Convert.ToInt32(value * (1 - (1 - f) * saturation));
 
-        float rr, gg, bb, aa;
-        rr = (float)v / 255f;
-        gg = (float)p / 255f;
-        bb = (float)q / 255f;
-        aa = (float)t / 255f;
-        float aaa = 1f;
+        float vNorm, pNorm, qNorm, tNorm;
+        vNorm = v / 255f;
+        pNorm = p / 255f;
+        qNorm = q / 255f;
+        tNorm = t / 255f;
+        float alpha = 1f;
         if (h == 0)
         {
-            return new Color(rr, aa, gg, aaa);
+            return new Color(vNorm, tNorm, pNorm, alpha);
         }
         else if (h == 1)
         {
-            return new Color(bb, rr, gg, aaa);
+            return new Color(qNorm, vNorm, pNorm, alpha);
         }
         else if (h == 2)
         {
-            return new Color(gg, rr, aa, aaa);
+            return new Color(pNorm, vNorm, tNorm, alpha);
         }
         else if (h == 3)
         {
-            return new Color(gg, bb, rr, aaa);
+            return new Color(pNorm, qNorm, vNorm, alpha);
 
         }
         else if (h == 4)
         {
-            return new Color(aa, gg, rr, aaa);
+            return new Color(tNorm, pNorm, vNorm, alpha);
         }
         else
         {
-            return new Color(rr, gg, bb, aaa);
+            return new Color(vNorm, pNorm, qNorm, alpha);
         }
 
     }
