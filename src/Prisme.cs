@@ -456,7 +456,7 @@ public class Prisme : Effets
             float b = 0;
             
             if(  cercle)
-                b=(float)(360f)/(float)(nbLight);
+                b=360f/nbLight;
             else
             {
                 offset=-c*nbLight*0.5f;
