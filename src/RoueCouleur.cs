@@ -97,9 +97,8 @@ public class RoueCouleur : Effets {
 
     public void ChangeCouleur(int index)
     {
-        float charge = projecteur.alphaColor;
         Color col = listeCouleur[index];
-        col.a = charge;
+        col.a = projecteur.alphaColor;
         projecteur.GetLightActif(indexLight).color = col;
     }
     public void ChangeCouleur()
