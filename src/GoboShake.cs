@@ -144,9 +144,7 @@ public class GoboShake : Effets
 
     public void Shake()
     {
-        float vit = 0;
-        vit = valeurCurrent;
-        decal += Time.deltaTime * vit * sens;
+        decal += Time.deltaTime * valeurCurrent * sens;
         if (decal > 0.25f)
         {
             sens = -1;
