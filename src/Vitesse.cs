@@ -30,15 +30,15 @@ public class Vitesse : Effets
 			}
 			target2 = null;
 			if(target.nameEffets == "MouvementPan"){
-				int concatChannel = getAutreChannel("Tilt");
-				if(concatChannel != -1 && projecteur.listeChannel[concatChannel].listePreset.Count > 0){
-					target2 = projecteur.listeChannel[concatChannel].listePreset[0].effets;
+				int indexAutreChannel = getAutreChannel("Tilt");
+				if(indexAutreChannel != -1 && projecteur.listeChannel[indexAutreChannel].listePreset.Count > 0){
+					target2 = projecteur.listeChannel[indexAutreChannel].listePreset[0].effets;
 				}
 			}
 			if(target.nameEffets == "MouvementTilt"){
-				int concatChannel = getAutreChannel("Pan");
-				if(concatChannel != -1 && projecteur.listeChannel[concatChannel].listePreset.Count > 0){
-					target2 = projecteur.listeChannel[concatChannel].listePreset[0].effets;
+				int indexAutreChannel = getAutreChannel("Pan");
+				if(indexAutreChannel != -1 && projecteur.listeChannel[indexAutreChannel].listePreset.Count > 0){
+					target2 = projecteur.listeChannel[indexAutreChannel].listePreset[0].effets;
 				}
 			}
 		}
