@@ -97,7 +97,7 @@ public class MouvementTilt : Effets
             float maxValue = projecteur.listeChannel[indexChannel].getValeurMax( mPreset );
             float minValue = projecteur.listeChannel[indexChannel].getValeurMin( mPreset );
 
-            angleAAtteindre = projecteur.invTilt * (float)projecteur.prof3D.GetSensRotation() * ((2.0f * (((float)valeurDmx - mPreset.valeurMin) / ((float)maxValue - minValue -1 )) - 1f) * (projecteur.prof3D.GetAmpliTilt() * .5f));
+            angleAAtteindre = projecteur.invTilt * (float)projecteur.prof3D.GetSensRotation() * ((2.0f * (((float)valeurDmx - mPreset.valeurMin) / (maxValue - minValue -1 )) - 1f) * (projecteur.prof3D.GetAmpliTilt() * .5f));
 
         }
         if (vitesseEffets <= 0f)
@@ -138,30 +138,30 @@ public class MouvementTilt : Effets
             }
             
             float Pas = 1000 * Time.deltaTime * degParMs;
-            float tmp = this.angleAAtteindre;
+            float angleIntermediaire = this.angleAAtteindre;
 
             float ecart = Mathf.Abs(angleAAtteindre - this.lastAngle);
             if (Pas < ecart)
             {
                 if (angleAAtteindre < lastAngle)
                 {
-                    tmp = lastAngle - Pas;
+                    angleIntermediaire = lastAngle - Pas;
                 }
                 else
                 {
-                    tmp = lastAngle + Pas;
+                    angleIntermediaire = lastAngle + Pas;
                 }
             }
             else
             {
-                tmp = this.angleAAtteindre;
+                angleIntermediaire = this.angleAAtteindre;
                 this.interpoler = false;
             }
 
-            Quaternion rotation3 = Quaternion.Euler(tmp, 0, 0);
-            if (projecteur.pivotTilt) projecteur.pivotTilt.transform.localRotation = rotation3;
+            Quaternion rotation = Quaternion.Euler(angleIntermediaire, 0, 0);
+            if (projecteur.pivotTilt) projecteur.pivotTilt.transform.localRotation = rotation;
 
-            this.lastAngle = tmp;
+            this.lastAngle = angleIntermediaire;
 
         }
 
