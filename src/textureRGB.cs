@@ -11,49 +11,46 @@ public class textureRGB : MonoBehaviour
     public Texture2D gobos2Tex;
     public int tailleImage = 128;
     public Color lightCouleur = Color.white;
-    public textureRGB()
-    {
-    }
     // Use this for initialization
     private void Start()
     {
         Texture2D rouge = new Texture2D(tailleImage, tailleImage, TextureFormat.Alpha8, false);
-        Texture2D bleu = new Texture2D(tailleImage, tailleImage, TextureFormat.Alpha8, false);
         Texture2D vert = new Texture2D(tailleImage, tailleImage, TextureFormat.Alpha8, false);
+        Texture2D bleu = new Texture2D(tailleImage, tailleImage, TextureFormat.Alpha8, false);
 
         rouge.wrapMode = TextureWrapMode.Clamp;
-        bleu.wrapMode = TextureWrapMode.Clamp;
         vert.wrapMode = TextureWrapMode.Clamp;
+        bleu.wrapMode = TextureWrapMode.Clamp;
 
         original = new Texture2D(tailleImage, tailleImage, TextureFormat.ARGB32, false);
 
         melangeTexture();
 
-        Color tmp;
+        Color pixel;
         for (int x = 0; x < tailleImage; x++)
         {
             for (int y = 0; y < tailleImage; y++)
             {
-                tmp = original.GetPixel(x, y);
+                pixel = original.GetPixel(x, y);
 
-                rouge.SetPixel(x, y, new Color(1.0f, 1.0f, 1.0f, tmp.r));
-                bleu.SetPixel(x, y, new Color(1.0f, 1.0f, 1.0f, tmp.g));
-                vert.SetPixel(x, y, new Color(1.0f, 1.0f, 1.0f, tmp.b));
+                rouge.SetPixel(x, y, new Color(1.0f, 1.0f, 1.0f, pixel.r));
+                vert.SetPixel(x, y, new Color(1.0f, 1.0f, 1.0f, pixel.g));
+                bleu.SetPixel(x, y, new Color(1.0f, 1.0f, 1.0f, pixel.b));
 
             }
         }
 
         rouge.Apply();
-        bleu.Apply();
         vert.Apply();
+        bleu.Apply();
 
         lightRouge.color *= lightCouleur;
         lightVert.color *= lightCouleur;
         lightBleu.color *= lightCouleur;
 
         lightRouge.cookie = rouge;
-        lightVert.cookie = bleu;
-        lightBleu.cookie = vert;
+        lightVert.cookie = vert;
+        lightBleu.cookie = bleu;
 
     }
 
