@@ -12,10 +12,6 @@ public class RGBTexture : Effets
 	public int valeurCourante;
 	
 
-    public RGBTexture()
-    {
-    }
-
 	// Use this for initialization
 	void Start ()
     {
@@ -59,21 +55,21 @@ public class RGBTexture : Effets
 
     if(mPreset.type == lpPresetType.LP_PR_RED)
 		{
-			RGB.r = (float)valeurCourante/255.0f;
+			RGB.r = valeurCourante/255.0f;
 			for(int i = 0; i < nbFaisceaux; i++)
 			   texColor.SetPixel(i,0,RGB);
 		}
 		
     if(mPreset.type == lpPresetType.LP_PR_GREEN)
 		{
-			RGB.g = (float)valeurCourante/255.0f;
+			RGB.g = valeurCourante/255.0f;
 			for(int i = 0; i < nbFaisceaux; i++)
 			 texColor.SetPixel(i,0,RGB);
 		}
 		
     if(mPreset.type == lpPresetType.LP_PR_BLUE)
 		{
-            RGB.b = (float)valeurCourante/255.0f;
+            RGB.b = valeurCourante/255.0f;
 			for(int i = 0; i < nbFaisceaux; i++)
 			 texColor.SetPixel(i,0,RGB);
 		}
@@ -92,19 +88,19 @@ public class RGBTexture : Effets
        {
         if(mPreset.type == lpPresetType.LP_PR_RED)
 		{
-			RGB.r = (float)valeurCourante/255.0f;
+			RGB.r = valeurCourante/255.0f;
 			 texColor.SetPixel(i,0,RGB);
 		}
 		
         if(mPreset.type == lpPresetType.LP_PR_GREEN)
 		{
-			RGB.g = (float)valeurCourante/255.0f;
+			RGB.g = valeurCourante/255.0f;
              texColor.SetPixel(i,0,RGB);
 		}
 		
         if(mPreset.type == lpPresetType.LP_PR_BLUE)
 		{
-            RGB.b = (float)valeurCourante/255.0f;
+            RGB.b = valeurCourante/255.0f;
              texColor.SetPixel(i,0,RGB);
 		}
        }
