@@ -195,7 +195,7 @@ public class RoueGobos : Effets
     void DefilementPositif()
     {
         float min = mPreset.ParamMin * 0.1f;
-        float max = mPreset.ParamMax * 0.1f; ;
+        float max = mPreset.ParamMax * 0.1f;
 
         float vitesse = 0;
         if (vitesseEffets >= 0)
@@ -220,7 +220,7 @@ public class RoueGobos : Effets
     void DefilementNegatif()
     {
         float min = mPreset.ParamMin * 0.1f;
-        float max = mPreset.ParamMax * 0.1f; ;
+        float max = mPreset.ParamMax * 0.1f;
 
         float vitesse = 0;
         if (vitesseEffets >= 0)
@@ -248,7 +248,7 @@ public class RoueGobos : Effets
     public void tourner()
     {
         float min = mPreset.ParamMin * 0.1f;
-        float max = mPreset.ParamMax * 0.1f; ;
+        float max = mPreset.ParamMax * 0.1f;
         float vitesse = 0;
         if (vitesseEffets >= 0)
         {
@@ -311,7 +311,7 @@ public class RoueGobos : Effets
             if (mPreset.valeurMax != mPreset.valeurMin)
             {
                 float min = mPreset.ParamMin * 0.1f;
-                float max = mPreset.ParamMax * 0.1f; ;
+                float max = mPreset.ParamMax * 0.1f;
                 float vitesse = (valDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (max - min) + min;
 
                 return vitesse;
@@ -356,7 +356,7 @@ public class RoueGobos : Effets
     public void DefilementAllerRetour()
     {
         float min = mPreset.ParamMin * 0.1f;
-        float max = mPreset.ParamMax * 0.1f; ;
+        float max = mPreset.ParamMax * 0.1f;
        
         float vitesse = 0;
         if (vitesseEffets >= 0)

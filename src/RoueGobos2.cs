@@ -169,7 +169,7 @@ public class RoueGobos2 : Effets
     public void tourner()
     {
         float min = mPreset.ParamMin * 0.1f;
-        float max = mPreset.ParamMax * 0.1f; ;
+        float max = mPreset.ParamMax * 0.1f;
         float vitesse = (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (max - min) + min;
 
         {
@@ -198,7 +198,7 @@ public class RoueGobos2 : Effets
         if (mPreset != null)
         {
             float min = mPreset.ParamMin * 0.1f;
-            float max = mPreset.ParamMax * 0.1f; ;
+            float max = mPreset.ParamMax * 0.1f;
             float vitesse = (valDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (max - min) + min;
 
             return vitesse;

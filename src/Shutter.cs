@@ -109,7 +109,7 @@ public class Shutter : Effets
     float getValeur()
     {
         float min = mPreset.ParamMin * 0.1f;
-        float max = mPreset.ParamMax * 0.1f; ;
+        float max = mPreset.ParamMax * 0.1f;
         float vitesse = (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (max - min) + min;
 
         return vitesse;
@@ -290,7 +290,7 @@ public class Shutter : Effets
         {
             temps = 0;
             float min = mPreset.ParamMin * 0.1f;
-            float max = mPreset.ParamMax * 0.1f; ;
+            float max = mPreset.ParamMax * 0.1f;
             float vitesse = (valeurDmx - mPreset.valeurMin) / (float)(mPreset.valeurMax - mPreset.valeurMin) * (max - min) + min;
 
             nbFlash = UnityEngine.Random.Range(min + 0.1f, vitesse + 0.1f);
