@@ -46,7 +46,7 @@ public class GoboShake : Effets
             if (effetForLight == null)
             {
                 effetForLight = gameObject.AddComponent<effect>();
-                effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1, projecteur.GeLight2(),indexLight);
+                effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1, projecteur.GetLight2(),indexLight);
             }
         }
 	}

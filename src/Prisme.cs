@@ -41,7 +41,7 @@ public class Prisme : Effets
             if(effetForLight==null)
             {
                 effetForLight=gameObject.AddComponent<effect>();
-                effetForLight.Init(projecteur.mLight,projecteur.typeproj,1,1,projecteur.GeLight2(),indexLight);
+                effetForLight.Init(projecteur.mLight,projecteur.typeproj,1,1,projecteur.GetLight2(),indexLight);
             }
         }
 

@@ -317,7 +317,7 @@ public class Projecteur : MonoBehaviour
 		}
 	}
 
-	public Light GeLight2()
+	public Light GetLight2()
 	{
 		if (light2 != null) {
 			return light2.mLight;

@@ -49,7 +49,7 @@ public class RoueGobos : Effets
             if (effetForLight == null)
             {
                 effetForLight = gameObject.AddComponent<effect>();
-                effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1, projecteur.GeLight2(), indexLight);
+                effetForLight.Init(projecteur.mLight, projecteur.typeproj, 1, 1, projecteur.GetLight2(), indexLight);
             }
         }
     }
