@@ -887,12 +887,11 @@ public void importer()
                 GizmoSelect gz = tmp.GetComponent<GizmoSelect>();
                 if (isObjetWithPath && gz != null)
                 {
-                    string pat = strPath;
                     string toSearch = "/System/Objects3D/";
-                    int index = pat.IndexOf(toSearch);
+                    int index = strPath.IndexOf(toSearch);
                     if (index >= 0)
                     {
-                        string deb = pat.Substring(index);
+                        string deb = strPath.Substring(index);
                         gz.cheminRelatif = "."+deb + nomObjet3D;
                     }
                 }
