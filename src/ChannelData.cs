@@ -109,8 +109,8 @@ public class ChannelData : MonoBehaviour
             }
             else if (bMSB)
             {
-                int valhigh = proj.listeChannel[i16Bits].valeurDmx;
-                val = Get16BitsValue(valeurDmx, valhigh);
+                int vallow = proj.listeChannel[i16Bits].valeurDmx;
+                val = Get16BitsValue(valeurDmx, vallow);
             }
 
             PresetData p = getPreset();
