@@ -1861,16 +1861,16 @@ public class PatchManager : MonoBehaviour {
                             int SizeY2 = -1;
                             GetParam("LPMatrixSizeX", out SizeX2);
                             GetParam("LPMatrixSizeY", out SizeY2);
-                            float xx = 1.2f * profile.size.x * 0.01f;
-                            float yy = 1.2f * profile.size.y * 0.01f;
+                            float interDistanceX = 1.2f * profile.size.x * 0.01f;
+                            float interDistanceY = 1.2f * profile.size.y * 0.01f;
 
                             int indiceMat = objManager.getMatrixInfoIndex(LPMatrixId);
                             if (indiceMat != -1)
                             {
                                 if (objManager.MatriceManager[indiceMat].nbX == SizeX2 && objManager.MatriceManager[indiceMat].nbY == SizeY2)
                                 {
-                                    xx = objManager.MatriceManager[indiceMat].interDistX;
-                                    yy = objManager.MatriceManager[indiceMat].interDistY;
+                                    interDistanceX = objManager.MatriceManager[indiceMat].interDistX;
+                                    interDistanceY = objManager.MatriceManager[indiceMat].interDistY;
 
                                 }
                                 else
@@ -1884,13 +1884,13 @@ public class PatchManager : MonoBehaviour {
                                 tmpEcartMat mm = getTmpEcartMat(LPMatrixId);
                                 if (mm != null)
                                 {
-                                    xx = mm.xx;
-                                    yy = mm.yy;
+                                    interDistanceX = mm.xx;
+                                    interDistanceY = mm.yy;
 
                                 }
                             }
 
-                            objManager.MatriceManager.Add(new MatrixInfo(LPMatrixId, SizeX2, SizeY2, xx, yy));
+                            objManager.MatriceManager.Add(new MatrixInfo(LPMatrixId, SizeX2, SizeY2, interDistanceX, interDistanceY));
                             break;
                         case "LPFixture":
                             this.fixture = new Fixture();
