@@ -1371,12 +1371,12 @@ public class PatchManager : MonoBehaviour {
                                         break;
                                     case lpPresetType.LP_PR_GOBO_WHEEL_ROT:
                                         int rot_min4 = 0, rot_max4 = 0;
-                                        int num = 0, rot_Funktion = 0, effects5 = 0, rot_pos = 0;
+                                        int rot_speed = 0, rot_Funktion = 0, effects5 = 0, rot_pos = 0;
                                         this.GetParam("LPPresetTarget", out rot_pos);
                                         this.GetParam("LPPresetParamMin", out rot_min4);
                                         this.GetParam("LPPresetParamMax", out rot_max4);
                                         this.GetParam("LPPresetEffectType", out effects5);
-                                        preset = new Preset(indiceDmxStart, indiceDmxEnd, lpPresetType.LP_PR_GOBO_WHEEL_ROT, rot_min4, rot_max4, num, rot_Funktion, effects5);
+                                        preset = new Preset(indiceDmxStart, indiceDmxEnd, lpPresetType.LP_PR_GOBO_WHEEL_ROT, rot_min4, rot_max4, rot_speed, rot_Funktion, effects5);
                                         preset.target = rot_pos;
                                         canal.AjouterPreset(preset);
                                         break;
