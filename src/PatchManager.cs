@@ -2162,8 +2162,7 @@ public class PatchManager : MonoBehaviour {
                             id = gr.id;
                             nameGrp = gr.name;
                             positionGrp = gr.transform.position;
-                            Quaternion q = gr.gameObject.transform.localRotation;
-                            rotationGrp = q.eulerAngles;
+                            rotationGrp = gr.gameObject.transform.localRotation.eulerAngles;
                             gr.mRotationGrp = rotationGrp;
 
                         }
@@ -3030,8 +3029,7 @@ public class PatchManager : MonoBehaviour {
     //deplacement source lampe
     private float deplacementSource(Projecteur projecteur, float angle, float rayonHaut)
     {
-        float dist = rayonHaut / Mathf.Tan(angle * 0.5f / 180f * Mathf.PI);
-        return dist;
+        return rayonHaut / Mathf.Tan(angle * 0.5f / 180f * Mathf.PI);
     }
 
     private void copyChannel(Channel ch, ref ChannelData chData, GameObject gao, GameObject gaoPreset)
