@@ -1655,16 +1655,16 @@ public class SceneManager : MonoBehaviour
             writer.WriteStartElement("Camera");
 
             writer.WriteAttributeString("loop",camAnimator.loop.ToString());
-			foreach (TransfoCam go in camAnimator.listeKey)
+			foreach (TransfoCam key in camAnimator.listeKey)
 			{
 				writer.WriteStartElement("key");
 				//position key
 				writer.WriteStartElement("position");
-				string str0 = go.position.x + "|" + go.position.y + "|" + go.position.z;
+				string str0 = key.position.x + "|" + key.position.y + "|" + key.position.z;
 				writer.WriteValue(str0);
 				writer.WriteEndElement();
 				//rotation key
-				string str1 = go.rotation.x + "|" + go.rotation.y + "|" + go.rotation.z + "|" + go.rotation.w;
+				string str1 = key.rotation.x + "|" + key.rotation.y + "|" + key.rotation.z + "|" + key.rotation.w;
 
 				writer.WriteStartElement("rotation");
 				writer.WriteValue(str1);
@@ -1672,10 +1672,10 @@ public class SceneManager : MonoBehaviour
 
 				//transition
 				writer.WriteStartElement("transition");
-				writer.WriteValue(go.TempsTransition);
+				writer.WriteValue(key.TempsTransition);
 				writer.WriteEndElement();
 				writer.WriteStartElement("attente");
-				writer.WriteValue(go.TempsAttente);
+				writer.WriteValue(key.TempsAttente);
 				writer.WriteEndElement();
 
                 writer.WriteEndElement();
