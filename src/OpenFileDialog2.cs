@@ -300,17 +300,17 @@ public class OpenFileDialog2 : MonoBehaviour
             Text buttonText = go.GetComponentInChildren<Text>();
 
             go.GetComponent<RectTransform>().anchoredPosition = new Vector2(4, height);
-            var str = s;
+            var racine = s;
 
-            buttonText.text = str;
+            buttonText.text = racine;
 
             if (Application.platform == RuntimePlatform.OSXPlayer)
             {
-                str = "/Volumes/Macintosh HD/";
+                racine = "/Volumes/Macintosh HD/";
                 buttonText.text = "HD";
             }
 
-            go.name = str;
+            go.name = racine;
 
             parentForDisqueDur.GetComponent<RectTransform>().sizeDelta += new Vector2(0f, 35f); //on agrandit la liste
 
