@@ -212,11 +212,11 @@ public class LayerManager : MonoBehaviour {
 		}
 		StructLayer[] tab = panelParent.GetComponentsInChildren<StructLayer> ();
 		int cmpt = 0;
-		bool b = false;
+		bool trouve = false;
 		foreach (StructLayer s in tab) {
 			if (s.index == index)
-				b = true;
-			else if (b)
+				trouve = true;
+			else if (trouve)
 				s.index--;
 			else
 				cmpt++;
