@@ -91,9 +91,9 @@ public class Iris : Effets
     {
 
 
-        float param = mPreset.ParamMin * 0.1f;
-        float param2 = mPreset.ParamMax * 0.1f;
-        float vitesse = ((float)(valeurCourante - mPreset.valeurMin) / (mPreset.valeurMax - mPreset.valeurMin)) * (param2 - param) + param;
+        float paramMin = mPreset.ParamMin * 0.1f;
+        float paramMax = mPreset.ParamMax * 0.1f;
+        float vitesse = ((float)(valeurCourante - mPreset.valeurMin) / (mPreset.valeurMax - mPreset.valeurMin)) * (paramMax - paramMin) + paramMin;
         temps += Time.deltaTime * sens * vitesse;
         float val = temps;
         if (temps > 1)
