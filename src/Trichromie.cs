@@ -349,8 +349,8 @@ public class Trichromie : Effets
 					tr = (int)(0.75f * (Mathf.Max(tr,tw) + (tr+tw)/2));
 					tg = (int)(0.75f * (Mathf.Max(tg,tw) + (tg+tw)/2));
 					tb = (int)(0.75f * (Mathf.Max(tb,tw) + (tb+tw)/2));
-					var ta = Mathf.Max(tr,tg);
-					var maxr = Mathf.Max(ta, tb);
+					var temp = Mathf.Max(tr,tg);
+					var maxr = Mathf.Max(temp, tb);
 					if(maxr > 255)
 					{
 						tr = tr * 255/maxr;
