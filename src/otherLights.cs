@@ -51,12 +51,12 @@ public class otherLights : MonoBehaviour
 		}
 	}
 
-	public void DeplacerSource(float val, float near, float d2,Color c)
+	public void DeplacerSource(float val, float near, float hypothenuse,Color c)
 	{
 		
 		mLight.gameObject.transform.localPosition = new Vector3(0,0,val);
 		mLightVolum.m_SpotNear = near;
-		mLight.range = GetComponent<Projecteur>().longueurFaisceau+d2;
+		mLight.range = GetComponent<Projecteur>().longueurFaisceau+hypothenuse;
 		mLight.color = c;
 	}
 
