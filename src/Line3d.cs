@@ -123,7 +123,7 @@ public class Line3d : MonoBehaviour {
 
     Point pointA, pointB; //Temps for lag storage.
 
-    Point currentPoint = new Point(new Vector3(0, 0, 0), new Vector3(0, 0, 0), 1, false);;
+    Point currentPoint = new Point(new Vector3(0, 0, 0), new Vector3(0, 0, 0), 1, false);
 
     Point lastPoint = currentPoint;
 
