@@ -119,7 +119,7 @@ public class GizmoSelect : MonoBehaviour
                     if (mat.shader.name.Equals("Transparent/Diffuse") || mat.shader.name.Equals("Transparent/Diffuse2"))
                         mat.color = new Color(mat.color.r, mat.color.g, mat.color.b, alpha); 
                     else
-                        mat.color = new Color(mat.color.r, mat.color.g, mat.color.b, 0); ;
+                        mat.color = new Color(mat.color.r, mat.color.g, mat.color.b, 0);
 
                     if (renderer.gameObject.layer != LayerMask.NameToLayer("glow"))
                     {

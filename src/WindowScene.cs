@@ -221,7 +221,7 @@ public class WindowScene : MonoBehaviour
 			ElementInfos tmpInfo = gao.GetComponent<ElementInfos>();
 			gao.name = g.name;
 			tmpInfo.target = g;
-			tmpInfo.nomObjet.text = g.name;;
+			tmpInfo.nomObjet.text = g.name;
 
 			//Les positions des boutons.
 			posY -= 24;
