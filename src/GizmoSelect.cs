@@ -537,20 +537,20 @@ public class GizmoSelect : MonoBehaviour
 
     public void setFilaire(bool b)
     {
-        string str1 = "Filaire";
-        string str2 = "Import";
+        string nouveauLayer = "Filaire";
+        string ancienLayer = "Import";
         if (!b)
         {
-            str1 = "Import";
-            str2 = "Filaire";
+            nouveauLayer = "Import";
+            ancienLayer = "Filaire";
         }
         RenduFilaire = b;
-        gameObject.layer = LayerMask.NameToLayer(str1);
+        gameObject.layer = LayerMask.NameToLayer(nouveauLayer);
         for (int k=0; k<arrayRenderer.Length;k++)
         {
-            if (arrayRenderer[k].gameObject.layer == LayerMask.NameToLayer(str2))
+            if (arrayRenderer[k].gameObject.layer == LayerMask.NameToLayer(ancienLayer))
             {
-                arrayRenderer[k].gameObject.layer = LayerMask.NameToLayer(str1);
+                arrayRenderer[k].gameObject.layer = LayerMask.NameToLayer(nouveauLayer);
             }
         }
     }
