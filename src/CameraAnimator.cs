@@ -558,12 +558,12 @@ public class TransfoCam : MonoBehaviour
         TempsAttente = 1f;
     }
 
-    public void init(Vector3 pos, Quaternion q, float t1, float t2)
+    public void init(Vector3 pos, Quaternion q, float tempsTransition, float tempsAttente)
     {
         position = pos;
         rotation = q;
-        TempsTransition = t1;
-        TempsAttente = t2;
+        TempsTransition = tempsTransition;
+        TempsAttente = tempsAttente;
     }
 
 }
