@@ -26,9 +26,9 @@ public class LangueManager : MonoBehaviour {
 			string[] d = donnees[i].Split(';');
 			if (d.Length <= GetColonneCSV())
 				continue;
-			string a = d[0];
-			string b = d[GetColonneCSV()];//num col du csv svt la langue actuelle (currentlangue = 1)
-			dico[a] = b;
+			string cle = d[0];
+			string traduction = d[GetColonneCSV()];//num col du csv svt la langue actuelle (currentlangue = 1)
+			dico[cle] = traduction;
 		}
 	}
 
